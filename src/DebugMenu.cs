@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no members, so attaching it adds no behaviour.
+/// </summary>
+public class DebugMenu : MonoBehaviour
+{
+}

@@ -1,0 +1,35 @@
+using PathologicalGames;
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Pinata pickup counted for missions and stats when touched by the player or a pet.
+/// </summary>
+public class PinataIngame : Entity
+{
+	public PinataIngame()
+	{
+	}
+
+	public override void CheckCollision()
+	{
+		if (this.doCarry)
+		{
+			return;
+		}
+		bool flag = false;
+		for (int i = 0; i < Pet.pets.Count; i++)
+		{
+			flag = (flag || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
+		}
+		Vector3 vector = this.ClosestPoint();
+		if (Control.instance.GetPickRect().Contains(vector) || flag)
+		{
+			Audio.instance.Play(Audio.Clips.Pinata, 1f, base.transform.position.x / Control.limit);
+			MissionManagement.MEvent(Session.Events.PickPinata, 1);
+			Stats.AddPinata(1, true);
+			PoolMaster.Spawn("Entities", Control.instance.pick.name, base.transform.position, Quaternion.identity);
+			PoolMaster.Despawn(base.gameObject);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.Analytics;
+
+/// <summary>
+/// Empty component with an empty Start.
+/// </summary>
+public class UnityAnalyticsIntegration : MonoBehaviour {
+
+
+	void Start() {
+	}
+
+
+}
