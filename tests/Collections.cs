@@ -1,0 +1,7 @@
+using Xunit;
+
+// The engine is static: tests that drive it in this process run one at a time.
+[CollectionDefinition("engine", DisableParallelization = true)]
+public class EngineCollection
+{
+}

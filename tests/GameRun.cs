@@ -1,0 +1,37 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the start program (`dotnet Game.dll`) with its own save folder, feeds it commands and
+// returns what it printed.
+public static class GameRun
+{
+	public static string NewSave()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	public static string Run(string _save, string _commands, params string[] _env)
+	{
+		ProcessStartInfo psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Game.dll"));
+		psi.RedirectStandardInput = true;
+		psi.RedirectStandardOutput = true;
+		psi.RedirectStandardError = true;
+		psi.WorkingDirectory = _save;
+		psi.Environment["GAME_DATA"] = _save;
+		for (int i = 0; i + 1 < _env.Length; i += 2)
+			psi.Environment[_env[i]] = _env[i + 1];
+		using (Process p = Process.Start(psi))
+		{
+			var err = p.StandardError.ReadToEndAsync();
+			p.StandardInput.Write(_commands);
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			File.WriteAllText(Path.Combine(_save, "stderr.txt"), err.Result);
+			return output;
+		}
+	}
+}
