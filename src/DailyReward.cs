@@ -251,38 +251,38 @@ public static class DailyRewardStats
 	/// </summary>
 	public static int GetNavidadPet()
 	{
-		if (!PetStats.PetAvailable((int)PetStats.PetEnum.ElfTails))
+		if (!PetStats.PetAvailable((int)PetStats.PetEnum.XmasTree))
 		{
-			return (int)PetStats.PetEnum.ElfTails;
+			return (int)PetStats.PetEnum.XmasTree;
 		}
-		if (!PetStats.PetAvailable((int)PetStats.PetEnum.ElfZip))
+		if (!PetStats.PetAvailable((int)PetStats.PetEnum.Reindeer))
 		{
-			return (int)PetStats.PetEnum.ElfZip;
+			return (int)PetStats.PetEnum.Reindeer;
 		}
-		if (!PetStats.PetAvailable((int)PetStats.PetEnum.ElfGo))
+		if (!PetStats.PetAvailable((int)PetStats.PetEnum.Pajama))
 		{
-			return (int)PetStats.PetEnum.ElfGo;
+			return (int)PetStats.PetEnum.Pajama;
 		}
-		if (!PetStats.PetAvailable((int)PetStats.PetEnum.ElfBam))
+		if (!PetStats.PetAvailable((int)PetStats.PetEnum.Rudolf))
 		{
-			return (int)PetStats.PetEnum.ElfBam;
+			return (int)PetStats.PetEnum.Rudolf;
 		}
 		return -1;
 	}
 
 	public static int GetHalloweenPet()
 	{
-		if (!PetStats.PetAvailable((int)PetStats.PetEnum.BatSp))
+		if (!PetStats.PetAvailable((int)PetStats.PetEnum.Zombie))
 		{
-			return (int)PetStats.PetEnum.BatSp;
+			return (int)PetStats.PetEnum.Zombie;
 		}
-		if (!PetStats.PetAvailable((int)PetStats.PetEnum.HauntSp))
+		if (!PetStats.PetAvailable((int)PetStats.PetEnum.Halloween))
 		{
-			return (int)PetStats.PetEnum.HauntSp;
+			return (int)PetStats.PetEnum.Halloween;
 		}
-		if (!PetStats.PetAvailable((int)PetStats.PetEnum.GargSp))
+		if (!PetStats.PetAvailable((int)PetStats.PetEnum.Mummy))
 		{
-			return (int)PetStats.PetEnum.GargSp;
+			return (int)PetStats.PetEnum.Mummy;
 		}
 		return -1;
 	}

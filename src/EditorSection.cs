@@ -78,7 +78,7 @@ public class EditorSection : Section
             // For this character on layer 0, tapping colour 3 when 3 is already set toggles wrath
             // mode, and any other colour turns it off; b forces a reapply even when the colour is
             // unchanged, so the toggle shows up.
-            if (layer == 0 && Home.character == Character.scott)
+            if (layer == 0 && Home.character == Home.Character.Wrath)
             {
                 if(_color == 3 && Texturizer.instance.configs.prefs[0].content == 3)
                 {
@@ -298,7 +298,7 @@ public class EditorSection : Section
     public void Reset()
     {
         textBox.gameObject.SetActive(false);
-        if (Home.character == Character.scott)
+        if (Home.character == Home.Character.Wrath)
         {
             Texturizer.instance.wrathMode = true;
         }

@@ -257,7 +257,7 @@ public class LevelSystem : MonoBehaviour
 
 		if (onBonus && greenFire) {
 			greenFire = false;
-			MissionManagement.MEvent (Session.Events.SurvivedGreenFire);
+			MissionManagement.MEvent (Session.Events.SurvivedGreenFire, 1);
 		}
 
 		RecheckBars ();
@@ -286,7 +286,7 @@ public class LevelSystem : MonoBehaviour
 			if (bonusTime <= 0) {
 				Audio.instance.Play (Audio.Clips.EnterBonus);
 				onBonus = false;
-				Flow.instance.EndLevel ();
+				Flow.instance.EndLevel (false);
 			}
 		}
 	}
@@ -379,7 +379,7 @@ public class LevelSystem : MonoBehaviour
 
 		if (onBonus) {
 			if (Flow.instance.special) {
-				MissionManagement.MEvent (Session.Events.SpecialFever);
+				MissionManagement.MEvent (Session.Events.SpecialFever, 1);
 			}
 			// Special fevers last a fixed 7 seconds; normal ones use the skill-based fever time.
 			bonusTime = special ? 7 : bonusTimeMax;

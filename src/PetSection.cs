@@ -1495,7 +1495,7 @@ public class PetSection : Section
             new PetStats.PetSkills[1] { PetStats.PetSkills.ExtraStars },
             new PetStats.PetSkills[1] { PetStats.PetSkills.ExtraRune },
             new PetStats.PetSkills[3] { PetStats.PetSkills.ShieldRegen, PetStats.PetSkills.Shield, PetStats.PetSkills.Dsimphony },
-            new PetStats.PetSkills[1] { PetStats.PetSkills.StartShield },
+            new PetStats.PetSkills[1] { PetStats.PetSkills.Shield },
             new PetStats.PetSkills[1] { PetStats.PetSkills.SpecialFever },
             new PetStats.PetSkills[3] { PetStats.PetSkills.Thunder, PetStats.PetSkills.KillEnemies, PetStats.PetSkills.Dsimphony },
             new PetStats.PetSkills[2] { PetStats.PetSkills.Wings, PetStats.PetSkills.Dsimphony },
@@ -1710,7 +1710,7 @@ public class PetSection : Section
         Vector3 toMove = pets[order.IndexOf(index)].transform.position;
         toMove.z = 0;
         // The effect is chosen from the reward as it stands before PetStats.Collect is called.
-        PoolMaster.instance.Spawn("Entities", PetStats.GetReward(index).feathers > 0 ? "runes_party" : "stars_party", toMove, Quaternion.Euler(-90, 0, 0));
+        PoolMaster.Spawn("Entities", PetStats.GetReward(index).feathers > 0 ? "runes_party" : "stars_party", toMove, Quaternion.Euler(-90, 0, 0));
         PetStats.Collect(index);
         PetStats.CheckNotification();
         UpdateLabel(true);

@@ -1,0 +1,42 @@
+// Stand-in for the GameAnalytics SDK: keeps the events and custom dimensions it is sent.
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace GameAnalyticsSDK
+{
+	public static class GameAnalytics
+	{
+		internal static readonly List<string> events = new List<string>();
+		internal static string dimension01, dimension02, dimension03;
+
+		public static void NewDesignEvent(string _eventName)
+		{
+			events.Add(_eventName);
+		}
+
+		public static void NewDesignEvent(string _eventName, float _eventValue)
+		{
+			events.Add(_eventName + "=" + _eventValue.ToString(CultureInfo.InvariantCulture));
+		}
+
+		public static void NewBusinessEvent(string _currency, int _amount, string _itemType, string _itemId, string _cartType)
+		{
+			events.Add("Business:" + _currency + ":" + _amount + ":" + _itemType + ":" + _itemId + ":" + _cartType);
+		}
+
+		public static void SetCustomDimension01(string _dimension)
+		{
+			dimension01 = _dimension;
+		}
+
+		public static void SetCustomDimension02(string _dimension)
+		{
+			dimension02 = _dimension;
+		}
+
+		public static void SetCustomDimension03(string _dimension)
+		{
+			dimension03 = _dimension;
+		}
+	}
+}

@@ -1,0 +1,65 @@
+// Stand-in for the Android plugin's local notifications: keeps what is scheduled and cancelled, and answers
+// the launch-notification id from the setting GAME_LAUNCH_NOTIFICATION (-1 when absent).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager>
+{
+	internal static readonly List<AndroidNotificationBuilder> scheduled = new List<AndroidNotificationBuilder>();
+	static int lastId;
+
+	public Action<int> OnNotificationIdLoaded;
+
+	public int ScheduleLocalNotification(AndroidNotificationBuilder _builder)
+	{
+		_builder.scheduledId = ++lastId;
+		scheduled.Add(_builder);
+		return lastId;
+	}
+
+	public void CancelAllLocalNotifications()
+	{
+		foreach (AndroidNotificationBuilder b in scheduled)
+			b.cancelled = true;
+	}
+
+	public void LocadAppLaunchNotificationId()
+	{
+		int id;
+		if (!int.TryParse(Environment.GetEnvironmentVariable("GAME_LAUNCH_NOTIFICATION"), out id))
+			id = -1;
+		if (OnNotificationIdLoaded != null)
+			OnNotificationIdLoaded(id);
+	}
+}
+
+public class AndroidNotificationBuilder
+{
+	internal int id, time, scheduledId;
+	internal string title, message, iconName, largeIcon;
+	internal bool silent, cancelled;
+
+	public AndroidNotificationBuilder(int _id, string _title, string _message, int _time)
+	{
+		id = _id;
+		title = _title;
+		message = _message;
+		time = _time;
+	}
+
+	public void SetIconName(string _name)
+	{
+		iconName = _name;
+	}
+
+	public void SetLargeIcon(string _name)
+	{
+		largeIcon = _name;
+	}
+
+	public void SetSilentNotification()
+	{
+		silent = true;
+	}
+}
