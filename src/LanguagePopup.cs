@@ -23,7 +23,10 @@ public class LanguagePopup : Section
 		Options.language = _index;
 		Options.Save();
 		Localization.Initialize();
-		LocalizedText.RefreshAll();
+		if (LocalizedText.all != null)
+		{
+			LocalizedText.RefreshAll();
+		}
 		Hide();
 		DevMessage.Check();
 	}

@@ -104,9 +104,22 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Console.Error.WriteLine("Exception in " + _m.DeclaringType.Name + "." + _m.Name + ": " + e.InnerException);
+				Report(_m.DeclaringType.Name + "." + _m.Name, e.InnerException);
 			}
 			return null;
+		}
+
+		// Logs an exception the way the engine does, and goes on: one line, with where it was thrown.
+		static void Report(string _where, Exception _e)
+		{
+			string at = "";
+			foreach (string line in _e.StackTrace.Split('\n'))
+				if (line.Contains(" in "))
+				{
+					at = line.Substring(line.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1).Trim();
+					break;
+				}
+			Console.Error.WriteLine("Exception in " + _where + ": " + _e.GetType().Name + ": " + _e.Message + " (" + at + ")");
 		}
 
 		// Reconciles Awake/OnEnable/OnDisable of a GameObject and its children with their state.
@@ -185,7 +198,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Console.Error.WriteLine("Exception in coroutine of " + _co.owner.GetType().Name + ": " + e);
+				Report("a coroutine of " + _co.owner.GetType().Name, e);
 			}
 			if (!more)
 			{

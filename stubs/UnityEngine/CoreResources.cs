@@ -106,6 +106,8 @@ namespace UnityEngine
 				o = Texture2D.Blank(name);
 			else if (_type == typeof(AudioClip))
 				o = AudioClip.Blank(name);
+			else if (_type == typeof(Material))
+				o = new Material { name = name };
 			else
 				Debug.LogWarning("Resources: nothing at " + _path);
 			cache[key] = o;
@@ -149,7 +151,8 @@ namespace UnityEngine
 					int slash = path.LastIndexOf('/');
 					string parentPath = slash < 0 ? (path == "." || !objects.ContainsKey(".") ? null : ".") : path.Substring(0, slash);
 					string objName = path == "." ? _rootName : path.Substring(slash + 1);
-					current = new GameObject(objName, words.Contains("RectTransform"));
+					bool rect = words.Contains("RectTransform") || words.Contains("Canvas") || (parentPath != null && objects[parentPath].transform is RectTransform);
+					current = new GameObject(objName, rect);
 					objects[path] = current;
 					if (parentPath == null)
 						roots.Add(current);
@@ -291,7 +294,9 @@ namespace UnityEngine
 			}
 			if (_s.StartsWith("@"))
 			{
-				GameObject go = _objects[_s.Substring(1)];
+				GameObject go;
+				if (!_objects.TryGetValue(_s.Substring(1), out go))
+					throw new Exception("View: no object " + _s);
 				if (_t == typeof(GameObject) || _t == typeof(Object))
 					return go;
 				return _t == typeof(Transform) ? go.transform : (object)go.GetComponent(_t);
@@ -311,7 +316,8 @@ namespace UnityEngine
 				object[] nums = Split(_s.Substring(1, _s.Length - 2)).Select(x => (object)float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
 				if (_t == typeof(Quaternion))
 					return Quaternion.Euler((float)nums[0], (float)nums[1], (float)nums[2]);
-				return _t.GetConstructor(nums.Select(x => typeof(float)).ToArray()).Invoke(nums);
+				ConstructorInfo c = _t.GetConstructors().First(k => k.GetParameters().Length >= nums.Length && k.GetParameters().All(p => p.ParameterType == typeof(float) && (p.Position < nums.Length || p.IsOptional)));
+				return c.Invoke(nums.Concat(c.GetParameters().Skip(nums.Length).Select(p => p.DefaultValue)).ToArray());
 			}
 			if (_s.StartsWith("["))
 			{
