@@ -7,13 +7,14 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace UnityEngine
 {
 	internal static class Program
 	{
-		const string help = "commands: frames N | seconds S | key NAME | axis NAME VALUE | accel X Y Z | touch X Y | drag X Y | release | tap X Y | press Type.Method [args] | screen | focus true|false | pause true|false";
+		const string help = "commands: frames N | seconds S | key NAME | axis NAME VALUE | accel X Y Z | touch X Y | drag X Y | release | tap X Y | press [Path:]Type.Method [args] | event Path TYPE | screen | focus true|false | pause true|false";
 
 		static int Main(string[] _args)
 		{
@@ -40,6 +41,8 @@ namespace UnityEngine
 				Console.WriteLine("(quit)");
 			return 0;
 		}
+
+		static Vector3 lastPointer;
 
 		static float F(string _s)
 		{
@@ -74,6 +77,7 @@ namespace UnityEngine
 					break;
 				case "touch":
 				case "drag":
+					lastPointer = Input.mousePosition;
 					Input.Pointer(new Vector3(F(_w[1]), F(_w[2]), 0f), true);
 					Frames(1);
 					break;
@@ -91,6 +95,10 @@ namespace UnityEngine
 					Press(_w[1], _w.Skip(2).ToArray());
 					Frames(1);
 					break;
+				case "event":
+					Event(_w[1], _w[2]);
+					Frames(1);
+					break;
 				case "screen":
 					Screen();
 					break;
@@ -106,12 +114,14 @@ namespace UnityEngine
 			}
 		}
 
-		// A button press: the public method a button is wired to, on the live component.
+		// A button press: the public method a button is wired to, on the live component (the first
+		// one of its type, or the one on the object at Path).
 		static void Press(string _target, string[] _args)
 		{
-			int dot = _target.LastIndexOf('.');
-			string type = _target.Substring(0, dot), method = _target.Substring(dot + 1);
-			MonoBehaviour mb = Engine.Objects<MonoBehaviour>().FirstOrDefault(m => m.GetType().Name == type && m.enabled);
+			int colon = _target.LastIndexOf(':'), dot = _target.LastIndexOf('.');
+			string path = colon < 0 ? null : _target.Substring(0, colon);
+			string type = _target.Substring(colon + 1, dot - colon - 1), method = _target.Substring(dot + 1);
+			MonoBehaviour mb = Engine.Objects<MonoBehaviour>().FirstOrDefault(m => m.GetType().Name == type && m.enabled && (path == null || PathOf(m.transform) == path));
 			if (mb == null)
 				throw new Exception("no active " + type);
 			MethodInfo m = mb.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= _args.Length);
@@ -122,6 +132,18 @@ namespace UnityEngine
 			for (int i = 0; i < ps.Length; i++)
 				args[i] = i < _args.Length ? Convert(_args[i], ps[i].ParameterType) : ps[i].DefaultValue;
 			Engine.Invoke(mb, m, args);
+		}
+
+		// A UI event (BeginDrag, Drag, EndDrag...) on the EventTrigger at Path, at the pointer.
+		static void Event(string _path, string _type)
+		{
+			EventTrigger et = Engine.Objects<EventTrigger>().FirstOrDefault(e => PathOf(e.transform) == _path);
+			if (et == null)
+				throw new Exception("no active EventTrigger at " + _path);
+			PointerEventData data = new PointerEventData();
+			data.position = Input.mousePosition;
+			data.delta = Input.mousePosition - lastPointer;
+			et.Fire((EventTriggerType)Enum.Parse(typeof(EventTriggerType), _type), data);
 		}
 
 		static object Convert(string _s, Type _t)

@@ -383,7 +383,10 @@ namespace UnityEngine
 
 		internal static List<GameObject> LoadScene(string _path)
 		{
-			List<GameObject> roots = View.Build(System.IO.Path.Combine(Resources.Root, _path + ".view"), _path);
+			List<string> files = new List<string>(System.IO.Directory.GetFiles(Resources.Root, _path + ".*.view"));
+			files.Sort(StringComparer.Ordinal);
+			files.Insert(0, System.IO.Path.Combine(Resources.Root, _path + ".view"));
+			List<GameObject> roots = View.Build(files.ToArray(), _path);
 			foreach (GameObject r in roots)
 				Enter(r);
 			foreach (GameObject r in roots)

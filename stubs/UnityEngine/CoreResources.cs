@@ -118,12 +118,20 @@ namespace UnityEngine
 	// The plain view format: one line per object ("path : Component ... tag=T layer=N pos=x,y,z
 	// inactive"), and under it indented lines "Component.field = value" (a number, text, enum,
 	// (x,y,z), [list], @path of an object of the view, <path of a resource, blank or blank*N art).
-	// A view whose root is "." is a prefab; otherwise each top-level name is a root of a scene.
+	// A view whose root is "." is a prefab; otherwise each top-level name is a root of a scene, and
+	// the scene may be split over several files (scene.view, scene.*.view).
 	internal static class View
 	{
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
 		internal static List<GameObject> Build(string _file, string _rootName)
+		{
+			return Build(new[] { _file }, _rootName);
+		}
+
+		// Several files build one view together: a path they share names one object, and an object
+		// line for a path that exists already adds to that object.
+		internal static List<GameObject> Build(string[] _files, string _rootName)
 		{
 			Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
 			List<GameObject> roots = new List<GameObject>();
@@ -133,53 +141,59 @@ namespace UnityEngine
 			Engine.buildingAsset = true;
 			try
 			{
-				int n = 0;
-				foreach (string raw in File.ReadAllLines(_file))
+				foreach (string file in _files)
 				{
-					n++;
-					string line = raw.TrimEnd();
-					if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
-						continue;
-					if (char.IsWhiteSpace(line[0]))
+					int n = 0;
+					foreach (string raw in File.ReadAllLines(file))
 					{
-						fields.Add(new object[] { current, line.Trim(), n });
-						continue;
-					}
-					int sep = line.IndexOf(" : ");
-					string path = sep < 0 ? line : line.Substring(0, sep);
-					string[] words = sep < 0 ? new string[0] : line.Substring(sep + 3).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-					int slash = path.LastIndexOf('/');
-					string parentPath = slash < 0 ? (path == "." || !objects.ContainsKey(".") ? null : ".") : path.Substring(0, slash);
-					string objName = path == "." ? _rootName : path.Substring(slash + 1);
-					bool rect = words.Contains("RectTransform") || words.Contains("Canvas") || (parentPath != null && objects[parentPath].transform is RectTransform);
-					current = new GameObject(objName, rect);
-					objects[path] = current;
-					if (parentPath == null)
-						roots.Add(current);
-					else
-						current.transform.SetParent(objects[parentPath].transform, false);
-					foreach (string w in words)
-					{
-						int eq = w.IndexOf('=');
-						string v = eq < 0 ? null : w.Substring(eq + 1);
-						if (w == "inactive")
-							current.SetActiveRaw(false);
-						else if (w.StartsWith("tag="))
-							current.tag = v;
-						else if (w.StartsWith("layer="))
-							current.layer = int.Parse(v);
-						else if (w.StartsWith("pos="))
-							current.transform.localPosition = (Vector3)Value("(" + v + ")", typeof(Vector3), objects, objName);
-						else if (w.StartsWith("scale="))
-							current.transform.localScale = (Vector3)Value("(" + v + ")", typeof(Vector3), objects, objName);
-						else if (w.StartsWith("rot="))
-							current.transform.localRotation = (Quaternion)Value("(" + v + ")", typeof(Quaternion), objects, objName);
-						else if (w != "RectTransform")
-							current.AddComponent(FindType(w));
+						n++;
+						string line = raw.TrimEnd();
+						if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
+							continue;
+						if (char.IsWhiteSpace(line[0]))
+						{
+							fields.Add(new object[] { current, line.Trim(), file + ":" + n });
+							continue;
+						}
+						int sep = line.IndexOf(" : ");
+						string path = sep < 0 ? line : line.Substring(0, sep);
+						string[] words = sep < 0 ? new string[0] : line.Substring(sep + 3).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+						int slash = path.LastIndexOf('/');
+						string parentPath = slash < 0 ? (path == "." || !objects.ContainsKey(".") ? null : ".") : path.Substring(0, slash);
+						string objName = path == "." ? _rootName : path.Substring(slash + 1);
+						if (!objects.TryGetValue(path, out current))
+						{
+							bool rect = words.Contains("RectTransform") || words.Contains("Canvas") || (parentPath != null && objects[parentPath].transform is RectTransform);
+							current = new GameObject(objName, rect);
+							objects[path] = current;
+							if (parentPath == null)
+								roots.Add(current);
+							else
+								current.transform.SetParent(objects[parentPath].transform, false);
+						}
+						foreach (string w in words)
+						{
+							int eq = w.IndexOf('=');
+							string v = eq < 0 ? null : w.Substring(eq + 1);
+							if (w == "inactive")
+								current.SetActiveRaw(false);
+							else if (w.StartsWith("tag="))
+								current.tag = v;
+							else if (w.StartsWith("layer="))
+								current.layer = int.Parse(v);
+							else if (w.StartsWith("pos="))
+								current.transform.localPosition = (Vector3)Value("(" + v + ")", typeof(Vector3), objects, objName);
+							else if (w.StartsWith("scale="))
+								current.transform.localScale = (Vector3)Value("(" + v + ")", typeof(Vector3), objects, objName);
+							else if (w.StartsWith("rot="))
+								current.transform.localRotation = (Quaternion)Value("(" + v + ")", typeof(Quaternion), objects, objName);
+							else if (w != "RectTransform" && current.GetComponent(FindType(w)) == null)
+								current.AddComponent(FindType(w));
+						}
 					}
 				}
 				foreach (object[] f in fields)
-					SetField((GameObject)f[0], (string)f[1], objects, _file + ":" + f[2]);
+					SetField((GameObject)f[0], (string)f[1], objects, (string)f[2]);
 			}
 			finally
 			{
