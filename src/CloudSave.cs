@@ -39,7 +39,7 @@ public static class CloudSave {
 	static Action<bool>	actionEndTemp;
 	public static bool Check(bool force=false,Action<bool> _action=null){
 		if(account==null){ Init(); }
-		if(lastTime<0){ lastTime=Time.time-interTime; }
+		if(lastTime==-1){ lastTime=Time.time-interTime; }
 		actionEndTemp+=_action;
 		bool attempted=false;
 		if(!processing){

@@ -265,17 +265,17 @@ public class LevelSystem : MonoBehaviour
 		if (games > 0) {
 			// Spawns a bar once it is within barDist seconds of travel ahead and not yet passed.
 			if (!recordSpawned && metros + barDist * metroProportion >= record && metros < record) {
-				DoBar (0);
+				recordBar = DoBar (0);
 			}
 
 			if (games > 1) {
 				if (!averageSpawned && metros + barDist * metroProportion >= average && metros < average) {
-					DoBar (1);
+					averageBar = DoBar (1);
 				}
 
 				// The last-run bar is skipped when it equals the record or is 100 metres or less.
 				if (record != last && !lastSpawned && metros + barDist * metroProportion >= last && last > 100 && metros < last) {
-					DoBar (2);
+					lastBar = DoBar (2);
 				}
 			}
 

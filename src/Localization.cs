@@ -123,11 +123,10 @@ public static class Localization
 					min = n;
 					open = true;
 				} else {
-					// The open flag is never reset, so every later # closes a block starting at
-					// the first one.
 					string set = _s.Substring (min, (n + 1) - min);
 					olds.Add (set);
 					news.Add (PickPlural (set, _plural));
+					open = false;
 				}
 			}
 		}

@@ -30,6 +30,7 @@ public static class Options
 			LocalizedText.RefreshAll();
 		// Sensitivity falls back to 0.5 when it has never been saved.
 		sensitivity = PlayerPrefs.GetFloat("sensitivity", 0.5f);
+		Control.scheme = (Control.Scheme)PlayerPrefs.GetInt("scheme", (int)Control.scheme);
 	}
 	public static void Save()
 	{

@@ -144,7 +144,7 @@ public class OptionsSection : Section {
 		// playing.
 		Audio.instance.StopLoop(Audio.Clips.Menu);
 		if(Options.music){
-			Audio.instance.StartLoop(Audio.Clips.Menu);
+			Audio.instance.StartLoop(Audio.Clips.Menu, 1f, 0, false, false, true);
 		}
         
        	if(!Options.music)

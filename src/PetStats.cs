@@ -511,6 +511,7 @@ public static class PetStats {
 		case PetEnum.Zombie:
 			pI.iap = true;
 			pI.product = Purchases.products[Purchases.Products.Zombie];
+			pI.prProduct = Purchases.Products.Zombie;
 			pI.spText = Localization.GetText(214, false);
 			break;
 

@@ -192,7 +192,7 @@ public class Purchases : MonoBehaviour
 		products.Add(Products.Polar, new Product(Products.Polar, true));
 		products.Add(Products.Icecream, new Product(Products.Icecream, true));
 		products.Add(Products.Chocolate, new Product(Products.Chocolate, true));
-		products.Add(Products.Vanilla, new Product(Products.Chocolate, true));
+		products.Add(Products.Vanilla, new Product(Products.Vanilla, true));
 		products.Add(Products.Raccoon, new Product(Products.Raccoon, true));
 		products.Add(Products.Cow, new Product(Products.Cow, true));
 		products.Add(Products.Dino, new Product(Products.Dino, true));

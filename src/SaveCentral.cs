@@ -385,6 +385,13 @@ public static class SaveCentral {
 			// server copy is set to match, so the next merge treats the local save as newer.
 			SaveCentral.saveCount.SetValue((saveCountServer.content > saveCount.content ? saveCountServer.content : saveCount.content) + 1);
 			SaveCentral.saveCountServer.SetValue(saveCount.content);
+		} else if(CloudSave.ssSave!=null){
+			// A first upload carries the Incremental deltas in its totals: they become the base, or
+			// the next merge would add them to the cloud total a second time.
+			string[] own = GetAllString().Split('\n');
+			for(int i = 0; i < own.Length-1; i += 2){
+				if(prefs[own[i]].merge == Pref.MergeType.Incremental) prefs[own[i]].Merge(i, own, true);
+			}
 		}
 
 		// Runs even when there is no cloud data, so pet 38 is granted on every first merge.

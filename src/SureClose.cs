@@ -6,14 +6,16 @@ public class SureClose : Section
 
 	public override void Show ()
 	{
+		// A second Escape while the dialog is open would save 0 and raise the veil twice.
+		if (gameObject.activeSelf) return;
 		// Saves the speed to restore on No; set to 0 when the game was paused here, so dismissing
 		// leaves it paused.
 		lastTime = Time.timeScale;
 		Time.timeScale = 0;
 
-		// With the language popup open the dialog is not shown, yet timeScale stays at 0.
+		// With the language popup open the dialog is not shown, and the speed is put back.
 		if (StoreGeneral.instance.m_languagepopup != null && StoreGeneral.instance.languagepopup_C.gameObject.activeSelf) {
-
+			Time.timeScale = lastTime;
 			return;
 		}
 

@@ -115,13 +115,17 @@ namespace UnityEngine
 		}
 
 		// A button press: the public method a button is wired to, on the live component (the first
-		// one of its type, or the one on the object at Path).
+		// one of its type, or the one on the object at Path). Typing in a field: press InputField.set_text WORD.
 		static void Press(string _target, string[] _args)
 		{
 			int colon = _target.LastIndexOf(':'), dot = _target.LastIndexOf('.');
 			string path = colon < 0 ? null : _target.Substring(0, colon);
 			string type = _target.Substring(colon + 1, dot - colon - 1), method = _target.Substring(dot + 1);
-			MonoBehaviour mb = Engine.Objects<MonoBehaviour>().FirstOrDefault(m => m.GetType().Name == type && m.enabled && (path == null || PathOf(m.transform) == path));
+			Behaviour mb = Engine.Objects<Behaviour>().FirstOrDefault(m => m.GetType().Name == type && m.enabled && (path == null || PathOf(m.transform) == path));
+			// A button may be wired to an object that is still inactive (a section it opens).
+			if (mb == null && path != null)
+				mb = Engine.Objects<Transform>().Select(t => t.root).Distinct().Select(r => r.name == path ? r : path.StartsWith(r.name + "/") ? r.Find(path.Substring(r.name.Length + 1)) : null)
+					.Where(t => t != null).SelectMany(t => t.GetComponents<MonoBehaviour>()).FirstOrDefault(m => m.GetType().Name == type);
 			if (mb == null)
 				throw new Exception("no active " + type);
 			MethodInfo m = mb.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= _args.Length);

@@ -1,5 +1,5 @@
 // Stand-in for the ad mediation SDK (rewarded video, interstitial, banner): a video is always
-// available and watching one completes at once, with its reward; it keeps what was shown.
+// available and watching one completes at once, with its reward; it keeps (and logs) what was shown.
 using System;
 using System.Collections.Generic;
 
@@ -11,21 +11,27 @@ namespace Ads
 		public static bool videoReady = true;
 		public static readonly List<string> shown = new List<string>();
 
+		static void Show(string _ad)
+		{
+			shown.Add(_ad);
+			UnityEngine.Debug.Log("Ad " + _ad);
+		}
+
 		public static string ShowVideo(Action _onRewarded)
 		{
-			shown.Add("video");
+			Show("video");
 			_onRewarded();
 			return network;
 		}
 
 		public static void ShowInterstitial()
 		{
-			shown.Add("interstitial");
+			Show("interstitial");
 		}
 
 		public static void ShowBanner()
 		{
-			shown.Add("banner");
+			Show("banner");
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the GameAnalytics SDK: keeps the events and custom dimensions it is sent.
+// Stand-in for the GameAnalytics SDK: keeps (and logs) the events and custom dimensions it is sent.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -11,17 +11,23 @@ namespace GameAnalyticsSDK
 
 		public static void NewDesignEvent(string _eventName)
 		{
-			events.Add(_eventName);
+			Add(_eventName);
 		}
 
 		public static void NewDesignEvent(string _eventName, float _eventValue)
 		{
-			events.Add(_eventName + "=" + _eventValue.ToString(CultureInfo.InvariantCulture));
+			Add(_eventName + "=" + _eventValue.ToString(CultureInfo.InvariantCulture));
 		}
 
 		public static void NewBusinessEvent(string _currency, int _amount, string _itemType, string _itemId, string _cartType)
 		{
-			events.Add("Business:" + _currency + ":" + _amount + ":" + _itemType + ":" + _itemId + ":" + _cartType);
+			Add("Business:" + _currency + ":" + _amount + ":" + _itemType + ":" + _itemId + ":" + _cartType);
+		}
+
+		static void Add(string _event)
+		{
+			events.Add(_event);
+			UnityEngine.Debug.Log("GameAnalytics " + _event);
 		}
 
 		public static void SetCustomDimension01(string _dimension)

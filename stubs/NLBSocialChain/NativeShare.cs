@@ -1,4 +1,4 @@
-// Stand-in for NLBSocialChain's native share sheet: keeps each caption and picture it is asked to share.
+// Stand-in for NLBSocialChain's native share sheet: keeps (and logs) each caption and picture it is asked to share.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,6 +13,7 @@ namespace NLBSocialChain
 		public void ShareScreenshotWithText(string _text, Texture2D _screenshot)
 		{
 			shared.Add(new KeyValuePair<string, Texture2D>(_text, _screenshot));
+			Debug.Log("Share " + _text);
 		}
 	}
 }

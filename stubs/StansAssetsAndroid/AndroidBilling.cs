@@ -1,8 +1,10 @@
 // Stand-in for the Android plugin's Google Play billing: every product of the game's list at 0.99 USD,
-// nothing owned, every purchase cancelled unless a test called SucceedNextPurchase.
+// every purchase cancelled unless a test called SucceedNextPurchase; what is owned is kept in
+// billing.txt in the data folder, as the store remembers it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseManager>
@@ -49,7 +51,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 		bool ok = succeedNext;
 		succeedNext = false;
 		if (ok)
-			m_inventory.purchased.Add(_sku);
+			m_inventory.Own(_sku, true);
 		StartCoroutine(PurchaseResult(Result(ok, _sku)));
 	}
 
@@ -62,7 +64,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public void Consume(string _sku)
 	{
-		Raise(ActionProductConsumed, Result(m_inventory.purchased.Remove(_sku), _sku));
+		Raise(ActionProductConsumed, Result(m_inventory.Own(_sku, false), _sku));
 	}
 
 	static BillingResult Result(bool _ok, string _sku)
@@ -86,8 +88,30 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 public class AndroidInventory
 {
-	internal readonly HashSet<string> purchased = new HashSet<string>();
+	HashSet<string> m_purchased;
+	string m_file;
 	readonly List<GoogleProductTemplate> m_products = new List<GoogleProductTemplate>();
+
+	HashSet<string> purchased
+	{
+		get
+		{
+			string f = Path.Combine(Application.persistentDataPath, "billing.txt");
+			if (f != m_file)
+			{
+				m_file = f;
+				m_purchased = new HashSet<string>(File.Exists(f) ? File.ReadAllLines(f) : new string[0]);
+			}
+			return m_purchased;
+		}
+	}
+
+	internal bool Own(string _sku, bool _owned)
+	{
+		bool changed = _owned ? purchased.Add(_sku) : purchased.Remove(_sku);
+		File.WriteAllLines(m_file, purchased);
+		return changed;
+	}
 
 	public List<GoogleProductTemplate> products { get { return m_products; } }
 

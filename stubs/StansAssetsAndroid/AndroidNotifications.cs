@@ -1,5 +1,6 @@
-// Stand-in for the Android plugin's local notifications: keeps what is scheduled and cancelled, and answers
-// the launch-notification id from the setting GAME_LAUNCH_NOTIFICATION (-1 when absent).
+// Stand-in for the Android plugin's local notifications: keeps (and logs) what is scheduled and cancelled, each
+// under the id its builder was given, and answers the launch-notification id from the setting
+// GAME_LAUNCH_NOTIFICATION (-1 when absent).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,21 +8,21 @@ using UnityEngine;
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager>
 {
 	internal static readonly List<AndroidNotificationBuilder> scheduled = new List<AndroidNotificationBuilder>();
-	static int lastId;
 
 	public Action<int> OnNotificationIdLoaded;
 
 	public int ScheduleLocalNotification(AndroidNotificationBuilder _builder)
 	{
-		_builder.scheduledId = ++lastId;
 		scheduled.Add(_builder);
-		return lastId;
+		Debug.Log("Notification " + _builder.id + " in " + _builder.time + " s: " + _builder.title);
+		return _builder.id;
 	}
 
 	public void CancelAllLocalNotifications()
 	{
 		foreach (AndroidNotificationBuilder b in scheduled)
 			b.cancelled = true;
+		Debug.Log("Notifications cancelled");
 	}
 
 	public void LocadAppLaunchNotificationId()
@@ -36,7 +37,7 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 
 public class AndroidNotificationBuilder
 {
-	internal int id, time, scheduledId;
+	internal int id, time;
 	internal string title, message, iconName, largeIcon;
 	internal bool silent, cancelled;
 

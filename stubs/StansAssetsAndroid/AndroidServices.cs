@@ -1,4 +1,4 @@
-// Stand-in for the Android plugin's Google Analytics tracker and share intent: both keep what they are sent.
+// Stand-in for the Android plugin's Google Analytics tracker and share intent: both keep (and log) what they are sent.
 using System.Collections.Generic;
 
 public class AndroidGoogleAnalytics : SA_Singleton<AndroidGoogleAnalytics>
@@ -19,6 +19,7 @@ public class AndroidGoogleAnalytics : SA_Singleton<AndroidGoogleAnalytics>
 	public void SendEvent(string _category, string _action, string _label)
 	{
 		events.Add(_category + ":" + _action + ":" + _label);
+		UnityEngine.Debug.Log("GoogleAnalytics " + _category + ":" + _action + ":" + _label);
 	}
 }
 

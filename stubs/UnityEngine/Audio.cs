@@ -1,5 +1,6 @@
 // Stand-in for the engine's audio: AudioClip, AudioSource and AudioListener play nothing and keep
-// their settings and a plain playing state.
+// their settings and a plain playing state; a source logs what it plays and when a playing one fades
+// to silence.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -27,7 +28,18 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
+		float m_volume = 1f;
+
+		public float volume
+		{
+			get { return m_volume; }
+			set
+			{
+				if (value <= 0f && m_volume > 0f && isPlaying)
+					Debug.Log("Audio silent " + clip?.name);
+				m_volume = value;
+			}
+		}
 		public float panStereo { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
@@ -38,11 +50,13 @@ namespace UnityEngine
 		public void Play()
 		{
 			isPlaying = true;
+			Debug.Log("Audio play " + clip?.name);
 		}
 
 		public void Pause()
 		{
 			isPlaying = false;
+			Debug.Log("Audio pause " + clip?.name);
 		}
 
 		public void Stop()
@@ -59,6 +73,7 @@ namespace UnityEngine
 		{
 			lastOneShot = _clip;
 			oneShots++;
+			Debug.Log("Audio sfx " + _clip?.name);
 		}
 	}
 }

@@ -10,6 +10,9 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0>
 	{
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		// A call wired in a view ({target=@Path, method=Name}): that method on the target's object.
+		internal Object target;
+		internal string method;
 
 		public void AddListener(UnityAction<T0> _call)
 		{
@@ -20,6 +23,8 @@ namespace UnityEngine.Events
 		{
 			foreach (UnityAction<T0> c in calls.ToArray())
 				c(_arg0);
+			if (target)
+				(target is Component ? ((Component)target).gameObject : (GameObject)target).SendMessage(method);
 		}
 	}
 }

@@ -215,27 +215,34 @@ namespace UnityEngine
 				Engine.Call(mb, _method, _args);
 		}
 
+		// Through the enabled cameras whose viewport holds the pointer, the last made (drawn on top,
+		// e.g. the pinata's own camera) first.
 		static Collider2D Hit(Vector3 _screenPosition)
 		{
-			Camera cam = Camera.main;
-			if (cam == null)
-				return null;
-			Ray ray = cam.ScreenPointToRay(_screenPosition);
-			Vector3 o = ray.GetPoint(0f), dir = ray.GetPoint(1f) - o;
-			Collider2D best = null;
-			float bestD = float.MaxValue;
-			foreach (Collider2D c in Engine.Objects<Collider2D>())
+			foreach (Camera cam in Engine.Objects<Camera>().Reverse())
 			{
-				if (!c.enabled || dir.z == 0f)
+				Rect v = cam.rect;
+				if (!cam.enabled || !new Rect(v.x * Screen.width, v.y * Screen.height, v.width * Screen.width, v.height * Screen.height).Contains(_screenPosition))
 					continue;
-				float d = (c.transform.position.z - o.z) / dir.z;
-				if (d >= 0f && d < bestD && c.Contains(ray.GetPoint(d)))
+				Ray ray = cam.ScreenPointToRay(_screenPosition);
+				Vector3 o = ray.GetPoint(0f), dir = ray.GetPoint(1f) - o;
+				Collider2D best = null;
+				float bestD = float.MaxValue;
+				foreach (Collider2D c in Engine.Objects<Collider2D>())
 				{
-					best = c;
-					bestD = d;
+					if (!c.enabled || dir.z == 0f)
+						continue;
+					float d = (c.transform.position.z - o.z) / dir.z;
+					if (d >= 0f && d < bestD && c.Contains(ray.GetPoint(d)))
+					{
+						best = c;
+						bestD = d;
+					}
 				}
+				if (best != null)
+					return best;
 			}
-			return best;
+			return null;
 		}
 
 		internal static void PointerDown(Vector3 _screenPosition)

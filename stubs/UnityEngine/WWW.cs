@@ -31,7 +31,8 @@ namespace UnityEngine
 				m_isDone = true;
 				return;
 			}
-			Task.Run(() => Get(host.TrimEnd('/') + new Uri(_url).PathAndQuery));
+			// A server on this machine answers at once: waiting for it (a little) keeps runs repeatable.
+			Task.Run(() => Get(host.TrimEnd('/') + new Uri(_url).PathAndQuery)).Wait(2500);
 		}
 
 		async Task Get(string _target)
