@@ -87,7 +87,7 @@ public class Pet : MonoBehaviour {
 		List<int> possible=GetPossiblePets();
 		if(index!=0 && possible.Count==0){
 			//No available pets
-			Destroy(gameObject);
+			Destroy(gameObject);return;
 		}else if(possible.Count>0){
 			//Pick a random one
 			myPet=possible[Random.Range(0,possible.Count)];

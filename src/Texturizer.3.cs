@@ -13,7 +13,7 @@ public partial class Texturizer : MonoBehaviour
     private List<ColorConfig> GetBaseSchemas()
     {
         // Entries are added in source order, so the first Add is index 0 and each following Add is
-        // one higher. The finished list holds 485 entries, indices 0 to 484; any index outside
+        // one higher. The finished list holds 486 entries, indices 0 to 485; any index outside
         // that range makes List indexing throw ArgumentOutOfRangeException.
         List<ColorConfig> list = new List<ColorConfig>();
 
@@ -481,7 +481,7 @@ public partial class Texturizer : MonoBehaviour
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
         // Index 433. From here to the end, every row is identical: bright 0, saturation 0.5, hue 0
         // and a white tint. These rows still count toward the list's length, so they keep indices
-        // up to 484 valid. A new preset can replace one of these rows in place, which keeps its
+        // up to 485 valid. A new preset can replace one of these rows in place, which keeps its
         // index and the total count unchanged. Appending after them instead makes the list longer.
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
@@ -534,8 +534,10 @@ public partial class Texturizer : MonoBehaviour
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
-        // Index 484, the last entry. Count goes from 485 to 486 with each row appended below this
-        // one.
+        // Index 484.
+        list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
+        // Index 485, the last entry: nine characters of 54 need 486 (the ninth's last colour of its
+        // last layer threw without it).
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
 
         // The caller receives ownership of this list instance. No reference to it is kept here.

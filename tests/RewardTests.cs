@@ -1,0 +1,243 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+// Issue 9: the reward and collection jobs through the start program, on saves given as input.
+public class RewardTests
+{
+	// The local day number the game compares with its saved days.
+	static readonly int today = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalDays;
+	// Owning every Halloween and Christmas pet keeps day five's pinatas whatever the month.
+	static readonly string[] eventPets = { "pet#18", "i1", "pet#22", "i1", "pet#23", "i1", "pet#24", "i1", "pet#39", "i1", "pet#40", "i1", "pet#48", "i1" };
+	const string hit = "tap 360 751\n";
+
+	// A save past the language chooser, with the given prefs (key, typed value, ...).
+	static string Save(params string[] _prefs)
+	{
+		StringBuilder sb = new StringBuilder("language\ti0\n");
+		for (int i = 0; i + 1 < _prefs.Length; i += 2)
+			sb.Append(_prefs[i] + "\t" + _prefs[i + 1] + "\n");
+		string save = GameRun.NewSave();
+		File.WriteAllText(Path.Combine(save, "playerprefs.txt"), sb.ToString());
+		return save;
+	}
+
+	static string Pref(string _save, string _key)
+	{
+		string line = File.ReadAllLines(Path.Combine(_save, "playerprefs.txt")).LastOrDefault(l => l.StartsWith(_key + "\t"));
+		return line == null ? null : line.Substring(_key.Length + 1);
+	}
+
+	// An Incremental pref's value: the merged base plus the local change.
+	static int Total(string _save, string _key)
+	{
+		return int.Parse((Pref(_save, "base_" + _key) ?? "i0").Substring(1)) + int.Parse((Pref(_save, _key) ?? "i0").Substring(1));
+	}
+
+	static string[] Run(string _save, string _commands, params string[] _env)
+	{
+		string output = GameRun.Run(_save, _commands, _env);
+		Assert.DoesNotContain("Exception", File.ReadAllText(Path.Combine(_save, "stderr.txt")));
+		return output.Split("--\n");
+	}
+
+	// The pointer held and swept over the pinata's box, row by row.
+	static string Sweep()
+	{
+		StringBuilder sb = new StringBuilder("touch 100 500\n");
+		for (int y = 500; y <= 1000; y += 60)
+			for (int x = 100; x <= 640; x += 60)
+				sb.Append("drag " + x + " " + y + "\n");
+		return sb.Append("release\n").ToString();
+	}
+
+	[Fact]
+	public void DailyRewardPaysTheNextDayOfTheStreakOncePerDay()
+	{
+		string save = Save("daily", "i1", "days", "i" + (today - 1));
+		string[] s = Run(save, "frames 150\nscreen\npress DailyReward.Collect\nframes 100\nscreen\n");
+		Assert.Contains("daily(Clone)/day3_label/prize: 750", s[0]);
+		Assert.DoesNotContain("day2_label/prize", s[0]);
+		Assert.Contains("general/total_soul/body/text: 750", s[1]);
+		Assert.DoesNotContain("daily(Clone)", Run(save, "frames 150\nscreen\n")[0]);
+		Assert.Equal("i2", Pref(save, "daily"));
+	}
+
+	[Fact]
+	public void AGapOrAClockSetBackResetsTheStreakAndDayFiveGivesPinatas()
+	{
+		Assert.Contains("day1_label/prize: 250", Run(Save("daily", "i3", "days", "i" + (today - 2)), "frames 150\nscreen\n")[0]);
+		string back = Save("daily", "i3", "days", "i" + (today + 1));
+		Assert.DoesNotContain("daily(Clone)", Run(back, "frames 150\nscreen\n")[0]);
+		Assert.Equal("i0", Pref(back, "daily"));
+		string five = Save(new[] { "daily", "i3", "days", "i" + (today - 1) }.Concat(eventPets).ToArray());
+		// Three pinatas, the first opened at once.
+		Assert.Contains("pinataCam(Clone)/Canvas 1/pinata/text: 2", Run(five, "frames 150\npress DailyReward.Collect\nframes 20\nscreen\n")[0]);
+	}
+
+	[Fact]
+	public void APinataIsBoughtHitUntilItBreaksAndWhatFallsIsPickedUp()
+	{
+		string save = Save(new[] { "daily", "i3", "days", "i" + (today - 1), "feathers", "i7" }.Concat(eventPets).ToArray());
+		string[] s = Run(save, "frames 150\npress DailyReward.Collect\nframes 20\n"
+			+ "press Pinata.Buy\npress Pinata.Confirm\nframes 3\npress Pinata.Buy\npress Pinata.Confirm\nscreen\n"
+			+ hit + hit + hit + hit + hit + "frames 60\nscreen\n" + Sweep() + "frames 100\nscreen\npress PinataSection.Continue\nframes 5\nscreen\n");
+		// Five runes bought one more; the two left were not enough for another.
+		Assert.Contains("Canvas 1/pinata/text: 3", s[0]);
+		Assert.Equal(2, Total(save, "feathers"));
+		string stars = s[1].Split('\n').First(l => l.Contains("pinata(Clone)/total_soul/text: ")).Split(": ")[1];
+		Assert.NotEqual("0", stars);
+		// All picked up: paid, and the first pinata ever holds an egg, whose pet is shown.
+		Assert.Contains("general/total_soul/body/text: " + stars, s[2]);
+		Assert.Contains("Canvas 1/pet/petname", s[2]);
+		Assert.Contains("Canvas 1/pinata/text: 2", s[3]);
+	}
+
+	[Fact]
+	public void APromoCodeGrantsWhatItNamesAndAWrongOneFails()
+	{
+		string save = Save("daily", "i0", "days", "i" + today, "achievement_lastDay", "i" + today);
+		string codes = Path.Combine(save, "codes.txt");
+		File.WriteAllText(codes, "GIFT\tcoins_500_runes_3_pinatas_2\nMIIMO\tpet_5\nCOLORS\tcolors\n");
+		string enter = "press PetSection.Code\nframes 5\npress InputField.set_text {0}\npress Code.Continue\nframes 30\n";
+		string[] s = Run(save, "frames 150\npress Home.PetButton\nframes 20\npress PetSection.Code\nframes 5\npress Code.Continue\nframes 5\nscreen\n"
+			+ "press InputField.set_text NOPE\npress Code.Continue\nframes 5\nscreen\n"
+			+ string.Format(enter, "GIFT") + "frames 60\nscreen\n" + string.Format(enter, "MIIMO") + string.Format(enter, "COLORS"), "GAME_PROMO_CODES", codes);
+		Assert.Contains("code(Clone)/message: EN 196", s[0]);
+		Assert.Contains("code(Clone)/message: EN 196", s[1]);
+		Assert.DoesNotContain("code(Clone)", s[2]);
+		Assert.Contains("general/total_soul/body/text: 500", s[2]);
+		Assert.Contains("general/total_feather/body/text: 3", s[2]);
+		Assert.Equal(2, Total(save, "pinatas"));
+		Assert.Equal("i1", Pref(save, "pet#5"));
+		Assert.Equal("i1", Pref(save, "allColors"));
+	}
+
+	[Fact]
+	public void TheEditorTakesUnlockedColoursShowsTheGoalOfALockedOneAndResets()
+	{
+		// The first character's default colours (no Christmas palette to apply).
+		string save = Save("daily", "i0", "days", "i" + today, "achievement_lastDay", "i" + today, "lastNavidad", "i1");
+		string[] s = Run(save, "frames 150\npress Home.GoEditor\nframes 5\npress EditorSection.SelColor 5\nframes 5\nscreen\n"
+			+ "press EditorSection.SelLayer 1\nframes 2\npress EditorSection.SelColor 11\nframes 5\nscreen\n"
+			+ "press EditorSection.SelLayer 0\nframes 2\npress EditorSection.SelColor 0\nframes 5\npress EditorSection.SelColor 3\nframes 5\npress EditorSection.SelColor 3\nframes 5\n");
+		// Colour 5 of layer 0 waits for ten demons.
+		Assert.Contains("textBox/bubble/message: EN 144 10", s[0]);
+		Assert.Contains("textBox/bubble/percent: 0%", s[0]);
+		Assert.DoesNotContain("textBox", s[1]);
+		Assert.Equal(new[] { "i3", "i11" }, new[] { Pref(save, "colob_#0"), Pref(save, "colob_#1") });
+		// Colour 3 again on the first character's first layer toggles wrath mode.
+		Assert.Equal("i1", Pref(save, "wrathFire"));
+		Run(save, "frames 150\npress Home.GoEditor\nframes 5\npress EditorSection.Reset\nframes 5\npress EditorSection.Back_\nframes 5\n");
+		Assert.Equal(Texturizer.IColors().Take(3).Select(c => "i" + c), new[] { Pref(save, "colob_#0"), Pref(save, "colob_#1"), Pref(save, "colob_#2") });
+	}
+
+	[Fact]
+	public void APlayedDayCompletesAGoalThatUnlocksAColour()
+	{
+		// One day played before; the daily reward counts today.
+		string save = Save("daily", "i0", "days", "i" + (today - 1), "ach_DaysPlayed_None", "i1", "achievement_lastDay", "i" + (today - 1), "lastNavidad", "i1");
+		string pick = "press Home.GoEditor\nframes 5\npress EditorSection.SelColor 13\nframes 5\nscreen\npress EditorSection.Back_\nframes 5\n";
+		string[] s = Run(save, "frames 150\n" + pick + "press DailyReward.Collect\nframes 50\n" + pick);
+		Assert.Contains("textBox/bubble/percent: 50%", s[0]);
+		Assert.DoesNotContain("textBox", s[1]);
+		Assert.Equal("i13", Pref(save, "colob_#0"));
+		Assert.Equal(2, Total(save, "ach_DaysPlayed_None"));
+		Assert.Equal("i13", Pref(save, "colorannounce#0"));
+	}
+}
+
+// Texturizer's recolouring on pixels, in this process: the alpha band of a character's pixel picks
+// the layer whose colour tints it; runes, bars and thunder tint every pixel and keep its alpha.
+[Collection("engine")]
+public class TexturizerTests
+{
+	static Sprite Art(params Color[] _pixels)
+	{
+		Texture2D t = new Texture2D(_pixels.Length, 1, TextureFormat.ARGB32, false);
+		t.SetPixels(_pixels);
+		return Sprite.Create(t, new Rect(0f, 0f, _pixels.Length, 1f), new Vector2(0.5f, 0.5f), 100f);
+	}
+
+	static Sprite[] Many(int _n, Sprite _s)
+	{
+		return Enumerable.Repeat(_s, _n).ToArray();
+	}
+
+	static SpriteRenderer[] Renderers()
+	{
+		return Enumerable.Range(0, 9).Select(i => new GameObject().AddComponent<SpriteRenderer>()).ToArray();
+	}
+
+	[Fact]
+	public void EachLayerTintsItsOwnAlphaBandAndEveryCharacterColourBakes()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA", GameRun.NewSave());
+		PlayerPrefs.Reload();
+		GameObject store = new GameObject("StoreGeneral");
+		store.SetActive(false);
+		StoreGeneral.instance = store.AddComponent<StoreGeneral>();
+		StoreGeneral.instance.pets = new Sprite[56];
+		SaveCentral.Initialize();
+		Color red = new Color(0.8f, 0.2f, 0.2f, 1f);
+		// Layer 0, 1, 2 bands, then an opaque pixel that is never tinted.
+		Sprite chibi = Art(new Color(0.8f, 0.2f, 0.2f, 0.85f), new Color(0.8f, 0.2f, 0.2f, 0.7f), new Color(0.8f, 0.2f, 0.2f, 0.6f), red);
+		GameObject go = new GameObject("Texturizer");
+		go.SetActive(false);
+		Texturizer t = go.AddComponent<Texturizer>();
+		t.originals = Many(36, chibi);
+		t.wrathFire = t.wrathNoFire = Many(4, chibi);
+		t.original_runes = Many(9, Art(red));
+		t.patchSprites = Many(20, Art(new Color(0f, 0f, 0f, 0f)));
+		t.chibis_runa = Renderers();
+		t.renderers_runas = Renderers();
+		t.energy_bar = Art(new Color(0.8f, 0.2f, 0.2f, 0.5f));
+		t.thunder = Art(new Color(0.8f, 0.2f, 0.2f, 0.5f)).texture;
+		t.originalBars = Many(8, t.energy_bar);
+		IEnumerator load = t.AwakeRoutine();
+		while (load.MoveNext())
+		{
+		}
+		Assert.Equal(1f, Texturizer.loadProgress);
+
+		// Character 1: layer colours 4, 4, 4, then layer 1 and its rune's layer 0 take colour 5.
+		for (int layer = 0; layer < 3; layer++)
+			t.SetConfig(1, layer, 4);
+		t.DoMain(1);
+		Color[] before = Enumerable.Range(0, 4).Select(x => t.chibis[4].texture.GetPixel(x, 0)).ToArray();
+		Color rune = t.runes[1].texture.GetPixel(0, 0);
+		Assert.Equal(red, before[3]);
+		Assert.NotEqual(red, before[0]);
+		Assert.Equal(1f, before[0].a);
+		t.SetConfig(1, 1, 5);
+		t.SetConfig(1, 0, 5);
+		t.DoMain(1);
+		Color[] after = Enumerable.Range(0, 4).Select(x => t.chibis[4].texture.GetPixel(x, 0)).ToArray();
+		Assert.NotEqual(before[0], after[0]);
+		Assert.NotEqual(before[1], after[1]);
+		Assert.Equal(before[2], after[2]);
+		Assert.Equal(red, after[3]);
+		Assert.Same(t.chibis[4], t.chibis_runa[1].sprite);
+		Assert.NotEqual(rune, t.runes[1].texture.GetPixel(0, 0));
+		Assert.Equal(5, SaveCentral.GetInt("colob_", 4));
+
+		t.DoBar(2);
+		t.DoThunder(1);
+		Assert.NotEqual(t.energy_bar.texture.GetPixel(0, 0), t.bars[2].texture.GetPixel(0, 0));
+		Assert.Equal(0.5f, t.bars[2].texture.GetPixel(0, 0).a);
+		Assert.NotEqual(t.thunder.GetPixel(0, 0), t.thunders[1].GetPixel(0, 0));
+
+		// Every colour of every layer of every character has its entry (the ninth's last one was
+		// missing).
+		for (int c = 0; c < 9; c++)
+			for (int layer = 0; layer < 3; layer++)
+			{
+				t.SetConfig(c, layer, 17);
+				t.DoMain(c);
+			}
+	}
+}
