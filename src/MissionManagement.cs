@@ -153,7 +153,7 @@ public static class MissionManagement
 		}
 		set
 		{
-			if(value > 0)
+			if(value >= 0)
 			{
 				if(m_extraPinatas == null) m_extraPinatas = SaveCentral.GetPref("extraPinatas") as PrefInt;
 				m_extraPinatas.SetValue(value, false);

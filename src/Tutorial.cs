@@ -44,7 +44,7 @@ public class Tutorial : Section {
 		step3_enemy_present = false;
 		step3_megastep = 0;
 		step4_megastep = 0;
-		step4_time = 0;
+		step4_time = 5;
 		textTime = 3;
 		text = true;
 		

@@ -149,6 +149,96 @@ public class RewardTests
 		Assert.Equal(2, Total(save, "ach_DaysPlayed_None"));
 		Assert.Equal("i13", Pref(save, "colorannounce#0"));
 	}
+
+	// A run from home after the daily reward, ended at the save-me offer, through the popups after it.
+	const string run = "frames 150\npress DailyReward.Collect\nframes 100\npress Home.Play\nseconds 40\npress SavemeMenu.Over\nseconds 1\npress PetPiratePopup.Continue\nframes 5\n";
+	static readonly int utcToday = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalDays;
+
+	// Tutorial done, the first pinata had, and today's daily mission the portals one (no progress).
+	static string RunSave(params string[] _prefs)
+	{
+		return Save(new[] { "tutorial", "i1", "firstPinataPopup", "i1", "currentDailyMindex", "i1", "currentDailyMday", "i" + utcToday }.Concat(_prefs).ToArray());
+	}
+
+	static string Missions(int _done)
+	{
+		int[] limits = { 500, 5, 5, 250, 2500, 1, 1, 1, 1, 5, 10000, 2500, 1000, 5, 5, 50000, 5, 10000 };
+		return string.Concat(Enumerable.Range(0, _done).Select(i => "m#" + i + "\ti" + limits[i] + "\n"));
+	}
+
+	static string[] Prefs(string _lines)
+	{
+		return _lines.Split(new[] { '\t', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+	}
+
+	[Fact]
+	public void TheDailyMissionGainsFromARunAndCollectPaysItsReward()
+	{
+		// Today's goal: 10000 m over the day's runs, 9900 done; three runes.
+		string save = RunSave("currentDailyMindex", "i2", "m_daily", "i9900");
+		string[] s = Run(save, run + "seconds 3\nscreen\npress DailyMissionPopup.Collect\nframes 100\nscreen\n");
+		Assert.Contains("dailyMission(Clone)/title: EN 234", s[0]);
+		Assert.Contains("dailyMission(Clone)/description: EN 140 10000", s[0]);
+		Assert.Contains("general/total_feather/body/text: 3", s[1]);
+		Assert.Equal("i10000", Pref(save, "m_daily"));
+		// Done for today: the next run does not present it.
+		Assert.DoesNotContain("dailyMission(Clone)", Run(save, "frames 150\npress Home.Play\nframes 30\nscreen\n")[0]);
+	}
+
+	[Fact]
+	public void ANewUtcDayDrawsAnotherDailyMissionWithNoProgress()
+	{
+		string save = RunSave("currentDailyMindex", "i2", "currentDailyMday", "i" + (utcToday - 1), "m_daily", "i9900");
+		Run(save, "frames 150\n");
+		Assert.NotEqual("i2", Pref(save, "currentDailyMindex"));
+		Assert.Equal("i" + utcToday, Pref(save, "currentDailyMday"));
+		Assert.Equal("i0", Pref(save, "m_daily"));
+	}
+
+	[Fact]
+	public void ARunCompletesAMissionAReplacementTakesItsPlaceAndTheLevelRises()
+	{
+		// Five missions done (level 1); a pinata bought before this run completes "pick a pinata".
+		string save = RunSave(Prefs(Missions(5) + "extraPinatas\ti1\n"));
+		string[] s = Run(save, run + "frames 5\nscreen\nseconds 10\nscreen\npress LevelRewardPopup.Continue\nframes 5\nscreen\n");
+		const string m = "results(Clone)/c/c/missions/";
+		Assert.Contains(m + "text_level: EN 70 1", s[0]);
+		Assert.Contains(m + "gMission0/Text: EN 161 1", s[0]);
+		Assert.Contains(m + "gMission2/Text: EN 146 1", s[0]);
+		Assert.Contains(m + "gMissionNew2/Text: EN 147 1", s[0]);
+		// Opening a portal was not done: still at 0.
+		Assert.Contains(m + "gMission0/Progress: 0%", s[1]);
+		Assert.Contains(m + "text_level: EN 70 2", s[1]);
+		Assert.Contains("levelReward(Clone)/level: EN 70 2", s[1]);
+		Assert.DoesNotContain("levelReward(Clone)", s[2]);
+		Assert.Equal("i1", Pref(save, "m#7"));
+	}
+
+	[Fact]
+	public void ABoughtPinataCountsForTheNextRunOnly()
+	{
+		// Eighteen missions done: "pick up 3 pinatas" over the runs is the first open one.
+		string save = RunSave(Prefs(Missions(18) + "extraPinatas\ti1\n"));
+		Run(save, run + "seconds 10\n");
+		Assert.Equal("i1", Pref(save, "m#18"));
+		Assert.Equal("i0", Pref(save, "extraPinatas"));
+		Run(save, "frames 150\npress Home.Play\nseconds 40\npress SavemeMenu.Over\nseconds 1\npress PetPiratePopup.Continue\nframes 5\nseconds 10\n");
+		Assert.Equal("i1", Pref(save, "m#18"));
+	}
+
+	[Fact]
+	public void AfterARunTheGoalsMetAnnounceTheirPetAndTheirColour()
+	{
+		// 4900 m run in all (5000 unlock a colour) and 49 games (the 50th gives a pet).
+		string save = RunSave("ach_LifetimeMetros_None", "i4900", "ach_LifetimeGames_None", "i49");
+		string[] s = Run(save, run + "frames 5\nscreen\npress GetPetPopup.Continue\nframes 5\nscreen\npress ColorPopup.Continue\nframes 5\nscreen\n");
+		Assert.Contains("getpet(Clone)/description: EN 235", s[0]);
+		Assert.Contains("colorReward(Clone)/description3: [EN 148 5000", s[1]);
+		Assert.Contains("results(Clone)", s[2]);
+		Assert.DoesNotContain("colorReward(Clone)", s[2]);
+		Assert.Equal("i1", Pref(save, "pet#" + (int)PetStats.PetEnum.Dsimphony));
+		Assert.Equal(new[] { "i0", "i1" }, new[] { Pref(save, "colorannounce"), Pref(save, "colorannounce2#0") });
+	}
 }
 
 // Texturizer's recolouring on pixels, in this process: the alpha band of a character's pixel picks
