@@ -26,8 +26,8 @@ public class RunExtrasTests
 	static Run Play(string _prefs, string _commands, params string[] _env)
 	{
 		Run r = new Run { save = GameRun.NewSave() };
-		File.WriteAllText(Path.Combine(r.save, "playerprefs.txt"), ("language = i0\nfirstPinataPopup = i1\n" + _prefs).Replace(" = ", "\t"));
-		r.screens = GameRun.Run(r.save, "frames 150\npress DailyReward.Collect\nframes 100\n" + _commands, _env).Split("--\n");
+		File.WriteAllText(Path.Combine(r.save, "playerprefs.txt"), ("language = i0\nfirstPinataPopup = i1\ntutorial = i1\n" + _prefs).Replace(" = ", "\t"));
+		r.screens = Regex.Replace(GameRun.Run(r.save, "frames 150\npress DailyReward.Collect\nframes 100\n" + _commands, _env), "</?size[^>]*>", "").Split("--\n");
 		Assert.DoesNotContain("Exception", r.Log);
 		return r;
 	}
@@ -40,7 +40,7 @@ public class RunExtrasTests
 
 	// Start dash (2000 m at skill 7, pulling in what it passes), power-ups every 400 m, the shield
 	// boost and RoboNurse's pet shield.
-	const string Dash = "tutorial = i1\nboost0 = i2\nsklevel#1 = i7\nsklevel#7 = i7\npet#15 = i1\npet_cur = i15\n";
+	const string Dash = "boost0 = i2\nsklevel#1 = i7\nsklevel#7 = i7\npet#15 = i1\npet_cur = i15\n";
 
 	// Job 1: with seed 4 the dash takes a box (it lets out a thunder), a thunder, wings and a magnet;
 	// the pet shield takes the hit of 2350 m and the boost shield the one of 2633 m, so the run ends
@@ -70,5 +70,110 @@ public class RunExtrasTests
 		Assert.True(Num(r.screens[2], Hud + "fondo_souls/soulsTotal") - before > 60f);
 		Assert.InRange(Num(r.screens[3], Hud + "fondo_distance/text"), 2400f, 2500f);
 		Assert.Equal("1", r.Pref("ach_OpenPortal_None"));
+	}
+
+	// Job 3: the ankh takes the death of 308 m (no save-me); the final dash takes the one of 369 m
+	// and runs 500 m more at speed; the coin bonus pays 50 souls at 500 m. The burst spends 10000
+	// souls for 5000 m; the feather bonus pays a feather every 500 m; with the triple pet, the
+	// third pet (RoboNurse) brings the pet shield that takes the hit of 5290 m. Under 10000 souls
+	// there is no offer.
+	[Fact]
+	public void BoostsActInTheRunAndTheBurstSpendsSoulsForALongerDash()
+	{
+		Run a = Play("boost0 = i3\nboost1 = i5\nboost2 = i0\n", "press Home.Play\nframes 1100\nscreen\nframes 200\nscreen\nframes 150\nscreen\n");
+		Assert.DoesNotContain("saveme", a.screens[0]);
+		Assert.InRange(Num(a.screens[0], Hud + "fondo_distance/text"), 320f, 335f);
+		Assert.DoesNotContain("saveme", a.screens[1]);
+		Assert.InRange(Num(a.screens[1], Hud + "fondo_distance/text"), 690f, 710f);
+		Assert.True(Num(a.screens[1], Hud + "fondo_souls/soulsTotal") >= 60f);
+		Assert.Contains("saveme(Clone)/title", a.screens[2]);
+		Assert.InRange(Num(a.screens[2], Hud + "fondo_distance/text"), 860f, 875f);
+		const string pets = "souls = i20000\nboost0 = i6\npet#9 = i1\npet#11 = i1\npet#15 = i1\npet_cur = i9\npet_cur2 = i11\npet_cur3 = i15\n";
+		Run b = Play(pets + "boost1 = i4\n", "press Home.Play\nframes 300\nscreen\npress BurstPopup.Burst1\nframes 499\nscreen\nframes 1800\nscreen\n");
+		Assert.Contains("burst(Clone)/burst2/button/text", b.screens[0]);
+		Assert.InRange(Num(b.screens[1], Hud + "fondo_distance/text"), 5000f, 5050f);
+		Assert.Contains("saveme(Clone)/total_feather/text: 12", b.screens[2]);
+		Assert.InRange(Num(b.screens[2], Hud + "fondo_distance/text"), 5745f, 5765f);
+		Assert.Equal("10000", b.Pref("base_souls") == null ? null : (int.Parse(b.Pref("base_souls")) + int.Parse(b.Pref("souls")) - 250).ToString());
+		Run c = Play(pets, "press Home.Play\nframes 300\npress BurstPopup.Burst1\nframes 2299\nscreen\n");
+		Assert.InRange(Num(c.screens[0], Hud + "fondo_distance/text"), 5280f, 5300f);
+		Run d = Play("souls = i9000\n", "press Home.Play\nframes 400\nscreen\n");
+		Assert.DoesNotContain("burst", d.screens[0]);
+		Assert.True(Num(d.screens[0], Hud + "fondo_distance/text") > 0f);
+	}
+
+	// Job 4: StartDash level 1, bought in the upgrade shop for 500 souls, makes the start dash 700 m
+	// long instead of 500; with too few souls the purchase is refused and the dash stays 500 m.
+	[Fact]
+	public void ASkillBoughtInTheShopLengthensTheStartDashAndTooFewSoulsBuyNothing()
+	{
+		const string buy = "press Home.Upgrades\nframes 5\npress StoreGeneral/upgrades(Clone)/skill1:SkillButton.Buy\npress StoreGeneral/upgrades(Clone)/skill1:SkillButton.Confirm\nframes 5\npress UpgradeSection.Back\nframes 5\npress Home.Play\nframes 500\nscreen\n";
+		Run a = Play("souls = i1000\nboost0 = i2\n", buy);
+		Assert.Equal("1", a.Pref("sklevel#1"));
+		Assert.InRange(Num(a.screens[0], Hud + "fondo_distance/text"), 700f, 730f);
+		Run b = Play("boost0 = i2\n", buy);
+		Assert.Null(b.Pref("sklevel#1"));
+		Assert.InRange(Num(b.screens[0], Hud + "fondo_distance/text"), 515f, 545f);
+	}
+
+	// Job 5: XmasTree, the pet chosen, comes into the run and its Presents skill turns every power-up
+	// into a present box; one lets out a pet bubble at 1575 m, which recruits Pirate, whose coin
+	// doubler doubles the souls saved at the end.
+	[Fact]
+	public void TheChosenPetRunsAlongAndAPetBubbleRecruitsAnotherWhoseSkillActs()
+	{
+		Run r = Play("boost0 = i2\nsklevel#1 = i7\nsklevel#7 = i7\npet#23 = i1\npet#4 = i1\npet#15 = i1\npet#9 = i1\npet_cur = i23\n",
+			"press Home.Play\nseconds 46\nscreen\npress SavemeMenu.Over\nseconds 2\n", "GAME_LOG", "1");
+		Assert.Contains("Box: petBubble", r.Log);
+		Assert.Contains("saveme(Clone)/title", r.screens[0]);
+		float souls = Num(r.screens[0], Hud + "fondo_souls/soulsTotal");
+		Assert.True(souls > 100f);
+		Assert.Equal((250 + 2 * souls).ToString(), r.Pref("souls"));
+	}
+
+	// Job 7: with no feathers the save-me offers only the video, paying does nothing, and declining
+	// ends the run. With 5 feathers: pay 1, a drag spins the wheel, Fire1 takes the prize and the run
+	// goes on; at the next death the price is 2, Fire1 spins, and the play button revives.
+	[Fact]
+	public void ReviveWithFeathersSpinsTheFateWheelAndDecliningEndsTheRun()
+	{
+		Run a = Play("", "press Home.Play\nseconds 24\nscreen\npress SavemeMenu.PayFeathers\nframes 2\nscreen\npress SavemeMenu.Over\nseconds 2\nscreen\n");
+		Assert.Contains("saveme(Clone)/saveme_free", a.screens[0]);
+		Assert.DoesNotContain("saveme1", a.screens[0]);
+		Assert.Contains("saveme(Clone)/title", a.screens[1]);
+		Assert.DoesNotContain("saveme", a.screens[2]);
+		Assert.DoesNotContain(Hud, a.screens[2]);
+		Assert.Equal("1", a.Pref("ach_LifetimeGames_None"));
+		Run b = Play("feathers = i5\n", "press Home.Play\nseconds 24\npress SavemeMenu.PayFeathers\nframes 2\nscreen\ntouch 360 700\ndrag 360 800\ndrag 360 900\nrelease\nframes 2\nscreen\nseconds 6\nscreen\nkey Fire1\nseconds 2\nscreen\n" +
+			"seconds 32\nscreen\npress SavemeMenu.PayFeathers\nframes 2\nkey Fire1\nseconds 6\nscreen\npress WheelMenu.PlayButton\nseconds 2\nscreen\n");
+		Assert.Contains("jackpot(Clone)/label: EN 38", b.screens[0]);
+		Assert.Contains("jackpot(Clone)/label: EN 40", b.screens[1]);
+		Assert.Contains("jackpot(Clone)/price1: ", b.screens[2]);
+		Assert.DoesNotContain("jackpot", b.screens[3]);
+		Assert.Contains("saveme(Clone)/saveme1/price: 2", b.screens[4]);
+		Assert.Contains("saveme(Clone)/total_feather/text: 4", b.screens[4]);
+		Assert.Contains("jackpot(Clone)/price1: ", b.screens[5]);
+		Assert.DoesNotContain("saveme", b.screens[6]);
+		Assert.True(Num(b.screens[6], Hud + "fondo_distance/text") > Num(b.screens[4], Hud + "fondo_distance/text"));
+	}
+
+	// Job 8: pause freezes the run and shows its missions; resume counts 3, 2, 1 (a second press
+	// does not restart it) and the run goes on; quitting from pause ends the run.
+	[Fact]
+	public void PauseFreezesTheRunResumeCountsDownAndQuitEndsIt()
+	{
+		Run r = Play("", "press Home.Play\nseconds 8\npress Control.PauseToggle true\nframes 5\nscreen\nseconds 2\nscreen\npress Pause.Unpause\nframes 10\nscreen\npress Pause.Unpause\nframes 40\nscreen\nframes 30\nscreen\n" +
+			"press Control.PauseToggle true\nframes 2\npress Pause.Quit\nseconds 2\nscreen\n");
+		Assert.Contains("pause(Clone)/missionsC/missions/m/mission0/Text", r.screens[0]);
+		float d = Num(r.screens[0], Hud + "fondo_distance/text");
+		Assert.Equal(d, Num(r.screens[1], Hud + "fondo_distance/text"));
+		Assert.Contains("pause(Clone)/pause: 3", r.screens[2]);
+		Assert.DoesNotContain("missionsC", r.screens[2]);
+		Assert.Contains("pause(Clone)/pause: 1", r.screens[3]);
+		Assert.Equal(d, Num(r.screens[3], Hud + "fondo_distance/text"));
+		Assert.DoesNotContain("pause(Clone)", r.screens[4]);
+		Assert.True(Num(r.screens[4], Hud + "fondo_distance/text") > d);
+		Assert.DoesNotContain(Hud, r.screens[5]);
+		Assert.Equal("1", r.Pref("ach_LifetimeGames_None"));
 	}
 }
