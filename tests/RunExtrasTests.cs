@@ -38,6 +38,12 @@ public class RunExtrasTests
 		return m.Success ? float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) : -1f;
 	}
 
+	// The points beyond 3 a soul and 1 a metre: the bonuses.
+	static float Bonus(string _screen)
+	{
+		return Num(_screen, Hud + "fondo_points/points") - 3 * Num(_screen, Hud + "fondo_souls/soulsTotal") - Num(_screen, Hud + "fondo_distance/text");
+	}
+
 	// Start dash (2000 m at skill 7, pulling in what it passes), power-ups every 400 m, the shield
 	// boost and RoboNurse's pet shield.
 	const string Dash = "boost0 = i2\nsklevel#1 = i7\nsklevel#7 = i7\npet#15 = i1\npet_cur = i15\n";
@@ -131,6 +137,32 @@ public class RunExtrasTests
 		Assert.Equal((250 + 2 * souls).ToString(), r.Pref("souls"));
 	}
 
+	// Job 6: with seed 1 the dash takes a feather (saved after the run), and each wave of the bonus
+	// level brings a cake worth 75 points; with seed 3 it takes a pinata (saved).
+	[Fact]
+	public void FeathersPinatasAndCakesArePickedUpAndCounted()
+	{
+		const string end = "seconds 30\npress SavemeMenu.Over\nseconds 2\n";
+		Run f = Play(Dash, "press Home.Play\nframes 900\nscreen\nframes 360\nscreen\n" + end);
+		Assert.Equal(300f, Bonus(f.screens[1]) - Bonus(f.screens[0]));
+		Assert.Equal("1", f.Pref("feathers"));
+		Assert.Equal("1", f.Pref("ach_LifetimeFeathers_None"));
+		Assert.Equal("0", f.Pref("pinatas"));
+		Run p = Play(Dash, "press Home.Play\nseconds 15\n" + end, "GAME_SEED", "3");
+		Assert.Equal("1", p.Pref("pinatas"));
+		Assert.Equal("1", p.Pref("ach_LifetimePinatas_None"));
+	}
+
+	// A pet that finds no free pet to be (the triple pet's second slot holds a pet not owned) is
+	// destroyed and must not be counted: before, it stayed in the list, lent its pet shield, and
+	// every pickup that asked the pets for their rectangle threw.
+	[Fact]
+	public void APetWithNoFreePetIsDestroyedAndNotCounted()
+	{
+		Run r = Play("boost0 = i4\npet_cur = i38\npet_cur2 = i15\n", "press Home.Play\nseconds 16\nscreen\n");
+		Assert.True(Num(r.screens[0], Hud + "fondo_souls/soulsTotal") > 0f);
+	}
+
 	// Job 7: with no feathers the save-me offers only the video, paying does nothing, and declining
 	// ends the run. With 5 feathers: pay 1, a drag spins the wheel, Fire1 takes the prize and the run
 	// goes on; at the next death the price is 2, Fire1 spins, and the play button revives.
@@ -175,5 +207,52 @@ public class RunExtrasTests
 		Assert.True(Num(r.screens[4], Hud + "fondo_distance/text") > d);
 		Assert.DoesNotContain(Hud, r.screens[5]);
 		Assert.Equal("1", r.Pref("ach_LifetimeGames_None"));
+	}
+
+	// Inputs by frame: a number of frames, L/R one lane left/right, D a dash, S a screen.
+	static string Walk(string _tokens)
+	{
+		string s = "";
+		foreach (string t in _tokens.Split(' '))
+			s += (t == "L" || t == "R" ? "axis Horizontal " + (t == "L" ? -1 : 1) + "\nframes 1\naxis Horizontal 0" : t == "D" ? "key Fire1" : t == "S" ? "screen" : "frames " + t) + "\n";
+		return s;
+	}
+
+	const string Mes = "StoreGeneral/tutorial/mes/";
+
+	// Job 9: a first run is the tutorial: dodge the mega bricks (step 0), take the souls (1), dash
+	// through a wall and two mummies (2), fill the bar and go through the portal to a 5 s bonus (3),
+	// then the last prompt (4) hands over to a real run and the tutorial is saved as done. A hit by
+	// a mega brick only fades and starts the step again: no save-me.
+	[Fact]
+	public void AFirstRunIsTheTutorialStepsZeroToFourAndAHitOnlyRestartsTheStep()
+	{
+		Run r = Play("tutorial = i0\n", "press Home.Play\nseconds 1\n" + Walk("100 S 52 L 150 R 150 L 114 20 S 432 20 S 166 D 2 R 76 D 2 R 76 D 2 20 S 56 L 88 R 6 D 102 L 120 L 118 L 2 D 2 D 104 L 8 D 100 L 6 D 102 L 4 D 104 " +
+			"R 118 R 46 D 62 L 120 L 118 R 120 R 72 D 36 L 86 D 22 R 74 D 34 R 118 L 196 100 S 152 60 S 116 200 S"));
+		Assert.Contains(Mes + "0: Swipe sideways to dodge", r.screens[0]);
+		Assert.Contains(Mes + "1: Collect the souls", r.screens[1]);
+		Assert.Contains(Mes + "2: Swipe up to dash through", r.screens[2]);
+		Assert.Contains(Mes + "3: Fill the bar to open the portal", r.screens[3]);
+		Assert.DoesNotContain(Mes, r.screens[4]);
+		Assert.Contains(Mes + "4: Tap to play", r.screens[5]);
+		Assert.DoesNotContain(Mes, r.screens[6]);
+		Assert.InRange(Num(r.screens[6], Hud + "fondo_distance/text"), 20f, 100f);
+		Assert.Equal("1", r.Pref("tutorial"));
+		Run h = Play("tutorial = i0\n", "press Home.Play\nframes 280\nscreen\nframes 40\nscreen\nframes 300\nscreen\n");
+		Assert.DoesNotContain(Mes, h.screens[0]);
+		Assert.Contains(Mes + "0: Swipe sideways to dodge", h.screens[1]);
+		Assert.DoesNotContain("saveme", h.screens[2]);
+		Assert.Equal("0", h.Pref("tutorial"));
+	}
+
+	// Tutorial.Reset (quitting the tutorial from pause) must put the bonus time of step 3 back to its
+	// 5 s; at 0 the replayed tutorial skipped its bonus and showed the last prompt at once.
+	[Fact]
+	public void ATutorialQuitFromPauseAndPlayedAgainKeepsItsBonus()
+	{
+		Run r = Play("tutorial = i0\n", "press Home.Play\nseconds 14\npress Control.PauseToggle true\nframes 2\npress Pause.Quit\nseconds 4\npress Results.PlayButton\nseconds 1\n" +
+			Walk("126 L 150 R 150 L 114 392 186 D 2 R 76 D 2 R 76 D 2 76 L 28 R 66 D 42 L 120 L 2 D 106 R 118 R 4 D 104 L 120 L 118 L 2 D 2 D 104 L 60 D 48 R 118 L 120 R 118 L 120 R 118 R 6 D 8 R 168 100 S 152 60 S"));
+		Assert.DoesNotContain(Mes + "4", r.screens[0]);
+		Assert.Contains(Mes + "4: Tap to play", r.screens[1]);
 	}
 }

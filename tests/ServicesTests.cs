@@ -11,6 +11,12 @@ public class ServicesTests
 {
 	const string home = "frames 90\npress LanguagePopup.SetLanguage 0\nframes 20\npress DailyReward.Collect\nframes 100\n";
 	const string store = "press StoreGeneral/store:StoreSection.Show\nframes 5\n";
+	// A run to its death, and the way from the save-me menu to the results.
+	const string run = "frames 150\npress DailyReward.Collect\nframes 100\npress Home.Play\nseconds 40\n";
+	const string over = "press SavemeMenu.Over\nseconds 1\npress DailyMissionPopup.Continue\nseconds 3\n";
+	// A save past the tutorial and the first pinata, with one pinata to open after a run.
+	const string runSave = "language\ti0|tutorial\ti1|firstPinataPopup\ti1|pinatas\ti1";
+	static readonly int today = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalDays;
 
 	static string Prefs(params string[] _lines)
 	{
@@ -32,6 +38,21 @@ public class ServicesTests
 	static string Err(string _save)
 	{
 		return File.ReadAllText(Path.Combine(_save, "stderr.txt"));
+	}
+
+	static int Count(string _s, string _what)
+	{
+		return _s.Split(_what).Length - 1;
+	}
+
+	// The pointer swept over the pinata's box, row by row, to pick up what fell.
+	static string Sweep()
+	{
+		string s = "touch 100 500\n";
+		for (int y = 500; y <= 1000; y += 60)
+			for (int x = 100; x <= 640; x += 60)
+				s += "drag " + x + " " + y + "\n";
+		return s + "release\n";
 	}
 
 	[Fact]
@@ -91,11 +112,6 @@ public class ServicesTests
 		Assert.DoesNotContain("pack1", File.Exists(Path.Combine(save, "billing.txt")) ? File.ReadAllText(Path.Combine(save, "billing.txt")) : "");
 	}
 
-	static int Count(string _s, string _what)
-	{
-		return _s.Split(_what).Length - 1;
-	}
-
 	[Fact]
 	public void ProgressFromBeforeTheFirstUploadIsNotCountedTwice()
 	{
@@ -141,16 +157,19 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void AServerThatRefusesTheAccountShowsRetryAndWaitsBeforeTryingAgain()
+	public void AServerThatRefusesTheAccountBringsTheSignInPromptsAndWaitsBeforeTryingAgain()
 	{
-		// The player's name is taken on the server with another password.
-		string save = Prefs("language\ti0", "tutorial\ti1");
+		// The player's name is taken on the server with another password; five pets won unsaved.
+		string save = Prefs("language\ti0", "tutorial\ti1", "firstPinataPopup\ti1", "cloudSeq_miimos\ti5");
 		File.WriteAllText(Path.Combine(save, "accounts.txt"), "1\tlocal-player\tsomeone-else\t\t\t\t\n");
-		string output = GameRun.Run(save, "frames 150\npress Home.PetButton\nframes 20\npress PetSection.Info\nframes 2\nscreen\nseconds 60\n", "GAME_LOG", "1");
-		Assert.Contains("cloudSequencePopup(Clone)/description: EN 448", output);
-		Assert.Contains("retry_button/text: Retry", output);
-		Assert.DoesNotContain("loading", output);
-		// One try at the start, one from the prompt: then the game waits.
+		string[] screens = GameRun.Run(save, run + over + "press Results.GoUpdates\nframes 5\nscreen\npress AskLoginPopup.Login\nframes 5\nscreen\npress CloudSequencePopup.Proceed\nframes 5\nscreen\n", "GAME_LOG", "1").Split("--\n");
+		Assert.Contains("loginPopup(Clone)/description: EN 456", screens[0]);
+		Assert.Contains("cloudSequencePopup(Clone)/description: EN 448", screens[1]);
+		Assert.Contains("retry_button/text: Retry", screens[1]);
+		Assert.DoesNotContain("loading", screens[1]);
+		Assert.DoesNotContain("loginPopup", screens[1]);
+		Assert.Contains("home/play_button", screens[2]);
+		// One try at the start, one from the prompt: in between, the game waited.
 		Assert.Equal(2, Count(Err(save), "Error: Username already exists"));
 	}
 
@@ -281,6 +300,54 @@ public class ServicesTests
 		string prefs = File.ReadAllText(Path.Combine(save, "playerprefs.txt"));
 		Assert.Contains("sound\ti0", prefs);
 		Assert.Contains("music\ti1", prefs);
+	}
+
+
+	[Fact]
+	public void TheSaveMeAndMagicPinataVideosPay()
+	{
+		string save = Prefs(runSave.Split('|'));
+		string[] screens = GameRun.Run(save, run + "press SavemeMenu.FreeRestart\nseconds 1\nscreen\npress WheelMenu.PlayButton\nseconds 60\npress DailyMissionPopup.Continue\nframes 10\npress MagicPinataPopup.Video\nframes 10\nscreen\n", "GAME_LOG", "1").Split("--\n");
+		// The free revive turns the fate wheel; the pinata video raises the egg chance.
+		Assert.Contains("jackpot(Clone)/label", screens[0]);
+		Assert.DoesNotContain("saveme(Clone)", screens[0]);
+		Assert.Contains("pinata(Clone)/total_soul/text", screens[1]);
+		Assert.Equal(2, Count(Err(save), "Ad video"));
+		Assert.Contains("seenVideosP\ti1", File.ReadAllText(Path.Combine(save, "playerprefs.txt")));
+	}
+
+	[Fact]
+	public void AnInterstitialComesAfterEveryThirdRunUnlessTheAdsAreOff()
+	{
+		string three = run + over + "press Results.PlayButton\nseconds 40\n" + over + "press Results.PlayButton\nseconds 40\n" + over + "press ColorPopup.Continue\nseconds 5\nscreen\n";
+		string save = Prefs("language\ti0", "tutorial\ti1", "firstPinataPopup\ti1");
+		Assert.Contains("results(Clone)/c/c/stats/normal/score", GameRun.Run(save, three, "GAME_LOG", "1"));
+		Assert.Equal(1, Count(Err(save), "Ad interstitial"));
+		// The no-ads pet (8) keeps them away.
+		string noAds = Prefs("language\ti0", "tutorial\ti1", "firstPinataPopup\ti1", "pet#8\ti1");
+		Assert.Contains("results(Clone)/c/c/stats/normal/score", GameRun.Run(noAds, three, "GAME_LOG", "1"));
+		Assert.DoesNotContain("Ad interstitial", Err(noAds));
+	}
+
+	[Fact]
+	public void ANewPetAsksForARatingOnceADayWithANeverChoice()
+	{
+		string open = run + over.Replace("seconds 3", "frames 10") + "press MagicPinataPopup.Video\nframes 10\ntap 360 751\ntap 360 751\ntap 360 751\ntap 360 751\ntap 360 751\nframes 60\n" + Sweep() + "frames 100\nscreen\npress PinataSection.Continue\nframes 10\nscreen\n";
+		// Last asked on day 1: the new pet from the pinata brings the prompt, with "never".
+		string save = Prefs((runSave + "|rate_lastday\ti1").Split('|'));
+		string output = GameRun.Run(save, open + "press RateMePopup.Never\nframes 5\nscreen\n");
+		string[] screens = output.Split("--\n");
+		Assert.Contains("pinataCam(Clone)/Canvas 1/pet/petname", screens[0]);
+		Assert.Contains("ratemePopup(Clone)/never_button/text: Never", screens[1]);
+		Assert.DoesNotContain("ratemePopup", screens[2]);
+		string prefs = File.ReadAllText(Path.Combine(save, "playerprefs.txt"));
+		Assert.Contains("rate_never\ti1", prefs);
+		Assert.Contains("rate_lastday\ti" + today, prefs);
+		// Already asked today: the same new pet brings no prompt.
+		string asked = Prefs((runSave + "|rate_lastday\ti" + today).Split('|'));
+		string[] again = GameRun.Run(asked, open).Split("--\n");
+		Assert.Contains("pinataCam(Clone)/Canvas 1/pet/petname", again[0]);
+		Assert.DoesNotContain("ratemePopup", again[1]);
 	}
 }
 
