@@ -20,6 +20,9 @@ public class RunExtrasTests
 			return m.Success ? m.Groups[1].Value : null;
 		}
 
+		// The souls the save holds (a merged base and the local change since).
+		public int Souls { get { return int.Parse(Pref("base_souls") ?? "0") + int.Parse(Pref("souls")); } }
+
 		public string Log { get { return File.ReadAllText(Path.Combine(save, "stderr.txt")); } }
 	}
 
@@ -38,14 +41,23 @@ public class RunExtrasTests
 		return m.Success ? float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) : -1f;
 	}
 
+	// Inputs by frame: a number of frames, L/R one lane left/right, D a dash, S a screen.
+	static string Walk(string _tokens)
+	{
+		string s = "";
+		foreach (string t in _tokens.Split(' '))
+			s += (t == "L" || t == "R" ? "axis Horizontal " + (t == "L" ? -1 : 1) + "\nframes 1\naxis Horizontal 0" : t == "D" ? "key Fire1" : t == "S" ? "screen" : "frames " + t) + "\n";
+		return s;
+	}
+
 	// The points beyond 3 a soul and 1 a metre: the bonuses.
 	static float Bonus(string _screen)
 	{
 		return Num(_screen, Hud + "fondo_points/points") - 3 * Num(_screen, Hud + "fondo_souls/soulsTotal") - Num(_screen, Hud + "fondo_distance/text");
 	}
 
-	// Start dash (2000 m at skill 7, pulling in what it passes), power-ups every 400 m, the shield
-	// boost and RoboNurse's pet shield.
+	// Start dash (2000 m at skill 7, pulling in what it passes), power-ups every 400 m and
+	// RoboNurse's pet shield.
 	const string Dash = "boost0 = i2\nsklevel#1 = i7\nsklevel#7 = i7\npet#15 = i1\npet_cur = i15\n";
 
 	// Job 1: with seed 4 the dash takes a box (it lets out a thunder), a thunder, wings and a magnet;
@@ -100,7 +112,7 @@ public class RunExtrasTests
 		Assert.InRange(Num(b.screens[1], Hud + "fondo_distance/text"), 5000f, 5050f);
 		Assert.Contains("saveme(Clone)/total_feather/text: 12", b.screens[2]);
 		Assert.InRange(Num(b.screens[2], Hud + "fondo_distance/text"), 5745f, 5765f);
-		Assert.Equal("10000", b.Pref("base_souls") == null ? null : (int.Parse(b.Pref("base_souls")) + int.Parse(b.Pref("souls")) - 250).ToString());
+		Assert.Equal(20250 - 10000, b.Souls);
 		Run c = Play(pets, "press Home.Play\nframes 300\npress BurstPopup.Burst1\nframes 2299\nscreen\n");
 		Assert.InRange(Num(c.screens[0], Hud + "fondo_distance/text"), 5280f, 5300f);
 		Run d = Play("souls = i9000\n", "press Home.Play\nframes 400\nscreen\n");
@@ -134,13 +146,14 @@ public class RunExtrasTests
 		Assert.Contains("saveme(Clone)/title", r.screens[0]);
 		float souls = Num(r.screens[0], Hud + "fondo_souls/soulsTotal");
 		Assert.True(souls > 100f);
-		Assert.Equal((250 + 2 * souls).ToString(), r.Pref("souls"));
+		Assert.Equal(250 + 2 * souls, r.Souls);
 	}
 
 	// Job 6: with seed 1 the dash takes a feather (saved after the run), and each wave of the bonus
-	// level brings a cake worth 75 points; with seed 3 it takes a pinata (saved).
+	// level brings a cake worth 75 points; with seed 3 it takes a pinata (saved). Catbunny turns the
+	// mummy of lane 0 into a heart at 289 m, which drifts right: in lane 2 the player takes it (+75).
 	[Fact]
-	public void FeathersPinatasAndCakesArePickedUpAndCounted()
+	public void FeathersPinatasCakesAndHeartsArePickedUpAndCounted()
 	{
 		const string end = "seconds 30\npress SavemeMenu.Over\nseconds 2\n";
 		Run f = Play(Dash, "press Home.Play\nframes 900\nscreen\nframes 360\nscreen\n" + end);
@@ -151,6 +164,8 @@ public class RunExtrasTests
 		Run p = Play(Dash, "press Home.Play\nseconds 15\n" + end, "GAME_SEED", "3");
 		Assert.Equal("1", p.Pref("pinatas"));
 		Assert.Equal("1", p.Pref("ach_LifetimePinatas_None"));
+		Run h = Play("boost0 = i1\nboost1 = i4\nsklevel#5 = i7\npet#25 = i1\npetLevel#25 = i6\npet#15 = i1\npet_cur = i25\npet_cur2 = i15\npet_cur3 = i-1\n", "press Home.Play\nframes 1010\nscreen\n" + Walk("R 60 S"));
+		Assert.InRange(Bonus(h.screens[1]) - Bonus(h.screens[0]), 74f, 76f);
 	}
 
 	// A pet that finds no free pet to be (the triple pet's second slot holds a pet not owned) is
@@ -207,15 +222,6 @@ public class RunExtrasTests
 		Assert.True(Num(r.screens[4], Hud + "fondo_distance/text") > d);
 		Assert.DoesNotContain(Hud, r.screens[5]);
 		Assert.Equal("1", r.Pref("ach_LifetimeGames_None"));
-	}
-
-	// Inputs by frame: a number of frames, L/R one lane left/right, D a dash, S a screen.
-	static string Walk(string _tokens)
-	{
-		string s = "";
-		foreach (string t in _tokens.Split(' '))
-			s += (t == "L" || t == "R" ? "axis Horizontal " + (t == "L" ? -1 : 1) + "\nframes 1\naxis Horizontal 0" : t == "D" ? "key Fire1" : t == "S" ? "screen" : "frames " + t) + "\n";
-		return s;
 	}
 
 	const string Mes = "StoreGeneral/tutorial/mes/";

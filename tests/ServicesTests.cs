@@ -273,7 +273,7 @@ public class ServicesTests
 	{
 		string save = GameRun.NewSave();
 		string[] screens = GameRun.Run(save, home.Replace("SetLanguage 0", "SetLanguage 1") + store + "screen\npress GeneralSection.Options\nframes 2\npress OptionsSection.SetLanguage 3\nframes 2\nscreen\npress OptionsSection.SetLanguage 2\nframes 2\nscreen\n").Split("--\n");
-		Assert.Contains("list/supporter/left: ES 266 7", screens[0]);
+		Assert.Contains("list/supporter/left: ES 266 7 other", screens[0]);
 		Assert.DoesNotContain(": EN ", screens[0]);
 		Assert.Contains("options(Clone)/title: FR ", screens[1]);
 		// A language with no texts of its own reads the English ones.
