@@ -8,7 +8,7 @@ using Xunit;
 public class PrefTests
 {
 	// SaveCentral.Initialize sizes the pet prefs by StoreGeneral.instance.pets (56 in the start view).
-	static void NewSave()
+	internal static void NewSave()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA", GameRun.NewSave());
 		PlayerPrefs.Reload();

@@ -102,11 +102,11 @@ public class RewardTests
 	{
 		string save = Save("daily", "i0", "days", "i" + today, "achievement_lastDay", "i" + today);
 		string codes = Path.Combine(save, "codes.txt");
-		File.WriteAllText(codes, "GIFT\tcoins_500_runes_3_pinatas_2\nMIIMO\tpet_5\nCOLORS\tcolors\n");
+		File.WriteAllText(codes, "GIFT\tcoins_500_runes_3_pinatas_2\nPETFIVE\tpet_5\nCOLORS\tcolors\n");
 		string enter = "press PetSection.Code\nframes 5\npress InputField.set_text {0}\npress Code.Continue\nframes 30\n";
 		string[] s = Run(save, "frames 150\npress Home.PetButton\nframes 20\npress PetSection.Code\nframes 5\npress Code.Continue\nframes 5\nscreen\n"
 			+ "press InputField.set_text NOPE\npress Code.Continue\nframes 5\nscreen\n"
-			+ string.Format(enter, "GIFT") + "frames 60\nscreen\n" + string.Format(enter, "MIIMO") + string.Format(enter, "COLORS"), "GAME_PROMO_CODES", codes);
+			+ string.Format(enter, "GIFT") + "frames 60\nscreen\n" + string.Format(enter, "PETFIVE") + string.Format(enter, "COLORS"), "GAME_PROMO_CODES", codes);
 		Assert.Contains("code(Clone)/message: EN 196", s[0]);
 		Assert.Contains("code(Clone)/message: EN 196", s[1]);
 		Assert.DoesNotContain("code(Clone)", s[2]);
@@ -266,12 +266,7 @@ public class TexturizerTests
 	[Fact]
 	public void EachLayerTintsItsOwnAlphaBandAndEveryCharacterColourBakes()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA", GameRun.NewSave());
-		PlayerPrefs.Reload();
-		GameObject store = new GameObject("StoreGeneral");
-		store.SetActive(false);
-		StoreGeneral.instance = store.AddComponent<StoreGeneral>();
-		StoreGeneral.instance.pets = new Sprite[56];
+		PrefTests.NewSave();
 		SaveCentral.Initialize();
 		Color red = new Color(0.8f, 0.2f, 0.2f, 1f);
 		// Layer 0, 1, 2 bands, then an opaque pixel that is never tinted.
