@@ -157,7 +157,7 @@ public class EngineLifecycleTests
 	{
 		List<string> log = NewLog();
 		Probe p = new GameObject("s").AddComponent<Probe>();
-		p.SendMessage("Hit", 3);
+		p.gameObject.SendMessage("Hit", 3);
 		p.gameObject.SetActive(false);
 		p.gameObject.SendMessage("Hit", 4, SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(new[] { "s Hit 3" }, log.Where(s => s.Contains("Hit")));

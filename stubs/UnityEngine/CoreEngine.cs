@@ -50,8 +50,9 @@ namespace UnityEngine
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<object[]> invokes = new List<object[]>();
 		static readonly List<object[]> toDestroy = new List<object[]>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static float fixedAccum;
+		static readonly object[] noArgs = new object[0];
 
 		internal static void Register(Component _c)
 		{
@@ -67,7 +68,7 @@ namespace UnityEngine
 
 		internal static MethodInfo Method(Type _type, string _name)
 		{
-			string key = _type.FullName + ":" + _name;
+			(Type, string) key = (_type, _name);
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m))
 			{
@@ -283,8 +284,11 @@ namespace UnityEngine
 		static void Message(string _method)
 		{
 			foreach (MonoBehaviour mb in Objects<MonoBehaviour>())
-				if (mb.enabled && mb.started && !mb.destroyed && mb.gameObject.activeInHierarchy && Method(mb.GetType(), _method) != null)
-					Call(mb, _method);
+			{
+				MethodInfo m = Method(mb.GetType(), _method);
+				if (m != null && mb.enabled && mb.started && !mb.destroyed && mb.gameObject.activeInHierarchy)
+					Invoke(mb, m, noArgs);
+			}
 		}
 
 		static void RunStarts()

@@ -118,9 +118,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-		public void SendMessage(string _method) { m_gameObject.SendMessage(_method); }
-		public void SendMessage(string _method, object _value) { m_gameObject.SendMessage(_method, _value); }
-		public void SendMessage(string _method, object _value, SendMessageOptions _options) { m_gameObject.SendMessage(_method, _value, _options); }
 
 		protected internal virtual void OnCreated()
 		{

@@ -89,11 +89,6 @@ namespace UnityEngine
 			return new List<Transform>(children).GetEnumerator();
 		}
 
-		public int GetSiblingIndex()
-		{
-			return m_parent == null ? 0 : m_parent.children.IndexOf(this);
-		}
-
 		public void SetSiblingIndex(int _index)
 		{
 			if (m_parent == null)
