@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 // Runs the start program (`dotnet Game.dll`) with its own save folder, feeds it commands and
 // returns what it printed.
@@ -33,5 +34,12 @@ public static class GameRun
 			File.WriteAllText(Path.Combine(_save, "stderr.txt"), err.Result);
 			return output;
 		}
+	}
+
+	// A value of the save as its file holds it, with its type letter ("i12"), or null.
+	public static string Pref(string _save, string _key)
+	{
+		string line = File.ReadAllLines(Path.Combine(_save, "playerprefs.txt")).LastOrDefault(l => l.StartsWith(_key + "\t"));
+		return line == null ? null : line.Substring(_key.Length + 1);
 	}
 }

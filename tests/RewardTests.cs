@@ -26,16 +26,11 @@ public class RewardTests
 		return save;
 	}
 
-	static string Pref(string _save, string _key)
-	{
-		string line = File.ReadAllLines(Path.Combine(_save, "playerprefs.txt")).LastOrDefault(l => l.StartsWith(_key + "\t"));
-		return line == null ? null : line.Substring(_key.Length + 1);
-	}
 
 	// An Incremental pref's value: the merged base plus the local change.
 	static int Total(string _save, string _key)
 	{
-		return int.Parse((Pref(_save, "base_" + _key) ?? "i0").Substring(1)) + int.Parse((Pref(_save, _key) ?? "i0").Substring(1));
+		return int.Parse((GameRun.Pref(_save, "base_" + _key) ?? "i0").Substring(1)) + int.Parse((GameRun.Pref(_save, _key) ?? "i0").Substring(1));
 	}
 
 	static string[] Run(string _save, string _commands, params string[] _env)
@@ -64,7 +59,7 @@ public class RewardTests
 		Assert.DoesNotContain("day2_label/prize", s[0]);
 		Assert.Contains("general/total_soul/body/text: 750", s[1]);
 		Assert.DoesNotContain("daily(Clone)", Run(save, "frames 150\nscreen\n")[0]);
-		Assert.Equal("i2", Pref(save, "daily"));
+		Assert.Equal("i2", GameRun.Pref(save, "daily"));
 	}
 
 	[Fact]
@@ -73,7 +68,7 @@ public class RewardTests
 		Assert.Contains("day1_label/prize: 250", Run(Save("daily", "i3", "days", "i" + (today - 2)), "frames 150\nscreen\n")[0]);
 		string back = Save("daily", "i3", "days", "i" + (today + 1));
 		Assert.DoesNotContain("daily(Clone)", Run(back, "frames 150\nscreen\n")[0]);
-		Assert.Equal("i0", Pref(back, "daily"));
+		Assert.Equal("i0", GameRun.Pref(back, "daily"));
 		string five = Save(new[] { "daily", "i3", "days", "i" + (today - 1) }.Concat(eventPets).ToArray());
 		// Three pinatas, the first opened at once.
 		Assert.Contains("pinataCam(Clone)/Canvas 1/pinata/text: 2", Run(five, "frames 150\npress DailyReward.Collect\nframes 20\nscreen\n")[0]);
@@ -113,8 +108,8 @@ public class RewardTests
 		Assert.Contains("general/total_soul/body/text: 500", s[2]);
 		Assert.Contains("general/total_feather/body/text: 3", s[2]);
 		Assert.Equal(2, Total(save, "pinatas"));
-		Assert.Equal("i1", Pref(save, "pet#5"));
-		Assert.Equal("i1", Pref(save, "allColors"));
+		Assert.Equal("i1", GameRun.Pref(save, "pet#5"));
+		Assert.Equal("i1", GameRun.Pref(save, "allColors"));
 	}
 
 	[Fact]
@@ -129,11 +124,11 @@ public class RewardTests
 		Assert.Contains("textBox/bubble/message: EN 144 10", s[0]);
 		Assert.Contains("textBox/bubble/percent: 0%", s[0]);
 		Assert.DoesNotContain("textBox", s[1]);
-		Assert.Equal(new[] { "i3", "i11" }, new[] { Pref(save, "colob_#0"), Pref(save, "colob_#1") });
+		Assert.Equal(new[] { "i3", "i11" }, new[] { GameRun.Pref(save, "colob_#0"), GameRun.Pref(save, "colob_#1") });
 		// Colour 3 again on the first character's first layer toggles wrath mode.
-		Assert.Equal("i1", Pref(save, "wrathFire"));
+		Assert.Equal("i1", GameRun.Pref(save, "wrathFire"));
 		Run(save, "frames 150\npress Home.GoEditor\nframes 5\npress EditorSection.Reset\nframes 5\npress EditorSection.Back_\nframes 5\n");
-		Assert.Equal(Texturizer.IColors().Take(3).Select(c => "i" + c), new[] { Pref(save, "colob_#0"), Pref(save, "colob_#1"), Pref(save, "colob_#2") });
+		Assert.Equal(Texturizer.IColors().Take(3).Select(c => "i" + c), new[] { GameRun.Pref(save, "colob_#0"), GameRun.Pref(save, "colob_#1"), GameRun.Pref(save, "colob_#2") });
 	}
 
 	[Fact]
@@ -145,9 +140,9 @@ public class RewardTests
 		string[] s = Run(save, "frames 150\n" + pick + "press DailyReward.Collect\nframes 50\n" + pick);
 		Assert.Contains("textBox/bubble/percent: 50%", s[0]);
 		Assert.DoesNotContain("textBox", s[1]);
-		Assert.Equal("i13", Pref(save, "colob_#0"));
+		Assert.Equal("i13", GameRun.Pref(save, "colob_#0"));
 		Assert.Equal(2, Total(save, "ach_DaysPlayed_None"));
-		Assert.Equal("i13", Pref(save, "colorannounce#0"));
+		Assert.Equal("i13", GameRun.Pref(save, "colorannounce#0"));
 	}
 
 	// A run from home after the daily reward, ended at the save-me offer, through the popups after it.
@@ -180,7 +175,7 @@ public class RewardTests
 		Assert.Contains("dailyMission(Clone)/title: EN 234", s[0]);
 		Assert.Contains("dailyMission(Clone)/description: EN 140 10000", s[0]);
 		Assert.Contains("general/total_feather/body/text: 3", s[1]);
-		Assert.Equal("i10000", Pref(save, "m_daily"));
+		Assert.Equal("i10000", GameRun.Pref(save, "m_daily"));
 		// Done for today: the next run does not present it.
 		Assert.DoesNotContain("dailyMission(Clone)", Run(save, "frames 150\npress Home.Play\nframes 30\nscreen\n")[0]);
 	}
@@ -190,9 +185,9 @@ public class RewardTests
 	{
 		string save = RunSave("currentDailyMindex", "i2", "currentDailyMday", "i" + (utcToday - 1), "m_daily", "i9900");
 		Run(save, "frames 150\n");
-		Assert.NotEqual("i2", Pref(save, "currentDailyMindex"));
-		Assert.Equal("i" + utcToday, Pref(save, "currentDailyMday"));
-		Assert.Equal("i0", Pref(save, "m_daily"));
+		Assert.NotEqual("i2", GameRun.Pref(save, "currentDailyMindex"));
+		Assert.Equal("i" + utcToday, GameRun.Pref(save, "currentDailyMday"));
+		Assert.Equal("i0", GameRun.Pref(save, "m_daily"));
 	}
 
 	[Fact]
@@ -211,7 +206,7 @@ public class RewardTests
 		Assert.Contains(m + "text_level: EN 70 2", s[1]);
 		Assert.Contains("levelReward(Clone)/level: EN 70 2", s[1]);
 		Assert.DoesNotContain("levelReward(Clone)", s[2]);
-		Assert.Equal("i1", Pref(save, "m#7"));
+		Assert.Equal("i1", GameRun.Pref(save, "m#7"));
 	}
 
 	[Fact]
@@ -220,10 +215,10 @@ public class RewardTests
 		// Eighteen missions done: "pick up 3 pinatas" over the runs is the first open one.
 		string save = RunSave(Prefs(Missions(18) + "extraPinatas\ti1\n"));
 		Run(save, run + "seconds 10\n");
-		Assert.Equal("i1", Pref(save, "m#18"));
-		Assert.Equal("i0", Pref(save, "extraPinatas"));
+		Assert.Equal("i1", GameRun.Pref(save, "m#18"));
+		Assert.Equal("i0", GameRun.Pref(save, "extraPinatas"));
 		Run(save, "frames 150\npress Home.Play\nseconds 40\npress SavemeMenu.Over\nseconds 1\npress PetPiratePopup.Continue\nframes 5\nseconds 10\n");
-		Assert.Equal("i1", Pref(save, "m#18"));
+		Assert.Equal("i1", GameRun.Pref(save, "m#18"));
 	}
 
 	[Fact]
@@ -236,8 +231,8 @@ public class RewardTests
 		Assert.Contains("colorReward(Clone)/description3: [EN 148 5000", s[1]);
 		Assert.Contains("results(Clone)", s[2]);
 		Assert.DoesNotContain("colorReward(Clone)", s[2]);
-		Assert.Equal("i1", Pref(save, "pet#" + (int)PetStats.PetEnum.Dsimphony));
-		Assert.Equal(new[] { "i0", "i1" }, new[] { Pref(save, "colorannounce"), Pref(save, "colorannounce2#0") });
+		Assert.Equal("i1", GameRun.Pref(save, "pet#" + (int)PetStats.PetEnum.Dsimphony));
+		Assert.Equal(new[] { "i0", "i1" }, new[] { GameRun.Pref(save, "colorannounce"), GameRun.Pref(save, "colorannounce2#0") });
 	}
 }
 

@@ -16,8 +16,8 @@ public class RunExtrasTests
 
 		public string Pref(string _key)
 		{
-			Match m = Regex.Match(File.ReadAllText(Path.Combine(save, "playerprefs.txt")), "(?m)^" + Regex.Escape(_key) + "\t[a-z](.*)$");
-			return m.Success ? m.Groups[1].Value : null;
+			string v = GameRun.Pref(save, _key);
+			return v == null ? null : v.Substring(1);
 		}
 
 		// The souls the save holds (a merged base and the local change since).
