@@ -128,7 +128,7 @@ namespace UnityEngine
 					.Where(t => t != null).SelectMany(t => t.GetComponents<MonoBehaviour>()).FirstOrDefault(m => m.GetType().Name == type);
 			if (mb == null)
 				throw new Exception("no active " + type);
-			MethodInfo m = mb.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= _args.Length);
+			MethodInfo m = mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= _args.Length);
 			if (m == null)
 				throw new Exception("no method " + _target);
 			ParameterInfo[] ps = m.GetParameters();

@@ -5,3 +5,8 @@ using Xunit;
 public class EngineCollection
 {
 }
+
+[CollectionDefinition("scene", DisableParallelization = true)]
+public class SceneCollection : ICollectionFixture<GameScene>
+{
+}

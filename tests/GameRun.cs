@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 
 // Runs the start program (`dotnet Game.dll`) with its own save folder, feeds it commands and
 // returns what it printed.
@@ -41,5 +43,37 @@ public static class GameRun
 	{
 		string line = File.ReadAllLines(Path.Combine(_save, "playerprefs.txt")).LastOrDefault(l => l.StartsWith(_key + "\t"));
 		return line == null ? null : line.Substring(_key.Length + 1);
+	}
+}
+
+// The start view built in this process, on a save past the language chooser and the daily reward, and
+// booted to home; for the tests whose own call makes a purchase or a promo code succeed. The game's
+// statics hold one scene a process, so the tests of the "scene" collection share this one.
+public sealed class GameScene : IDisposable
+{
+	readonly List<GameObject> roots;
+
+	public GameScene()
+	{
+		string save = GameRun.NewSave();
+		int today = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalDays;
+		File.WriteAllText(Path.Combine(save, "playerprefs.txt"), "language\ti0\ndaily\ti0\ndays\ti" + today + "\nachievement_lastDay\ti" + today + "\n");
+		Environment.SetEnvironmentVariable("GAME_DATA", save);
+		PlayerPrefs.Reload();
+		roots = Engine.LoadScene("scene");
+		Frames(150);
+	}
+
+	public static void Frames(int _n)
+	{
+		for (int i = 0; i < _n; i++)
+			Engine.Frame();
+	}
+
+	public void Dispose()
+	{
+		foreach (GameObject r in roots)
+			UnityEngine.Object.Destroy(r);
+		Frames(1);
 	}
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Issue 9: the reward and collection jobs through the start program, on saves given as input.
@@ -90,26 +91,6 @@ public class RewardTests
 		Assert.Contains("general/total_soul/body/text: " + stars, s[2]);
 		Assert.Contains("Canvas 1/pet/petname", s[2]);
 		Assert.Contains("Canvas 1/pinata/text: 2", s[3]);
-	}
-
-	[Fact]
-	public void APromoCodeGrantsWhatItNamesAndAWrongOneFails()
-	{
-		string save = Save("daily", "i0", "days", "i" + today, "achievement_lastDay", "i" + today);
-		string codes = Path.Combine(save, "codes.txt");
-		File.WriteAllText(codes, "GIFT\tcoins_500_runes_3_pinatas_2\nPETFIVE\tpet_5\nCOLORS\tcolors\n");
-		string enter = "press PetSection.Code\nframes 5\npress InputField.set_text {0}\npress Code.Continue\nframes 30\n";
-		string[] s = Run(save, "frames 150\npress Home.PetButton\nframes 20\npress PetSection.Code\nframes 5\npress Code.Continue\nframes 5\nscreen\n"
-			+ "press InputField.set_text NOPE\npress Code.Continue\nframes 5\nscreen\n"
-			+ string.Format(enter, "GIFT") + "frames 60\nscreen\n" + string.Format(enter, "PETFIVE") + string.Format(enter, "COLORS"), "GAME_PROMO_CODES", codes);
-		Assert.Contains("code(Clone)/message: EN 196", s[0]);
-		Assert.Contains("code(Clone)/message: EN 196", s[1]);
-		Assert.DoesNotContain("code(Clone)", s[2]);
-		Assert.Contains("general/total_soul/body/text: 500", s[2]);
-		Assert.Contains("general/total_feather/body/text: 3", s[2]);
-		Assert.Equal(2, Total(save, "pinatas"));
-		Assert.Equal("i1", GameRun.Pref(save, "pet#5"));
-		Assert.Equal("i1", GameRun.Pref(save, "allColors"));
 	}
 
 	[Fact]
@@ -319,5 +300,40 @@ public class TexturizerTests
 				t.SetConfig(c, layer, 17);
 				t.DoMain(c);
 			}
+	}
+}
+
+// Promo codes, in this process: the promo-code stand-in accepts only the codes this test registers.
+[Collection("scene")]
+public class PromoCodeTests
+{
+	[Fact]
+	public void APromoCodeGrantsWhatItNamesAndAWrongOneFails()
+	{
+		PromoCodeServer.RegisterCode("GIFT", "coins_500_runes_3_pinatas_2");
+		PromoCodeServer.RegisterCode("PETFIVE", "pet_5");
+		PromoCodeServer.RegisterCode("PACKTWO", "pack2");
+		int souls = Stats.souls, feathers = Stats.feathers, pinatas = Stats.pinatas;
+		StoreGeneral.instance.home.PetButton();
+		GameScene.Frames(20);
+		Code code = StoreGeneral.instance.code_C;
+		Action<string> enter = (_text) =>
+		{
+			StoreGeneral.instance.meemos_C.Code();
+			GameScene.Frames(5);
+			code.transform.Find("InputField").GetComponent<InputField>().text = _text;
+			code.Continue();
+			GameScene.Frames(30);
+		};
+		enter("NOPE");
+		Assert.True(code.isActiveAndEnabled);
+		Assert.Equal("EN 196", code.transform.Find("message").GetComponent<Text>().text);
+		enter("GIFT");
+		Assert.False(code.isActiveAndEnabled);
+		Assert.Equal(new[] { souls + 500, feathers + 3, pinatas + 2 }, new[] { Stats.souls, Stats.feathers, Stats.pinatas });
+		enter("PETFIVE");
+		enter("PACKTWO");
+		Assert.True(PetStats.PetAvailable(5));
+		Assert.True(Stats.pack2 && PetStats.PetAvailable(33));
 	}
 }

@@ -109,7 +109,6 @@ public class ServicesTests
 		Assert.Contains("list/pack1/temp/text: $0.99", screens[1]);
 		// The veil is down again: the back key works.
 		Assert.Contains("sureClose(Clone)", screens[1]);
-		Assert.DoesNotContain("pack1", File.Exists(Path.Combine(save, "billing.txt")) ? File.ReadAllText(Path.Combine(save, "billing.txt")) : "");
 	}
 
 	[Fact]
@@ -351,7 +350,7 @@ public class ServicesTests
 	}
 }
 
-// In this process: a paid purchase needs the test's own call to the billing stand-in; the texts are static.
+// In this process: the texts are static.
 [Collection("engine")]
 public class ServicesEngineTests
 {
@@ -370,64 +369,53 @@ public class ServicesEngineTests
 			Localization.texts = kept;
 		}
 	}
+}
 
-	static void Frames(int _n)
-	{
-		for (int i = 0; i < _n; i++)
-			Engine.Frame();
-	}
-
+// In this process: a paid purchase needs the test's own call to the billing stand-in.
+[Collection("scene")]
+public class PurchaseTests
+{
 	static void Buy(Purchases.Products _product)
 	{
 		AndroidInAppPurchaseManager.SucceedNextPurchase();
 		Purchases.Purchase(_product);
-		Frames(2);
+		GameScene.Frames(2);
 	}
 
 	[Fact]
-	public void APaidPurchaseGrantsItsGoodsAndSurvivesARestart()
+	public void APaidPurchaseGrantsItsGoodsAndIsRestoredAtTheNextStart()
 	{
-		string save = GameRun.NewSave();
-		File.WriteAllText(Path.Combine(save, "playerprefs.txt"), "language\ti0\n");
-		Environment.SetEnvironmentVariable("GAME_DATA", save);
-		PlayerPrefs.Reload();
-		List<GameObject> roots = Engine.LoadScene("scene");
-		try
-		{
-			Frames(150);
-			Transform list = StoreGeneral.instance.transform.Find("store/scroll/list");
-			// The buy buttons: the store's label, and the pets screen's (the product of the pet).
-			AndroidInAppPurchaseManager.SucceedNextPurchase();
-			list.Find("pack1").GetComponent<ProductLabel>().Purchase();
-			Assert.True(StoreGeneral.instance.veil_IAP.activeSelf);
-			Frames(2);
-			Assert.False(StoreGeneral.instance.veil_IAP.activeSelf);
-			Assert.True(Stats.pack1 && PetStats.PetAvailable(8) && PetStats.PetAvailable(9) && PetStats.PetAvailable(15));
-			Buy(PetStats.GetProductInfo((int)PetStats.PetEnum.Zombie).prProduct);
-			Buy(PetStats.GetProductInfo((int)PetStats.PetEnum.Vanilla).prProduct);
-			Assert.True(PetStats.PetAvailable((int)PetStats.PetEnum.Zombie) && PetStats.PetAvailable((int)PetStats.PetEnum.Vanilla));
-			Assert.False(PetStats.PetAvailable((int)PetStats.PetEnum.Chocolate));
-			Buy(Purchases.Products.Runes2);
-			Buy(Purchases.Products.Colors);
-			Buy(Purchases.Products.Sins);
-			Assert.Equal(60, Stats.feathers);
-			Assert.False(Purchases.products[Purchases.Products.Runes2].purchased.content);
-			Assert.True(Stats.allColors && Stats.allSins && Stats.CharacterUnlocked(6));
-			Assert.Contains("Purchase:pack1=0", GameAnalyticsSDK.GameAnalytics.events);
-			Assert.Contains("Business:USD:99:runes2:runes2:base", GameAnalyticsSDK.GameAnalytics.events);
-			Assert.Contains("Transaction {colors, 0.99, USD}", UnityEngine.Analytics.Analytics.sent);
-			PlayerPrefs.Flush();
-		}
-		finally
-		{
-			foreach (GameObject r in roots)
-				UnityEngine.Object.Destroy(r);
-			Frames(1);
-		}
-		string screen = GameRun.Run(save, "frames 150\npress StoreGeneral/store:StoreSection.Show\nframes 5\nscreen\n");
-		Assert.Contains("total_feather/body/text: 60", screen);
-		Assert.DoesNotContain("list/pack1/temp/text", screen);
-		Assert.DoesNotContain("list/colors/temp/text", screen);
-		Assert.Contains("list/runes2/temp/text: $0.99", screen);
+		int feathers = Stats.feathers;
+		Transform list = StoreGeneral.instance.transform.Find("store/scroll/list");
+		// The buy buttons: the store's label, and the pets screen's (the product of the pet).
+		AndroidInAppPurchaseManager.SucceedNextPurchase();
+		list.Find("pack1").GetComponent<ProductLabel>().Purchase();
+		Assert.True(StoreGeneral.instance.veil_IAP.activeSelf);
+		GameScene.Frames(2);
+		Assert.False(StoreGeneral.instance.veil_IAP.activeSelf);
+		Assert.True(Stats.pack1 && PetStats.PetAvailable(8) && PetStats.PetAvailable(9) && PetStats.PetAvailable(15));
+		Buy(PetStats.GetProductInfo((int)PetStats.PetEnum.Zombie).prProduct);
+		Buy(PetStats.GetProductInfo((int)PetStats.PetEnum.Vanilla).prProduct);
+		Assert.True(PetStats.PetAvailable((int)PetStats.PetEnum.Zombie) && PetStats.PetAvailable((int)PetStats.PetEnum.Vanilla));
+		Assert.False(PetStats.PetAvailable((int)PetStats.PetEnum.Chocolate));
+		Buy(Purchases.Products.Runes2);
+		Buy(Purchases.Products.Colors);
+		Buy(Purchases.Products.Sins);
+		Assert.Equal(feathers + 60, Stats.feathers);
+		Assert.False(Purchases.products[Purchases.Products.Runes2].purchased.content);
+		Assert.True(Stats.allColors && Stats.allSins && Stats.CharacterUnlocked(6));
+		Assert.Contains("Purchase:pack1=0", GameAnalyticsSDK.GameAnalytics.events);
+		Assert.Contains("Business:USD:99:runes2:runes2:base", GameAnalyticsSDK.GameAnalytics.events);
+		Assert.Contains("Transaction {colors, 0.99, USD}", UnityEngine.Analytics.Analytics.sent);
+
+		// The next start's store set-up (StoreAwake, from StoreGeneral's boot) asks billing what is
+		// owned: the permanent products, not the consumed runes. Its handlers are kept once.
+		Action<BillingResult> purchased = AndroidInAppPurchaseManager.ActionProductPurchased, consumed = AndroidInAppPurchaseManager.ActionProductConsumed;
+		StoreGeneral.instance.purchases.StoreAwake();
+		AndroidInAppPurchaseManager.ActionProductPurchased = purchased;
+		AndroidInAppPurchaseManager.ActionProductConsumed = consumed;
+		Assert.True(Purchases.products[Purchases.Products.Pack1].purchased.content);
+		Assert.True(Purchases.products[Purchases.Products.Colors].purchased.content);
+		Assert.False(Purchases.products[Purchases.Products.Runes2].purchased.content);
 	}
 }

@@ -1,29 +1,31 @@
-// Stand-in for the promo-code server: accepts the codes of the file named by the setting GAME_PROMO_CODES
-// (one "CODE<TAB>answer" a line) and fails every other code.
+// Stand-in for the promo-code server: fails every code unless a test's own call registered it with its
+// answer (RegisterCode).
 using System;
-using System.IO;
+using System.Collections.Generic;
 
 public class PromoCodeServer
 {
 	public static PromoCodeServer instance { get; } = new PromoCodeServer();
 
+	static readonly Dictionary<string, string> codes = new Dictionary<string, string>();
+
 	public Action<string> OnCodeRedeemSuccess;
 	public Action<string> OnCodeRedeemFailure;
 
+	internal static void RegisterCode(string _code, string _answer)
+	{
+		codes[_code] = _answer;
+	}
+
 	public void RedeemPromoCode(string _code)
 	{
-		string file = Environment.GetEnvironmentVariable("GAME_PROMO_CODES");
-		if (!string.IsNullOrEmpty(file) && File.Exists(file))
-			foreach (string line in File.ReadAllLines(file))
-			{
-				string[] parts = line.Split('\t');
-				if (parts.Length > 1 && parts[0] == _code)
-				{
-					if (OnCodeRedeemSuccess != null)
-						OnCodeRedeemSuccess(parts[1]);
-					return;
-				}
-			}
+		string answer;
+		if (codes.TryGetValue(_code, out answer))
+		{
+			if (OnCodeRedeemSuccess != null)
+				OnCodeRedeemSuccess(answer);
+			return;
+		}
 		if (OnCodeRedeemFailure != null)
 			OnCodeRedeemFailure("Invalid code");
 	}

@@ -1,10 +1,9 @@
 // Stand-in for the Android plugin's Google Play billing: every product of the game's list at 0.99 USD,
-// every purchase cancelled unless a test called SucceedNextPurchase; what is owned is kept in
-// billing.txt in the data folder, as the store remembers it.
+// every purchase cancelled unless a test called SucceedNextPurchase; what is owned is kept in memory
+// only: what SucceedNextPurchase made succeed, less what Consume removed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseManager>
@@ -88,29 +87,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 public class AndroidInventory
 {
-	HashSet<string> m_purchased;
-	string m_file;
+	readonly HashSet<string> purchased = new HashSet<string>();
 	readonly List<GoogleProductTemplate> m_products = new List<GoogleProductTemplate>();
-
-	HashSet<string> purchased
-	{
-		get
-		{
-			string f = Path.Combine(Application.persistentDataPath, "billing.txt");
-			if (f != m_file)
-			{
-				m_file = f;
-				m_purchased = new HashSet<string>(File.Exists(f) ? File.ReadAllLines(f) : new string[0]);
-			}
-			return m_purchased;
-		}
-	}
 
 	internal bool Own(string _sku, bool _owned)
 	{
-		bool changed = _owned ? purchased.Add(_sku) : purchased.Remove(_sku);
-		File.WriteAllLines(m_file, purchased);
-		return changed;
+		return _owned ? purchased.Add(_sku) : purchased.Remove(_sku);
 	}
 
 	public List<GoogleProductTemplate> products { get { return m_products; } }
