@@ -1495,7 +1495,7 @@ public class PetSection : Section
             new PetStats.PetSkills[1] { PetStats.PetSkills.ExtraStars },
             new PetStats.PetSkills[1] { PetStats.PetSkills.ExtraRune },
             new PetStats.PetSkills[3] { PetStats.PetSkills.ShieldRegen, PetStats.PetSkills.Shield, PetStats.PetSkills.Dsimphony },
-            new PetStats.PetSkills[1] { PetStats.PetSkills.Shield },
+            new PetStats.PetSkills[1] { PetStats.PetSkills.StartShield },
             new PetStats.PetSkills[1] { PetStats.PetSkills.SpecialFever },
             new PetStats.PetSkills[3] { PetStats.PetSkills.Thunder, PetStats.PetSkills.KillEnemies, PetStats.PetSkills.Dsimphony },
             new PetStats.PetSkills[2] { PetStats.PetSkills.Wings, PetStats.PetSkills.Dsimphony },

@@ -130,7 +130,7 @@ public static class PetStats {
 		Polymorph, Shield, ShieldRegen, NoGreenFire, NoAds, CoinDoubler,
 		TurnStars, Hallomorph, HalloFever, Naishys, Dsimphony,
 		DoubleN, DoubleD, SpreadLove, TurnHearts, TurnCookies,
-		Presents, Noval33t, Rugnor
+		Presents, Noval33t, Rugnor, StartShield
 	};
 
 #endregion
