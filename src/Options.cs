@@ -25,9 +25,6 @@ public static class Options
 		sound = SaveCentral.GetBool("sound");
 		smooth = PlayerPrefs.GetInt("smooth", 0) != 0;
 		language = SaveCentral.GetInt("language");
-		Localization.Initialize();
-		if (LocalizedText.all != null)
-			LocalizedText.RefreshAll();
 		// Sensitivity falls back to 0.5 when it has never been saved.
 		sensitivity = PlayerPrefs.GetFloat("sensitivity", 0.5f);
 		Control.scheme = (Control.Scheme)PlayerPrefs.GetInt("scheme", (int)Control.scheme);
