@@ -536,8 +536,7 @@ public partial class Texturizer : MonoBehaviour
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
         // Index 484.
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
-        // Index 485, the last entry: nine characters of 54 need 486 (the ninth's last colour of its
-        // last layer threw without it).
+        // Index 485, the last entry: nine characters of 54 need 486.
         list.Add(new ColorConfig { bright=0f, saturation=0.5f, hue=0f, color=new Color(1f, 1f, 1f) });
 
         // The caller receives ownership of this list instance. No reference to it is kept here.
