@@ -1,7 +1,6 @@
 // Stand-in for the ad mediation SDK (rewarded video, interstitial, banner): a video is always
-// available and watching one completes at once, with its reward; it keeps (and logs) what was shown.
+// available and watching one completes at once, with its reward; it logs what was shown.
 using System;
-using System.Collections.Generic;
 
 namespace Ads
 {
@@ -9,11 +8,9 @@ namespace Ads
 	{
 		public const string network = "standin";
 		public static bool videoReady = true;
-		public static readonly List<string> shown = new List<string>();
 
 		static void Show(string _ad)
 		{
-			shown.Add(_ad);
 			UnityEngine.Debug.Log("Ad " + _ad);
 		}
 

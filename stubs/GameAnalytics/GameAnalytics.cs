@@ -1,4 +1,4 @@
-// Stand-in for the GameAnalytics SDK: keeps (and logs) the events and custom dimensions it is sent.
+// Stand-in for the GameAnalytics SDK: keeps (and logs) the events it is sent.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -7,7 +7,6 @@ namespace GameAnalyticsSDK
 	public static class GameAnalytics
 	{
 		internal static readonly List<string> events = new List<string>();
-		internal static string dimension01, dimension02, dimension03;
 
 		public static void NewDesignEvent(string _eventName)
 		{
@@ -32,17 +31,14 @@ namespace GameAnalyticsSDK
 
 		public static void SetCustomDimension01(string _dimension)
 		{
-			dimension01 = _dimension;
 		}
 
 		public static void SetCustomDimension02(string _dimension)
 		{
-			dimension02 = _dimension;
 		}
 
 		public static void SetCustomDimension03(string _dimension)
 		{
-			dimension03 = _dimension;
 		}
 	}
 }

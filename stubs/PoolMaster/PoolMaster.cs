@@ -5,8 +5,6 @@ using UnityEngine;
 
 public class PoolMaster
 {
-	public static PoolMaster instance = new PoolMaster();
-
 	internal static readonly Dictionary<string, hamsterbyte.PoolMaster.ObjectPool> pools = new Dictionary<string, hamsterbyte.PoolMaster.ObjectPool>();
 
 	public static void Spawn(string _pool, string _name, Vector3 _position)

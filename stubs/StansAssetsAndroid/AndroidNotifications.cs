@@ -1,27 +1,21 @@
-// Stand-in for the Android plugin's local notifications: keeps (and logs) what is scheduled and cancelled, each
+// Stand-in for the Android plugin's local notifications: logs what is scheduled and cancelled, each
 // under the id its builder was given, and answers the launch-notification id from the setting
 // GAME_LAUNCH_NOTIFICATION (-1 when absent).
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager>
 {
-	internal static readonly List<AndroidNotificationBuilder> scheduled = new List<AndroidNotificationBuilder>();
-
 	public Action<int> OnNotificationIdLoaded;
 
 	public int ScheduleLocalNotification(AndroidNotificationBuilder _builder)
 	{
-		scheduled.Add(_builder);
 		Debug.Log("Notification " + _builder.id + " in " + _builder.time + " s: " + _builder.title);
 		return _builder.id;
 	}
 
 	public void CancelAllLocalNotifications()
 	{
-		foreach (AndroidNotificationBuilder b in scheduled)
-			b.cancelled = true;
 		Debug.Log("Notifications cancelled");
 	}
 
@@ -38,29 +32,24 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 public class AndroidNotificationBuilder
 {
 	internal int id, time;
-	internal string title, message, iconName, largeIcon;
-	internal bool silent, cancelled;
+	internal string title;
 
 	public AndroidNotificationBuilder(int _id, string _title, string _message, int _time)
 	{
 		id = _id;
 		title = _title;
-		message = _message;
 		time = _time;
 	}
 
 	public void SetIconName(string _name)
 	{
-		iconName = _name;
 	}
 
 	public void SetLargeIcon(string _name)
 	{
-		largeIcon = _name;
 	}
 
 	public void SetSilentNotification()
 	{
-		silent = true;
 	}
 }

@@ -42,10 +42,7 @@ namespace UnityEngine
 		}
 		public float panStereo { get; set; }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool isPlaying { get; private set; }
-		internal AudioClip lastOneShot;
-		internal int oneShots;
 
 		public void Play()
 		{
@@ -71,8 +68,6 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip _clip, float _volumeScale)
 		{
-			lastOneShot = _clip;
-			oneShots++;
 			Debug.Log("Audio sfx " + _clip?.name);
 		}
 	}

@@ -561,11 +561,6 @@ namespace UnityEngine
 		public static void SetString(string _key, string _value) { Set(_key, 's', _value ?? ""); }
 		public static bool HasKey(string _key) { return Values.ContainsKey(_key); }
 
-		public static void DeleteKey(string _key)
-		{
-			dirty |= Values.Remove(_key);
-		}
-
 		public static void DeleteAll()
 		{
 			Values.Clear();
@@ -595,8 +590,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		internal static readonly List<string> openedUrls = new List<string>();
-
 		public static string persistentDataPath
 		{
 			get
@@ -620,7 +613,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string _url)
 		{
-			openedUrls.Add(_url);
 			Debug.Log("OpenURL " + _url);
 		}
 

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		internal readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		internal readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
 		public Color color
 		{
@@ -22,7 +21,6 @@ namespace UnityEngine
 
 		public void SetTexture(string _name, Texture _value)
 		{
-			textures[_name] = _value;
 		}
 	}
 
@@ -94,7 +92,6 @@ namespace UnityEngine
 		public Color startColor { get; set; } = Color.white;
 		internal bool playing;
 		internal float playStart, particlesUntil;
-		internal int emitted;
 		bool activeSeen;
 
 		protected internal override void OnCreated()
@@ -143,7 +140,6 @@ namespace UnityEngine
 
 		public void Emit(int _count)
 		{
-			emitted += _count;
 			particlesUntil = Time.time + startLifetime;
 		}
 	}
