@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 5: the start program boots the start view to the home screen through the game's own chain.
+// The start program boots the start view to the home screen through the game's own chain.
 public class BootTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Issue 8: the screens around a run, through the start program. Each test gives the player a save
+// The screens around a run, through the start program. Each test gives the player a save
 // (language chosen, tutorial done, souls and feathers) and plays the screens on it.
 public class MetaTests
 {

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the reward and collection jobs through the start program, on saves given as input.
+// The reward and collection jobs through the start program, on saves given as input.
 public class RewardTests
 {
 	// The local day number the game compares with its saved days.

@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 7: what else happens in a run (power-ups, the bonus level, boosts, skills, pets, revive,
+// What else happens in a run (power-ups, the bonus level, boosts, skills, pets, revive,
 // pause, tutorial), through the start program. Each test seeds a save (language chosen, tutorial
 // done unless it tests the tutorial), collects the daily reward and plays; Random is seeded.
 public class RunExtrasTests

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 6: a run, from home to the results screen, through the start program. Each test gives the
+// A run, from home to the results screen, through the start program. Each test gives the
 // player a save (language chosen, tutorial done, the first free pinata already had), collects the
 // daily reward and plays on it; Random is seeded, so the waves come the same way each time.
 public class RunTests

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the service jobs through the start program (saves, cloud save, store, ads, analytics,
+// The service jobs through the start program (saves, cloud save, store, ads, analytics,
 // sharing, notifications, the developer message, language, audio, rate-me).
 public class ServicesTests
 {
