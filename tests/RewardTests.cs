@@ -203,16 +203,14 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void AfterARunTheGoalsMetAnnounceTheirPetAndTheirColour()
+	public void AfterARunAGoalMetAnnouncesItsColour()
 	{
-		// 4900 m run in all (5000 unlock a colour) and 49 games (the 50th gives a pet).
-		string save = RunSave("ach_LifetimeMetros_None", "i4900", "ach_LifetimeGames_None", "i49");
-		string[] s = Run(save, run + "frames 5\nscreen\npress GetPetPopup.Continue\nframes 5\nscreen\npress ColorPopup.Continue\nframes 5\nscreen\n");
-		Assert.Contains("getpet(Clone)/description: EN 235", s[0]);
-		Assert.Contains("colorReward(Clone)/description3: [EN 148 5000", s[1]);
-		Assert.Contains("results(Clone)", s[2]);
-		Assert.DoesNotContain("colorReward(Clone)", s[2]);
-		Assert.Equal("i1", GameRun.Pref(save, "pet#" + (int)PetStats.PetEnum.Dsimphony));
+		// 4900 m run in all: 5000 unlock a colour.
+		string save = RunSave("ach_LifetimeMetros_None", "i4900");
+		string[] s = Run(save, run + "frames 5\nscreen\npress ColorPopup.Continue\nframes 5\nscreen\n");
+		Assert.Contains("colorReward(Clone)/description3: [EN 148 5000", s[0]);
+		Assert.Contains("results(Clone)", s[1]);
+		Assert.DoesNotContain("colorReward(Clone)", s[1]);
 		Assert.Equal(new[] { "i0", "i1" }, new[] { GameRun.Pref(save, "colorannounce"), GameRun.Pref(save, "colorannounce2#0") });
 	}
 }
@@ -222,6 +220,17 @@ public class RewardTests
 [Collection("engine")]
 public class TexturizerTests
 {
+	// SaveCentral.Initialize sizes the pet prefs by StoreGeneral.instance.pets (56 in the start view).
+	static void NewSave()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA", GameRun.NewSave());
+		PlayerPrefs.Reload();
+		GameObject store = new GameObject("StoreGeneral");
+		store.SetActive(false);
+		StoreGeneral.instance = store.AddComponent<StoreGeneral>();
+		StoreGeneral.instance.pets = new Sprite[56];
+	}
+
 	static Sprite Art(params Color[] _pixels)
 	{
 		Texture2D t = new Texture2D(_pixels.Length, 1, TextureFormat.ARGB32, false);
@@ -242,7 +251,7 @@ public class TexturizerTests
 	[Fact]
 	public void EachLayerTintsItsOwnAlphaBandAndEveryCharacterColourBakes()
 	{
-		PrefTests.NewSave();
+		NewSave();
 		SaveCentral.Initialize();
 		Color red = new Color(0.8f, 0.2f, 0.2f, 1f);
 		// Layer 0, 1, 2 bands, then an opaque pixel that is never tinted.

@@ -80,10 +80,14 @@ public class ServicesTests
 	[Fact]
 	public void ACloudSaveMergesIntoASecondDevice()
 	{
-		// The server already holds a save for the player, with a key this version does not know.
+		// The server already holds a save for the player, with a key this version does not know, and a
+		// value of each merge type.
 		string accounts = Path.Combine(GameRun.NewSave(), "accounts.txt");
-		File.WriteAllText(accounts, "1\tlocal-player\tlocal-player\t\t\t\tsaveCount\\n3\\nsaveCountServer\\n3\\nnosuchkey\\n5\\nsouls\\n100\\n\n");
-		string a = GameRun.NewSave(), b = GameRun.NewSave();
+		File.WriteAllText(accounts, "1\tlocal-player\tlocal-player\t\t\t\tsaveCount\\n3\\nsaveCountServer\\n3\\nnosuchkey\\n5\\nsouls\\n100\\n"
+			+ "didShare\\n0,0,1,0,0,0,0,0,0\\ndidPopup\\n1,1,0,1,1,1,1,1,1\\nfpsWarned\\n1\\nrate_never\\n1\\nprevboughtchibis\\n2,3\\ncolorannounce\\n1\\ncolorannounce2\\n3\\n\n");
+		string a = GameRun.NewSave();
+		// The second device has stored some of its own.
+		string b = Prefs("didShare#3\ti1", "didPopup#3\ti0", "fpsWarned\ti0", "colorannounce\ti1", "colorannounce#0\ti4");
 		string first = GameRun.Run(a, home + "screen\nseconds 901\n", "GAME_ACCOUNTS", accounts);
 		Assert.Contains("total_soul/body/text: 350", first);
 		Assert.Equal("350", Cloud(accounts)["souls"]);
@@ -97,6 +101,10 @@ public class ServicesTests
 		Assert.Contains("open_button/text: Open", screens[1]);
 		Assert.DoesNotContain("loading", screens[1]);
 		Assert.DoesNotContain("Exception", Err(a) + Err(b));
+		// Greater: true wins from either side, slot by slot; Lower: false does. Local: the cloud fills
+		// only what this device never stored, a list too.
+		string[] keys = { "didShare#2", "didShare#3", "didShare#4", "didPopup#2", "didPopup#3", "didPopup#4", "fpsWarned", "rate_never", "prevboughtchibis", "colorannounce#0", "colorannounce2#0" };
+		Assert.Equal(new[] { "i1", "i1", "i0", "i0", "i0", "i1", "i0", "i1", "s2,3", "i4", "i3" }, keys.Select(k => GameRun.Pref(b, k)).ToArray());
 	}
 
 	[Fact]
