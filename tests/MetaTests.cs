@@ -122,7 +122,9 @@ public class MetaTests
 		Assert.DoesNotContain(L + "level/confirm", s[1]);
 		Assert.Contains(Top + "soul/body/text: 700", s[2]);
 		Assert.Contains(L + "level/buy/text: 500", s[2]);
-		Assert.Contains(L + "clock: 72:00:00", s[2]);
+		// The farm's clock starts again at 72 hours, from the wall clock: within a few seconds of it.
+		int[] clock = s[2].Split('\n').First(l => l.StartsWith(L + "clock: ")).Substring(L.Length + 7).Split(':').Select(int.Parse).ToArray();
+		Assert.InRange(clock[0] * 3600 + clock[1] * 60 + clock[2], 72 * 3600 - 10, 72 * 3600);
 		Assert.Contains(L + "description3: EN 343 200 72", s[2]);
 		Assert.Contains(Top + "soul/body/text: 200", s[3]);
 		Assert.Contains(L + "description3: EN 343 250 72", s[3]);
