@@ -120,16 +120,17 @@ public class RunExtrasTests
 		Assert.True(Num(d.screens[0], Hud + "fondo_distance/text") > 0f);
 	}
 
-	// Job 4: StartDash level 1, bought in the upgrade shop for 500 souls, makes the start dash 700 m
-	// long instead of 500; with too few souls the purchase is refused and the dash stays 500 m.
+	// Job 4: StartDash level 1, bought in the upgrade shop for 500 souls once its character (the
+	// third) is unlocked, makes the start dash 700 m long instead of 500; with too few souls the
+	// purchase is refused and the dash stays 500 m.
 	[Fact]
 	public void ASkillBoughtInTheShopLengthensTheStartDashAndTooFewSoulsBuyNothing()
 	{
 		const string buy = "press Home.Upgrades\nframes 5\npress StoreGeneral/upgrades(Clone)/skill1:SkillButton.Buy\npress StoreGeneral/upgrades(Clone)/skill1:SkillButton.Confirm\nframes 5\npress UpgradeSection.Back\nframes 5\npress Home.Play\nframes 500\nscreen\n";
-		Run a = Play("souls = i1000\nboost0 = i2\n", buy);
+		Run a = Play("souls = i1000\nboost0 = i2\nchar#2 = i1\n", buy);
 		Assert.Equal("1", a.Pref("sklevel#1"));
 		Assert.InRange(Num(a.screens[0], Hud + "fondo_distance/text"), 700f, 730f);
-		Run b = Play("boost0 = i2\n", buy);
+		Run b = Play("boost0 = i2\nchar#2 = i1\n", buy);
 		Assert.Null(b.Pref("sklevel#1"));
 		Assert.InRange(Num(b.screens[0], Hud + "fondo_distance/text"), 515f, 545f);
 	}
