@@ -215,6 +215,7 @@ public class Audio : MonoBehaviour {
 
 		Loop l=new Loop();
 		l.clip=_clip;
+		l.instances=1;
 		l.fadein=_fadein;
 		l.fadeout=_fadeout;
 		_scale=VolumeFilter.GetVol(_clip);
