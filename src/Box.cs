@@ -178,9 +178,9 @@ public class Box : Entity
 
     public void Spawn()
     {
-        // This local res hides the field; the spawned reference comes from a fresh pick, while the
-        // soul check below reads the field.
-        string res = GetContent();
+        // This local res copies the field; the spawned reference and the soul check below both use
+        // the content chosen on enable.
+        string res = this.res;
         Debug.Log("Box: " + res);
         GameObject obj = PoolMaster.SpawnReference("Entities", res, transform.position, Quaternion.identity);
         // Only an Entity result is carried in; it is sent to one of three Flow lanes at height

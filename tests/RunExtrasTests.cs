@@ -60,19 +60,19 @@ public class RunExtrasTests
 	// RoboNurse's pet shield.
 	const string Dash = "boost0 = i2\nsklevel#1 = i7\nsklevel#7 = i7\npet#15 = i1\npet_cur = i15\n";
 
-	// Job 1: with seed 4 the dash takes a box (it lets out a thunder), a thunder, wings and a magnet;
-	// the pet shield takes the hit of 2350 m and the boost shield the one of 2633 m, so the run ends
-	// at 2703 m, and without the boost at 2631 m.
+	// Job 1: with seed 4 the dash takes a box (it lets out wings), wings, a magnet and a thunder;
+	// the pet shield and the boost shield take a hit each, so the run ends at 2565 m, and without
+	// the boost at 2493 m.
 	[Fact]
 	public void PowerUpsArePickedUpAndEachShieldTakesAHit()
 	{
 		Run r = Play(Dash + "boost1 = i1\n", "press Home.Play\nseconds 48\nscreen\npress SavemeMenu.Over\nseconds 2\n", "GAME_SEED", "4", "GAME_LOG", "1");
-		Assert.Contains("Box: thunder", r.Log);
-		Assert.Equal("5", r.Pref("ach_LifetimePowerups_None"));
+		Assert.Contains("Box: wing", r.Log);
+		Assert.Equal("4", r.Pref("ach_LifetimePowerups_None"));
 		Assert.Contains("saveme(Clone)/title", r.screens[0]);
-		Assert.InRange(Num(r.screens[0], Hud + "fondo_distance/text"), 2690f, 2710f);
+		Assert.InRange(Num(r.screens[0], Hud + "fondo_distance/text"), 2555f, 2575f);
 		Run n = Play(Dash, "press Home.Play\nseconds 48\nscreen\n", "GAME_SEED", "4");
-		Assert.InRange(Num(n.screens[0], Hud + "fondo_distance/text"), 2620f, 2640f);
+		Assert.InRange(Num(n.screens[0], Hud + "fondo_distance/text"), 2483f, 2503f);
 	}
 
 	// Job 2: in the same run, the souls of the dash fill the bar; at its end (2011 m) the bar
@@ -81,7 +81,7 @@ public class RunExtrasTests
 	[Fact]
 	public void AFullBarOpensThePortalToTheBonusWavesAndTheExitPortalLeadsBack()
 	{
-		Run r = Play(Dash + "boost1 = i1\n", "press Home.Play\nframes 670\nscreen\nframes 230\nscreen\nframes 350\nscreen\nframes 450\nscreen\nseconds 20\npress SavemeMenu.Over\nseconds 2\n", "GAME_SEED", "4");
+		Run r = Play(Dash + "boost1 = i1\n", "press Home.Play\nframes 670\nscreen\nframes 100\nscreen\nframes 350\nscreen\nframes 580\nscreen\nseconds 20\npress SavemeMenu.Over\nseconds 2\n", "GAME_SEED", "4");
 		Assert.Contains("StoreGeneral/fevertext: Fever!", r.screens[0]);
 		float before = Num(r.screens[1], Hud + "fondo_souls/soulsTotal");
 		Assert.DoesNotContain("fevertext", r.screens[1]);
@@ -93,7 +93,7 @@ public class RunExtrasTests
 	// Job 3: the ankh takes the death of 308 m (no save-me); the final dash takes the one of 369 m
 	// and runs 500 m more at speed; the coin bonus pays 50 souls at 500 m. The burst spends 10000
 	// souls for 5000 m; the feather bonus pays a feather every 500 m; with the triple pet, the
-	// third pet (RoboNurse) brings the pet shield that takes the hit of 5290 m. Under 10000 souls
+	// third pet (RoboNurse) brings the pet shield that takes the hit of 5359 m. Under 10000 souls
 	// there is no offer.
 	[Fact]
 	public void BoostsActInTheRunAndTheBurstSpendsSoulsForALongerDash()
@@ -114,7 +114,7 @@ public class RunExtrasTests
 		Assert.InRange(Num(b.screens[2], Hud + "fondo_distance/text"), 5745f, 5765f);
 		Assert.Equal(20250 - 10000, b.Souls);
 		Run c = Play(pets, "press Home.Play\nframes 300\npress BurstPopup.Burst1\nframes 2299\nscreen\n");
-		Assert.InRange(Num(c.screens[0], Hud + "fondo_distance/text"), 5280f, 5300f);
+		Assert.InRange(Num(c.screens[0], Hud + "fondo_distance/text"), 5349f, 5369f);
 		Run d = Play("souls = i9000\n", "press Home.Play\nframes 400\nscreen\n");
 		Assert.DoesNotContain("burst", d.screens[0]);
 		Assert.True(Num(d.screens[0], Hud + "fondo_distance/text") > 0f);
@@ -136,13 +136,13 @@ public class RunExtrasTests
 	}
 
 	// Job 5: XmasTree, the pet chosen, comes into the run and its Presents skill turns every power-up
-	// into a present box; one lets out a pet bubble at 1575 m, which recruits Pirate, whose coin
+	// into a present box; with seed 13 one lets out a pet bubble at 1680 m, which recruits Pirate, whose coin
 	// doubler doubles the souls saved at the end.
 	[Fact]
 	public void TheChosenPetRunsAlongAndAPetBubbleRecruitsAnotherWhoseSkillActs()
 	{
 		Run r = Play("boost0 = i2\nsklevel#1 = i7\nsklevel#7 = i7\npet#23 = i1\npet#4 = i1\npet#15 = i1\npet#9 = i1\npet_cur = i23\n",
-			"press Home.Play\nseconds 46\nscreen\npress SavemeMenu.Over\nseconds 2\n", "GAME_LOG", "1");
+			"press Home.Play\nseconds 46\nscreen\npress SavemeMenu.Over\nseconds 2\n", "GAME_SEED", "13", "GAME_LOG", "1");
 		Assert.Contains("Box: petBubble", r.Log);
 		Assert.Contains("saveme(Clone)/title", r.screens[0]);
 		float souls = Num(r.screens[0], Hud + "fondo_souls/soulsTotal");
@@ -150,19 +150,19 @@ public class RunExtrasTests
 		Assert.Equal(250 + 2 * souls, r.Souls);
 	}
 
-	// Job 6: with seed 1 the dash takes a feather (saved after the run), and each wave of the bonus
-	// level brings a cake worth 75 points; with seed 3 it takes a pinata (saved). Catbunny turns the
+	// Job 6: with seed 56 the run takes a feather (saved after the run), and each wave of the bonus
+	// level brings a cake worth 75 points; with seed 5 it takes a pinata (saved). Catbunny turns the
 	// mummy of lane 0 into a heart at 289 m, which drifts right: in lane 2 the player takes it (+75).
 	[Fact]
 	public void FeathersPinatasCakesAndHeartsArePickedUpAndCounted()
 	{
 		const string end = "seconds 30\npress SavemeMenu.Over\nseconds 2\n";
-		Run f = Play(Dash, "press Home.Play\nframes 900\nscreen\nframes 360\nscreen\n" + end);
-		Assert.Equal(300f, Bonus(f.screens[1]) - Bonus(f.screens[0]));
+		Run f = Play(Dash, "press Home.Play\nframes 900\nscreen\nframes 360\nscreen\n" + end, "GAME_SEED", "56");
+		Assert.Equal(525f, Bonus(f.screens[1]) - Bonus(f.screens[0]));
 		Assert.Equal("1", f.Pref("feathers"));
 		Assert.Equal("1", f.Pref("ach_LifetimeFeathers_None"));
 		Assert.Equal("0", f.Pref("pinatas"));
-		Run p = Play(Dash, "press Home.Play\nseconds 15\n" + end, "GAME_SEED", "3");
+		Run p = Play(Dash, "press Home.Play\nseconds 15\n" + end, "GAME_SEED", "5");
 		Assert.Equal("1", p.Pref("pinatas"));
 		Assert.Equal("1", p.Pref("ach_LifetimePinatas_None"));
 		Run h = Play("boost0 = i1\nboost1 = i4\nsklevel#5 = i7\npet#25 = i1\npetLevel#25 = i6\npet#15 = i1\npet_cur = i25\npet_cur2 = i15\npet_cur3 = i-1\n", "press Home.Play\nframes 1010\nscreen\n" + Walk("R 60 S"));
