@@ -195,10 +195,10 @@ public class CloudSequencePopup : Section {
     }
 
     /// <summary>
-    /// Re-syncs when the app loses focus, for instance after leaving to open the store page.
+    /// Re-syncs when the app regains focus, for instance after returning from the store page.
     /// </summary>
     void OnApplicationFocus(bool status) {
-        if(!status) {
+        if(status) {
             if(CloudSave.Check(true, null))
                 StoreGeneral.instance.loading.Show();
         }
