@@ -818,7 +818,7 @@ public class Control : MonoBehaviour
 		for (int i = Entity.activeEntities.Count - 1; i >= 0; i--)
 		{
 			Entity entity = Entity.activeEntities[i].entity;
-			if (Entity.activeEntities[i].active && entity.tag == "Enemy" || entity.tag == "Projectile" || entity.tag == "Brick")
+			if (Entity.activeEntities[i].active && (entity.tag == "Enemy" || entity.tag == "Projectile" || entity.tag == "Brick"))
 			{
 				PoolMaster.Despawn(entity.gameObject);
 			}
