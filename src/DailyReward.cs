@@ -114,6 +114,7 @@ public static class DailyRewardStats
 	public static int streak = 0;
 	public static int doStreak = 0;
 	public static bool collected = true;
+	private static int rewardDay = 0;
 
 	/// <summary>
 	/// Whole days since 1970-01-01, counted in local time.
@@ -151,7 +152,7 @@ public static class DailyRewardStats
 				current = 0;
 			}
 			collected = false;
-			SaveCentral.SetInt("days", today);
+			rewardDay = today;
 		}
 		else if (today - previous == 0)
 		{
@@ -161,7 +162,10 @@ public static class DailyRewardStats
 			current = 0;
 		}
 
-		SaveCentral.SetInt("daily", current);
+		if (collected)
+		{
+			SaveCentral.SetInt("daily", current);
+		}
 		streak = current;
 		// The streak wraps every 5 days: streak 7 gives doStreak 2, so the day-3 prize.
 		doStreak = streak % maxDaily;
@@ -182,6 +186,8 @@ public static class DailyRewardStats
 		if (!collected)
 		{
 			collected = true;
+			SaveCentral.SetInt("days", rewardDay);
+			SaveCentral.SetInt("daily", streak);
 			DailyPrize p = GetPrizeStreak(doStreak);
 			Stats.AddSouls(p.value);
 			// During the Halloween or Christmas events the day-5 pinatas are replaced by an event

@@ -55,6 +55,8 @@ public class RewardTests
 	public void DailyRewardPaysTheNextDayOfTheStreakOncePerDay()
 	{
 		string save = Save("daily", "i1", "days", "i" + (today - 1));
+		// A start that ends before Collect leaves the day's prize to the next start.
+		Run(save, "frames 150\n");
 		string[] s = Run(save, "frames 150\nscreen\npress DailyReward.Collect\nframes 100\nscreen\n");
 		Assert.Contains("daily(Clone)/day3_label/prize: 750", s[0]);
 		Assert.DoesNotContain("day2_label/prize", s[0]);
