@@ -644,6 +644,8 @@ public class HUD : Section {
         {
             if (!ja_over.gameObject.activeSelf)
                 ja_over.gameObject.SetActive(true);
+            if (barrasize < 0)
+                barrasize = ja1.offsetMax.y;
             ja1.offsetMax = new Vector2(ja1.offsetMax.x, barrasize);
             ja_over.color = Color.Lerp(Color.white, Color.clear, Mathf.Abs(Mathf.Sin(Time.timeSinceLevelLoad)) / 2);
         }
