@@ -9,6 +9,6 @@ public class PetHome : MonoBehaviour
 	/// </summary>
 	public void OnMouseUpAsButton()
 	{
-		StoreGeneral.instance.home.PetSelector(0);
+		StoreGeneral.instance.home.PetSelector(index);
 	}
 }
