@@ -384,8 +384,8 @@ public class PrefFloat : Pref{
 	}
 	
 	public override string ToSaveString(){
-		// Written with five decimals in the current culture; float.Parse below also uses the
-		// current culture, so the separators must match across devices.
+		// Written with five decimals in the current culture; Merge below accepts either a comma
+		// or a dot as the decimal separator.
 		return key + "\n" + content.ToString("0.00000") + "\n";
 	}
 	
@@ -394,7 +394,7 @@ public class PrefFloat : Pref{
 	/// </summary>
 	public override int Merge(int _cursor, string[] _save, bool _override = false){
 		string val = _save[_cursor+1];
-		float v = float.Parse(val);
+		float v = float.Parse(val.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 		
 		if(_override || merge == MergeType.Server){
 			if(merge == MergeType.Incremental){

@@ -84,13 +84,15 @@ public class ServicesTests
 		// value of each merge type.
 		string accounts = Path.Combine(GameRun.NewSave(), "accounts.txt");
 		File.WriteAllText(accounts, "1\tlocal-player\tlocal-player\t\t\t\tsaveCount\\n3\\nsaveCountServer\\n3\\nnosuchkey\\n5\\nsouls\\n100\\n"
-			+ "didShare\\n0,0,1,0,0,0,0,0,0\\ndidPopup\\n1,1,0,1,1,1,1,1,1\\nfpsWarned\\n1\\nrate_never\\n1\\nprevboughtchibis\\n2,3\\ncolorannounce\\n1\\ncolorannounce2\\n3\\n\n");
+			+ "lastRoundM\\n12,50000\\ndidShare\\n0,0,1,0,0,0,0,0,0\\ndidPopup\\n1,1,0,1,1,1,1,1,1\\nfpsWarned\\n1\\nrate_never\\n1\\nprevboughtchibis\\n2,3\\ncolorannounce\\n1\\ncolorannounce2\\n3\\n\n");
 		string a = GameRun.NewSave();
 		// The second device has stored some of its own.
 		string b = Prefs("didShare#3\ti1", "didPopup#3\ti0", "fpsWarned\ti0", "colorannounce\ti1", "colorannounce#0\ti4");
 		string first = GameRun.Run(a, home + "screen\nseconds 901\n", "GAME_ACCOUNTS", accounts);
 		Assert.Contains("total_soul/body/text: 350", first);
 		Assert.Equal("350", Cloud(accounts)["souls"]);
+		// A float written where the decimal separator is a comma.
+		Assert.Equal("12.50000", Cloud(accounts)["lastRoundM"]);
 
 		// Another device: its own first start, then the sign-in prompt of the pets screen.
 		string second = GameRun.Run(b, "frames 90\npress LanguagePopup.SetLanguage 0\nframes 100\nscreen\npress Home.PetButton\nframes 20\npress PetSection.Info\nframes 2\nscreen\n", "GAME_ACCOUNTS", accounts);
