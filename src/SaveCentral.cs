@@ -397,9 +397,11 @@ public static class SaveCentral {
 		// Runs even when there is no cloud data, so pet 38 is granted on every first merge.
 		CheckUnlocksMerge();
 
-		// Throws if CloudSave.ssSave is null, since only the block above checks it.
-		CloudSave.ssSave.stringValue = GetAllString();
-		CloudSave.Save();
+		// The cloud copy is rewritten only when a cloud save object exists.
+		if(CloudSave.ssSave != null){
+			CloudSave.ssSave.stringValue = GetAllString();
+			CloudSave.Save();
+		}
 		CloudSave.SetProcessing(false, true);
 
 		Stats.Reload();
