@@ -5,8 +5,8 @@ public class SetLayer : MonoBehaviour {
 	string name = "FX";
 
 	void OnEnable () {
-		// Sets the sorting layer by numeric ID, so it depends on the project's layer order.
-		GetComponent<Renderer>().sortingLayerID = 2;
+		// Sets the sorting layer by name, so it does not depend on the project's layer order.
+		GetComponent<Renderer>().sortingLayerName = name;
 		GetComponent<Renderer>().sortingOrder = 100;
 	}
 
