@@ -513,7 +513,7 @@ public class SocialSins : MonoBehaviour {
 						yield return null;
 				}
 				// The reward attempt is armed only when preFacebook is false, meaning the page had
-				// not been rewarded when TryFacebook ran. NormalFacebook keeps the default true,
+				// not been rewarded when TryFacebook ran. NormalFacebook sets it to true,
 				// so it never arms a reward.
 				if (!this.preFacebook) {
 						SaveCentral.SetBool("tryingFB",true);
@@ -552,10 +552,12 @@ public class SocialSins : MonoBehaviour {
 		}
 
 		public void NormalTwitter(){
+				this.preTwitter = true;
 				StartCoroutine (OpenTwitterPage());
 		}
 		
 		public void NormalFacebook(){
+				this.preFacebook = true;
 				StartCoroutine(OpenFacebookPage());
 		}
 		

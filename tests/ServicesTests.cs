@@ -187,11 +187,14 @@ public class ServicesTests
 	{
 		// The selected character (4) has not been shared yet: its share pays a rune.
 		string save = Prefs("language\ti0", "tutorial\ti1", "char#4\ti1", "selectedChar\ti4");
-		string[] screens = GameRun.Run(save, "frames 150\npress DailyReward.Collect\nframes 100\npress Home.Pic\nseconds 3\nfocus false\nfocus true\nframes 5\nscreen\npress GetSocialReward.Continue\n" + store + "press StoreGeneral/store/scroll/list/facebook:SocialLabel.Like\nframes 5\nfocus false\nfocus true\nframes 60\nscreen\n", "GAME_LOG", "1").Split("--\n");
+		string[] screens = GameRun.Run(save, "frames 150\npress DailyReward.Collect\nframes 100\npress Home.Pic\nseconds 3\nfocus false\nfocus true\nframes 5\nscreen\npress GetSocialReward.Continue\n" + store + "press StoreGeneral/store/scroll/list/facebook:SocialLabel.Like\nframes 5\nfocus false\nfocus true\nframes 60\nscreen\n" +
+			"press GetSocialReward.Continue\npress StoreSection.Back\npress GeneralSection.Options\npress OptionsSection.Credits\nframes 2\npress Credits.Facebook\nframes 5\nfocus false\nfocus true\nframes 60\nscreen\n", "GAME_LOG", "1").Split("--\n");
 		Assert.Contains("shareReward(Clone)/rune/text: +1", screens[0]);
 		Assert.Contains("total_feather/body/text: 1", screens[0]);
 		Assert.Contains("shareReward(Clone)/stars/text: +500", screens[1]);
 		Assert.Contains("total_soul/body/text: 750", screens[1]);
+		// The credits' follow button, once the follow is paid, shows no second reward.
+		Assert.DoesNotContain("shareReward", screens[2]);
 		string log = Err(save);
 		Assert.Contains("Share EN 202", log);
 		Assert.Contains("OpenURL fb://page/", log);
