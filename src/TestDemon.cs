@@ -48,11 +48,12 @@ public class TestDemon : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        if (mode == TestMode.Update)
+        TestDemon.TestMode _mode = this.clone != null ? clone.mode : this.mode;
+        if (_mode == TestMode.Update)
         {
             LeUpdate(Time.deltaTime);
         }
-        else if (mode == TestMode.Mix)
+        else if (_mode == TestMode.Mix)
         {
             // Seeds the first sample one frame back, so the first step is about one frame long and
             // not the whole time since startup.
