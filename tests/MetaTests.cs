@@ -43,7 +43,7 @@ public class MetaTests
 		return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 	}
 
-	// Job 1: sections shown and hidden, the back stack and the top bar counting to a new total.
+	// Sections shown and hidden, the back stack and the top bar counting to a new total.
 	[Fact]
 	public void SectionsGoBackThroughTheStackAndTheTopBarCountsToTheNewTotal()
 	{
@@ -69,7 +69,7 @@ public class MetaTests
 		Assert.Contains(Top + "soul/body/text: 29250", s[7]);
 	}
 
-	// Job 2: browse with the arrow keys and a drag, buy a character, its popup, the badge it sets.
+	// Browse with the arrow keys and a drag, buy a character, its popup, the badge it sets.
 	[Fact]
 	public void HomeBrowsesBuysAndSelectsACharacter()
 	{
@@ -104,7 +104,7 @@ public class MetaTests
 		Assert.Equal("i-1", Prefs(save)["showskill"]);
 	}
 
-	// Job 3: the pets screen on a pet whose farm is ready: collect, level up, scroll to equip, and
+	// The pets screen on a pet whose farm is ready: collect, level up, scroll to equip, and
 	// the store button of a pet for sale, which billing leaves unpaid.
 	[Fact]
 	public void PetsCollectLevelUpEquipAndBuyThroughBilling()
@@ -143,7 +143,7 @@ public class MetaTests
 		Assert.Equal("i0", Prefs(save)["frog"]);
 	}
 
-	// Job 4: at start the one pet reminder is set for the soonest farm: one hour away, not 72.
+	// At start the one pet reminder is set for the soonest farm: one hour away, not 72.
 	[Fact]
 	public void PetReminderIsScheduledOnceForTheSoonestFarm()
 	{
@@ -156,7 +156,7 @@ public class MetaTests
 		Assert.InRange(long.Parse(Prefs(save)["currentPetNotifT"].Substring(1)), now + 3500, now + 3700);
 	}
 
-	// Job 4: after a run with a souls mission open, the pirate pet's offer; then the pet a goal
+	// After a run with a souls mission open, the pirate pet's offer; then the pet a goal
 	// has won (50 games: pet 20) is announced and opens the pets screen on it.
 	[Fact]
 	public void AfterARunThePiratePetIsOfferedAndAWonPetAnnounced()
@@ -175,7 +175,7 @@ public class MetaTests
 		Assert.Equal("i5", p["piratepopup_partis"]);
 	}
 
-	// Job 5: equip and unequip boosts, buy the second slot, and a slot the souls don't cover.
+	// Equip and unequip boosts, buy the second slot, and a slot the souls don't cover.
 	[Fact]
 	public void PowerupsEquipInSlotsAndBuyTheSecondSlot()
 	{
@@ -209,7 +209,7 @@ public class MetaTests
 		Assert.Equal("i-1", p["boost1"]);
 	}
 
-	// Job 6: buy a skill level with souls, then one the souls don't cover.
+	// Buy a skill level with souls, then one the souls don't cover.
 	[Fact]
 	public void UpgradesBuyASkillLevelWithSouls()
 	{
@@ -226,7 +226,7 @@ public class MetaTests
 		Assert.Equal("i1", Prefs(save)["sklevel#0"]);
 	}
 
-	// Job 7: the options change music, sound, language, scheme and sensitivity, and keep them
+	// The options change music, sound, language, scheme and sensitivity, and keep them
 	// over a restart; rate and privacy.
 	[Fact]
 	public void OptionsChangeAndSurviveARestart()
@@ -254,7 +254,7 @@ public class MetaTests
 		Assert.Contains(O + "mode_button/text: Legacy", r[0]);
 	}
 
-	// Job 8: statistics from the lifetime counters and the best run, and the credits.
+	// Statistics from the lifetime counters and the best run, and the credits.
 	[Fact]
 	public void StatisticsShowTheCountersAndCreditsAreChecked()
 	{
@@ -271,7 +271,7 @@ public class MetaTests
 		Assert.Equal("i1", Prefs(save)["checkedCredits"]);
 	}
 
-	// Job 9: Escape asks before quitting; No goes back as it was, even after a second Escape; Yes quits.
+	// Escape asks before quitting; No goes back as it was, even after a second Escape; Yes quits.
 	[Fact]
 	public void EscapeAsksNoGoesBackAndYesQuits()
 	{

@@ -60,7 +60,7 @@ public class RunExtrasTests
 	// RoboNurse's pet shield.
 	const string Dash = "boost0 = i2\nsklevel#1 = i7\nsklevel#7 = i7\npet#15 = i1\npet_cur = i15\n";
 
-	// Job 1: with seed 4 the dash takes a box (it lets out wings), wings, a magnet and a thunder;
+	// With seed 4 the dash takes a box (it lets out wings), wings, a magnet and a thunder;
 	// the pet shield and the boost shield take a hit each, so the run ends at 2565 m, and without
 	// the boost at 2493 m.
 	[Fact]
@@ -75,7 +75,7 @@ public class RunExtrasTests
 		Assert.InRange(Num(n.screens[0], Hud + "fondo_distance/text"), 2483f, 2503f);
 	}
 
-	// Job 2: in the same run, the souls of the dash fill the bar; at its end (2011 m) the bar
+	// In the same run, the souls of the dash fill the bar; at its end (2011 m) the bar
 	// summons the portal ("Fever!"), the player runs into it (a trigger), the bonus waves of souls
 	// come for 7 s, then the exit portal brings the normal run back.
 	[Fact]
@@ -90,7 +90,7 @@ public class RunExtrasTests
 		Assert.Equal("1", r.Pref("ach_OpenPortal_None"));
 	}
 
-	// Job 3: the ankh takes the death of 308 m (no save-me); the final dash takes the one of 369 m
+	// The ankh takes the death of 308 m (no save-me); the final dash takes the one of 369 m
 	// and runs 500 m more at speed; the coin bonus pays 50 souls at 500 m. The burst spends 10000
 	// souls for 5000 m; the feather bonus pays a feather every 500 m; with the triple pet, the
 	// third pet (RoboNurse) brings the pet shield that takes the hit of 5359 m. Under 10000 souls
@@ -120,7 +120,7 @@ public class RunExtrasTests
 		Assert.True(Num(d.screens[0], Hud + "fondo_distance/text") > 0f);
 	}
 
-	// Job 4: StartDash level 1, bought in the upgrade shop for 500 souls once its character (the
+	// StartDash level 1, bought in the upgrade shop for 500 souls once its character (the
 	// third) is unlocked, makes the start dash 700 m long instead of 500; with too few souls the
 	// purchase is refused and the dash stays 500 m.
 	[Fact]
@@ -135,7 +135,7 @@ public class RunExtrasTests
 		Assert.InRange(Num(b.screens[0], Hud + "fondo_distance/text"), 515f, 545f);
 	}
 
-	// Job 5: XmasTree, the pet chosen, comes into the run and its Presents skill turns every power-up
+	// XmasTree, the pet chosen, comes into the run and its Presents skill turns every power-up
 	// into a present box; with seed 13 one lets out a pet bubble at 1680 m, which recruits Pirate, whose coin
 	// doubler doubles the souls saved at the end.
 	[Fact]
@@ -150,7 +150,7 @@ public class RunExtrasTests
 		Assert.Equal(250 + 2 * souls, r.Souls);
 	}
 
-	// Job 6: with seed 56 the run takes a feather (saved after the run), and each wave of the bonus
+	// With seed 56 the run takes a feather (saved after the run), and each wave of the bonus
 	// level brings a cake worth 75 points; with seed 5 it takes a pinata (saved). Catbunny turns the
 	// mummy of lane 0 into a heart at 289 m, which drifts right: in lane 2 the player takes it (+75).
 	[Fact]
@@ -179,7 +179,7 @@ public class RunExtrasTests
 		Assert.True(Num(r.screens[0], Hud + "fondo_souls/soulsTotal") > 0f);
 	}
 
-	// Job 7: with no feathers the save-me offers only the video, paying does nothing, and declining
+	// With no feathers the save-me offers only the video, paying does nothing, and declining
 	// ends the run. With 5 feathers: pay 1, a drag spins the wheel, Fire1 takes the prize and the run
 	// goes on; at the next death the price is 2, Fire1 spins, and the play button revives.
 	[Fact]
@@ -205,7 +205,7 @@ public class RunExtrasTests
 		Assert.True(Num(b.screens[6], Hud + "fondo_distance/text") > Num(b.screens[4], Hud + "fondo_distance/text"));
 	}
 
-	// Job 8: pause freezes the run and shows its missions; resume counts 3, 2, 1 (a second press
+	// Pause freezes the run and shows its missions; resume counts 3, 2, 1 (a second press
 	// does not restart it) and the run goes on; quitting from pause ends the run.
 	[Fact]
 	public void PauseFreezesTheRunResumeCountsDownAndQuitEndsIt()
@@ -227,7 +227,7 @@ public class RunExtrasTests
 
 	const string Mes = "StoreGeneral/tutorial/mes/";
 
-	// Job 9: a first run is the tutorial: dodge the mega bricks (step 0), take the souls (1), dash
+	// A first run is the tutorial: dodge the mega bricks (step 0), take the souls (1), dash
 	// through a wall and two mummies (2), fill the bar and go through the portal to a 5 s bonus (3),
 	// then the last prompt (4) hands over to a real run and the tutorial is saved as done. A hit by
 	// a mega brick only fades and starts the step again: no save-me.

@@ -61,7 +61,7 @@ public class RunTests
 		return s + (_until > now ? "frames " + (_until - now) + "\n" : "");
 	}
 
-	// Job 1: Home.Play fades into the run through the daily mission and the burst offer.
+	// Home.Play fades into the run through the daily mission and the burst offer.
 	[Fact]
 	public void PlayGoesThroughTheDailyMissionAndTheBurstOfferBeforeTheRunStarts()
 	{
@@ -78,7 +78,7 @@ public class RunTests
 		Assert.DoesNotContain("burst(Clone)", s[3]);
 	}
 
-	// Job 2: the dodging inputs played by swipes (the drag events on the touch pad; a vertical
+	// The dodging inputs played by swipes (the drag events on the touch pad; a vertical
 	// swipe dashes through the wall at frame 2392), then by taps chosen in Options, reach 1000 m; lane
 	// 0 to 2 (frame 2962) and back (2993) wrap round the edges; a swipe under 0.5 cm moves nothing.
 	// With the tilt chosen in Options, leaning left brings the first streak (lane 0).
@@ -102,7 +102,7 @@ public class RunTests
 		Assert.Equal(8f, Num(t[1], Hud + "fondo_souls/soulsTotal"));
 	}
 
-	// Job 3: a dash by Fire3 kills the mummy of lane 0 at 198 m, which drops a soul, and one by the
+	// A dash by Fire3 kills the mummy of lane 0 at 198 m, which drops a soul, and one by the
 	// up key breaks the wall of 714 m, whose five bricks pay one bonus of 150.
 	[Fact]
 	public void ADashKillsTheMummyInItsWayAndBreaksTheWall()
@@ -122,7 +122,7 @@ public class RunTests
 		return Num(_screen, Hud + "fondo_points/points") - 3 * Num(_screen, Hud + "fondo_souls/soulsTotal") - Num(_screen, Hud + "fondo_distance/text");
 	}
 
-	// Job 4: the world scrolls 20 m a second; the player's rectangle picks only the souls of its
+	// The world scrolls 20 m a second; the player's rectangle picks only the souls of its
 	// lane. Leaving lane 0 halfway through the first streak takes 4 of its souls: the rest scroll
 	// off and go back to the pool, which breaks the streak (no bonus); the next streak, all taken in
 	// lane 1, pays its length (9).
@@ -137,7 +137,7 @@ public class RunTests
 		Assert.InRange(Num(s[1], Hud + "fondo_distance/text") - Num(s[0], Hud + "fondo_distance/text"), 55f, 57f);
 	}
 
-	// Job 6: the points are 3 a soul, 1 a metre and the streak and wall bonuses; at 600 m the
+	// The points are 3 a soul, 1 a metre and the streak and wall bonuses; at 600 m the
 	// speed goes up a tier ("Speed up!"), and with it the metres a second (20, then about 21).
 	[Fact]
 	public void ThePointsCountSoulsMetresAndBonusesAndAt600mTheSpeedGoesUp()
@@ -152,7 +152,7 @@ public class RunTests
 		Assert.True(Bonus(s[5]) > Bonus(s[0]));
 	}
 
-	// Job 5: the waves of the first 1000 m. Staying in lane 1 from frame 2020 takes the feather of
+	// The waves of the first 1000 m. Staying in lane 1 from frame 2020 takes the feather of
 	// 570 m (a rune, kept after the run); the wall of 714 m leaves no free lane, so without a dash the
 	// player stumbles into it and the fire rises.
 	[Fact]
@@ -165,7 +165,7 @@ public class RunTests
 		Assert.Contains("general/total_feather/body/text: 1", s[2]);
 	}
 
-	// Job 7: a brick in lane 0 at 273 m stumbles the player: the fire rises (its notice the first
+	// A brick in lane 0 at 273 m stumbles the player: the fire rises (its notice the first
 	// time) and a second brick in those 15 s burns; a mega brick kills at the first touch.
 	[Fact]
 	public void ABrickStumblesASecondOneInTheFireKillsAndAMegaBrickKillsAtOnce()
@@ -181,7 +181,7 @@ public class RunTests
 		Assert.DoesNotContain("message0", m[0]);
 	}
 
-	// Job 9: the HUD counts the run, and the markers of the last run (190 m) and of the average
+	// The HUD counts the run, and the markers of the last run (190 m) and of the average
 	// (150 m) come down the track and burst as the player passes them.
 	[Fact]
 	public void TheHudCountsTheRunAndTheMarkersOfAverageAndLastRunPass()
@@ -212,7 +212,7 @@ public class RunTests
 		Assert.Contains("Pool/recordBar/Canvas/text: EN 288", s[2]);
 	}
 
-	// Job 8: a mummy in lane 0 ends the run at 201 m; the save-me offer is declined, the daily
+	// A mummy in lane 0 ends the run at 201 m; the save-me offer is declined, the daily
 	// mission shows its progress, and the results show the run; Play on results starts the next.
 	[Fact]
 	public void DecliningTheSaveMeSavesTheRunAndTheResultsShowItThenPlayStartsTheNextRun()
