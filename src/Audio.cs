@@ -399,7 +399,7 @@ public static class VolumeFilter{
 		yield return null;
 	}
 	public static void Reset(){
-		float[] v=new float[35] {
+		float[] v=new float[Audio.clipNum] {
 			1,  	    //       None,
 			.5f, 		//  s    Soul,
 			.5f, 		//       Soul1,

@@ -42,8 +42,8 @@ public class CloudSequencePopup : Section {
         onDismiss = _onDismiss;
         // Pet ownership is recorded before the sync so that only pets granted by this sync get
         // highlighted.
-        preSheep = PetStats.PetAvailable(31);
-        preCloud = PetStats.PetAvailable(38);
+        preSheep = PetStats.PetAvailable((int)PetStats.PetEnum.Sheep);
+        preCloud = PetStats.PetAvailable((int)PetStats.PetEnum.Cloud);
 
         // The sync callback is registered only once, however often the popup is opened.
         if(!registered) {
@@ -160,8 +160,8 @@ public class CloudSequencePopup : Section {
 
         // Pets are highlighted only if newly available since PrepareShow and the save is
         // confirmed.
-        bool activeCloud = !preCloud && (_state == CloudState.Ok_Full || _state == CloudState.Ok_Enough) && PetStats.PetAvailable(38);
-        bool activeSheep = !preSheep && (_state == CloudState.Ok_Full || _state == CloudState.Ok_Enough) && PetStats.PetAvailable(31);
+        bool activeCloud = !preCloud && (_state == CloudState.Ok_Full || _state == CloudState.Ok_Enough) && PetStats.PetAvailable((int)PetStats.PetEnum.Cloud);
+        bool activeSheep = !preSheep && (_state == CloudState.Ok_Full || _state == CloudState.Ok_Enough) && PetStats.PetAvailable((int)PetStats.PetEnum.Sheep);
         // Active flags are only written when they change.
         if(cloud.activeSelf != activeCloud) cloud.SetActive(activeCloud);
         if(sheep.activeSelf != activeSheep) sheep.SetActive(activeSheep);

@@ -56,21 +56,21 @@ public static class CodeStats {
     }
 
     private static void ProcessLine(string _type, string _num) {
-        int num = 0;
+        int amount = 0;
         // A number that fails to parse becomes 0, so the grant adds nothing.
-        int.TryParse(_num, out num);
+        int.TryParse(_num, out amount);
         switch(_type) {
             case "coins":
-                Stats.AddSouls(num);
+                Stats.AddSouls(amount);
                 break;
             case "runes":
-                Stats.AddFeathers(num);
+                Stats.AddFeathers(amount);
                 break;
             case "pinatas":
-                Stats.AddPinata(num, true);
+                Stats.AddPinata(amount, true);
                 break;
             case "pet": 
-                PetCode(num);
+                PetCode(amount);
 				break;
             case "iap":
                 // The raw text is passed on, so an iap entry names a purchase id directly.

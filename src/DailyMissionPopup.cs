@@ -52,18 +52,18 @@ public class DailyMissionPopup : Section
 	/// </summary>
 	public static void Check()
 	{
-		bool flag = false;
+		bool show = false;
 		if (Tutorial.running)
 		{
-			flag = false;
+			show = false;
 		}
 		else if (DailyMission.currentMission != null && !DailyMission.currentMission.completed)
 		{
-			flag = true;
+			show = true;
 		}
 		// The day is recorded before showing, so one play shows it at most once per day.
-		flag = flag && lastDayShown != DailyMission.GetToday();
-		if (flag)
+		show = show && lastDayShown != DailyMission.GetToday();
+		if (show)
 		{
 			Audio.instance.Play(Audio.Clips.Mission);
 			lastDayShown = DailyMission.GetToday();
@@ -82,13 +82,13 @@ public class DailyMissionPopup : Section
 	/// </summary>
 	public static void CheckPost()
 	{
-		bool flag = false;
+		bool shown = false;
 		if (DailyMission.currentMission != null && DailyMission.currentMission.GetProgress() > DailyMission.currentMission.GetLastProgress())
 		{
 			StoreGeneral.instance.dailyMission_C.Show(true);
-			flag = true;
+			shown = true;
 		}
-		if (!flag)
+		if (!shown)
 		{
 			Pinata.firstpinata = true;
 			StoreGeneral.instance.pinata_C.Show();

@@ -42,7 +42,7 @@ public class Enemy_Gargoyle : Entity
 
 	private bool checkedPetHSweet;
 
-	private float horizontalSpeed = 1.5f;
+	private float horizontalSpeed = originalSpeed;
 
 	public override void OnEnable()
 	{
@@ -54,15 +54,15 @@ public class Enemy_Gargoyle : Entity
 		}
 		base.OnEnable();
 		alreadyMagnetized = false;
-		horizontalSpeed = 1.5f;
+		horizontalSpeed = originalSpeed;
 		// Each spawn picks left or right with even odds and flips the sprite's x scale to face
 		// that way.
 		direction = Random.Range(0f, 1f) < 0.5f;
 		base.transform.localScale = new Vector3((float) (direction ? 1 : -1) * Mathf.Abs(base.transform.localScale.x), base.transform.localScale.y, base.transform.localScale.z);
 		// The spread grows with difficulty and is capped at 0.8. For example, difficulty 250 gives
-		// a = 0.5, so the speed lands between 0.75 and 2.25.
-		float a = Mathf.Clamp(Spowner.difficulty / 500f, 0f, 0.8f);
-		horizontalSpeed *= 1f + Random.Range(0f, a) * (float)((!(Random.Range(0f, 1f) > 0.5f)) ? 1 : (-1));
+		// spread = 0.5, so the speed lands between 0.75 and 2.25.
+		float spread = Mathf.Clamp(Spowner.difficulty / 500f, 0f, 0.8f);
+		horizontalSpeed *= 1f + Random.Range(0f, spread) * (float)((!(Random.Range(0f, 1f) > 0.5f)) ? 1 : (-1));
 		// During the tutorial the enemy must hold still.
 		if (Tutorial.running)
 		{
@@ -100,8 +100,8 @@ public class Enemy_Gargoyle : Entity
 		{
 			// The soul is spawned and picked at once, so the kill pays out without the player
 			// touching it.
-			GameObject gameObject = PoolMaster.SpawnReference("Entities", soul.name, base.transform.position, Quaternion.identity);
-			gameObject.GetComponent<Soul>().Pick();
+			GameObject droppedSoul = PoolMaster.SpawnReference("Entities", soul.name, base.transform.position, Quaternion.identity);
+			droppedSoul.GetComponent<Soul>().Pick();
 		}
 		// Kills during death or a level dash are not reported to missions.
 		if (!Control.dead && !Control.instance.levelDash)
@@ -122,14 +122,14 @@ public class Enemy_Gargoyle : Entity
 		Vector3 result = base.MoveUpdate(_delta, _base);
 		result += Vector3.right * horizontalSpeed * _delta * (float)((!direction) ? (-1) : 1) * Control.globalMult;
 		// On passing |x| = 3.1 the enemy turns. The push uses the distance the transform lies
-		// inside the limit, doubled. For example, at x = 3.0 moving right, num = 0.1 and the
+		// inside the limit, doubled. For example, at x = 3.0 moving right, margin = 0.1 and the
 		// result gains -0.2 in x.
-		if (Mathf.Abs(result.x) > 3.1f)
+		if (Mathf.Abs(result.x) > limit)
 		{
 			direction = !direction;
 			base.transform.localScale = new Vector3((float)((!direction) ? (-1) : 1) * Mathf.Abs(base.transform.localScale.x), base.transform.localScale.y, base.transform.localScale.z);
-			float num = 3.1f - Mathf.Abs(base.transform.position.x);
-			result += Vector3.right * 2f * num * (float)((!direction) ? (-1) : 1);
+			float margin = limit - Mathf.Abs(base.transform.position.x);
+			result += Vector3.right * 2f * margin * (float)((!direction) ? (-1) : 1);
 		}
 		return result;
 	}
@@ -143,24 +143,24 @@ public class Enemy_Gargoyle : Entity
 			Die();
 		}
 		animTime += _delta * Control.globalMult;
-		if (animTime > 0.5f)
+		if (animTime > animTimeMax)
 		{
 			animTime = 0f;
 		}
 		// Four slots over 0.5 s. Slot 3 reuses frame 1, giving the ping-pong order 0,1,2,1. frames
 		// and hatPositions need at least three entries.
-		int num = Mathf.FloorToInt(animTime * 4f / 0.5f);
-		num %= 4;
-		if (num == 3)
+		int frame = Mathf.FloorToInt(animTime * 4f / animTimeMax);
+		frame %= 4;
+		if (frame == 3)
 		{
-			num = 1;
+			frame = 1;
 		}
-		if (num != lastFrame)
+		if (frame != lastFrame)
 		{
-			lastFrame = num;
-			GetComponent<SpriteRenderer>().sprite = frames[num];
+			lastFrame = frame;
+			GetComponent<SpriteRenderer>().sprite = frames[frame];
 		}
-		hat.transform.localPosition = hatPositions[num];
+		hat.transform.localPosition = hatPositions[frame];
 		// The pet rolls run in a fixed order, and the first success ends them, because every
 		// Turn/Die despawns the enemy. Reordering them changes which outcome wins when several
 		// probabilities are high.

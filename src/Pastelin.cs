@@ -25,14 +25,14 @@ public class Pastelin : Entity
 		{
 			return;
 		}
-		Vector3 b = this.ClosestPoint();
-		bool flag = false;
+		Vector3 closest = this.ClosestPoint();
+		bool petTouching = false;
 		// Any single pet touching it is enough to collect it.
 		for (int i = 0; i < Pet.pets.Count; i++)
 		{
-			flag = (flag || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
+			petTouching = (petTouching || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
 		}
-		if (Control.instance.GetPickRect().Contains(b) || flag)
+		if (Control.instance.GetPickRect().Contains(closest) || petTouching)
 		{
 			Audio.instance.Play(Audio.Clips.Prize, 1f, base.transform.position.x / Control.limit);
 			Control.instance.GenericBonus(Mathf.FloorToInt(75f), base.transform.position);

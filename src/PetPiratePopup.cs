@@ -51,7 +51,7 @@ public class PetPiratePopup : Section
 			) && !m.completed);
 		}
 		
-		val = val && !PetStats.PetAvailable(9);
+		val = val && !PetStats.PetAvailable((int)PetStats.PetEnum.Pirate);
 		// shown blocks two shows in a row; any other outcome resets it.
 		if (val && !shown && parta == 0)
 		{
@@ -97,7 +97,7 @@ public class PetPiratePopup : Section
 	public void PetSection()
 	{
 		// Announces pet 9, the same pet whose availability Check tests.
-		PetStats.announcePet = 9;
+		PetStats.announcePet = (int)PetStats.PetEnum.Pirate;
 		PetStats.announcePetNew = false;
 		
 		Audio.instance.Play(Audio.Clips.Button, 1f, 0);

@@ -603,7 +603,7 @@ public static class PetStats {
 	/// </summary>
 	public static bool IsHorizontal(PetEnum _pet){
 		bool result = false;
-		var array = new PetEnum[]{
+		var horizontalPets = new PetEnum[]{
 			PetEnum.Bedtime,
 			PetEnum.Bear,
 			PetEnum.Dragon,
@@ -636,7 +636,7 @@ public static class PetStats {
 			PetEnum.Gluttony,
 			PetEnum.Rudolf
 		};
-		foreach(var petE in array){
+		foreach(var petE in horizontalPets){
 			if(petE == _pet){
 				result = true;
 			}
@@ -646,13 +646,13 @@ public static class PetStats {
 
 	public static bool IsVeryVertical(PetEnum _pet){
 		bool result = false;
-		var array = new PetEnum[]{
+		var veryVerticalPets = new PetEnum[]{
 			PetEnum.Halloween,
 			PetEnum.XmasTree,
 			PetEnum.Reindeer,
 			PetEnum.Catbunny
 		};
-		foreach(var petE in array){
+		foreach(var petE in veryVerticalPets){
 			if(petE == _pet){
 				result = true;
 			}
@@ -662,12 +662,12 @@ public static class PetStats {
 
 	public static bool IsVeryRightAligned(PetEnum _pet){
 		bool result = false;
-		var array = new PetEnum[]{
+		var veryRightAlignedPets = new PetEnum[]{
 			PetEnum.Naishys,
 			PetEnum.Dsimphony,
 			PetEnum.Catbunny
 		};
-		foreach(var petE in array){
+		foreach(var petE in veryRightAlignedPets){
 			if(petE == _pet){
 				result = true;
 			}
@@ -1201,12 +1201,12 @@ public static class PetStats {
 	public static bool HasSkill(int _pet, PetSkills _skill){
 		var result = false;
 
-		var result2 = GetIngameSkills(_pet);
+		var skills = GetIngameSkills(_pet);
 
-		if(result2.Length > 1){
-			result = result2[0].skill == _skill || result2[1].skill == _skill;
-		} else if(result2.Length > 0){
-			result = result2[0].skill == _skill;
+		if(skills.Length > 1){
+			result = skills[0].skill == _skill || skills[1].skill == _skill;
+		} else if(skills.Length > 0){
+			result = skills[0].skill == _skill;
 		}
 
 		return result;
@@ -1878,7 +1878,7 @@ public static class PetStats {
 
 		int result = avPets.Length;
 
-		if(PetAvailable(6)){
+		if(PetAvailable((int)PetEnum.Icecream)){
 			result --;
 		}
 
@@ -2779,12 +2779,12 @@ public static class PetStats {
 	/// </summary>
 	public static string GetSkillText(int _pet, int _level, bool _secondary = false){
 
-		if(PetStats.GetIngameSkills((int) _pet).Length == 0){
+		if(PetStats.GetIngameSkills(_pet).Length == 0){
 			return string.Empty;
 		}
 
 		// With _secondary, a pet that has only one skill throws here.
-		var _skill = PetStats.GetIngameSkills((int) _pet)[_secondary ? 1 : 0].skill;
+		var _skill = PetStats.GetIngameSkills(_pet)[_secondary ? 1 : 0].skill;
 
 		string result = string.Empty;
 
@@ -2849,7 +2849,7 @@ public static class PetStats {
 			return result;
 		}
 
-		var sk = PetStats.GetIngameSkills((int) _pet);
+		var sk = PetStats.GetIngameSkills(_pet);
 		
 		int level = _level;
 		// A fixed skill level overrides the pet's upgrade level; the second skill's override is

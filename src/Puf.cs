@@ -22,8 +22,8 @@ public class Puf : Entity
 
 	public override void CheckCollision()
 	{
-		Vector3 vector = this.ClosestPoint();
-		if (Control.instance.GetPickRect().Contains(vector))
+		Vector3 closest = this.ClosestPoint();
+		if (Control.instance.GetPickRect().Contains(closest))
 		{
 			MissionManagement.MEvent(Session.Events.CloudTraversed, 1);
 			PoolMaster.Spawn("Entities", "pufFX", base.transform.position);
