@@ -391,7 +391,7 @@ public class Control : MonoBehaviour
 				// After a revive, recovery starts at 10 and speed stays at 6, then moves linearly
 				// back to the tier speed as recovery counts down. With recovery at 5, the result
 				// is halfway between them.
-				float recoveryInter = Mathf.Lerp(6f, tierInter, (1f - recovery / maxrecovery));
+				float recoveryInter = Mathf.Lerp(speedBase, tierInter, (1f - recovery / maxrecovery));
 
 				lSpeedFrame = Time.frameCount;
 
@@ -411,7 +411,7 @@ public class Control : MonoBehaviour
 		get
 		{
 			// Speed as a ratio of base speed, so 1 at 6 and about 1.33 at 8.
-			return speed / 6f;
+			return speed / speedBase;
 		}
 	}
 
@@ -844,26 +844,26 @@ public class Control : MonoBehaviour
 			{
 				Instantiate(this.pet, player.transform.position, Quaternion.identity);
 
-				if (PetStats.pet == 19 && !PetStats.ingamePets.Contains(20) && PetStats.PetAvailable(20))
+				if (PetStats.pet == (int)PetStats.PetEnum.Naishys && !PetStats.ingamePets.Contains((int)PetStats.PetEnum.Dsimphony) && PetStats.PetAvailable((int)PetStats.PetEnum.Dsimphony))
 				{
 					var p = Instantiate(this.pet, player.transform.position, Quaternion.identity) as GameObject;
-					p.GetComponent<Pet>().prefered = 20;
+					p.GetComponent<Pet>().prefered = (int)PetStats.PetEnum.Dsimphony;
 				}
-				if (PetStats.pet == 20 && !PetStats.ingamePets.Contains(19) && PetStats.PetAvailable(19))
+				if (PetStats.pet == (int)PetStats.PetEnum.Dsimphony && !PetStats.ingamePets.Contains((int)PetStats.PetEnum.Naishys) && PetStats.PetAvailable((int)PetStats.PetEnum.Naishys))
 				{
 					var p = Instantiate(this.pet, player.transform.position, Quaternion.identity) as GameObject;
-					p.GetComponent<Pet>().prefered = 19;
+					p.GetComponent<Pet>().prefered = (int)PetStats.PetEnum.Naishys;
 				}
 
-				if (PetStats.pet == 34 && !PetStats.ingamePets.Contains(33) && PetStats.PetAvailable(33))
+				if (PetStats.pet == (int)PetStats.PetEnum.Rugnor && !PetStats.ingamePets.Contains((int)PetStats.PetEnum.Noval33t) && PetStats.PetAvailable((int)PetStats.PetEnum.Noval33t))
 				{
 					var p = Instantiate(this.pet, player.transform.position, Quaternion.identity) as GameObject;
-					p.GetComponent<Pet>().prefered = 33;
+					p.GetComponent<Pet>().prefered = (int)PetStats.PetEnum.Noval33t;
 				}
-				if (PetStats.pet == 33 && !PetStats.ingamePets.Contains(34) && PetStats.PetAvailable(34))
+				if (PetStats.pet == (int)PetStats.PetEnum.Noval33t && !PetStats.ingamePets.Contains((int)PetStats.PetEnum.Rugnor) && PetStats.PetAvailable((int)PetStats.PetEnum.Rugnor))
 				{
 					var p = Instantiate(this.pet, player.transform.position, Quaternion.identity) as GameObject;
-					p.GetComponent<Pet>().prefered = 34;
+					p.GetComponent<Pet>().prefered = (int)PetStats.PetEnum.Rugnor;
 				}
 			}
 		} else
@@ -1050,7 +1050,7 @@ public class Control : MonoBehaviour
 			return;
 		}
 
-		superDashTime = Mathf.Lerp(0.2f, 0.1f, Mathf.InverseLerp(6f, 8f, speed));
+		superDashTime = Mathf.Lerp(0.2f, 0.1f, Mathf.InverseLerp(speedBase, speedMax, speed));
 
 		Invoke("EmitSlash", superDashTime * 0.75f);
 
@@ -1977,7 +1977,7 @@ public class Control : MonoBehaviour
 	{
 		// Two skill levels summed and compared with 14, so the bonus reaches 1 at a combined level
 		// of 14.
-		float total = (float)(Skills.levels.prefs[11].content + Skills.levels.prefs[10].content);
+		float total = (float)(Skills.levels.prefs[(int)Skills.Skill.FeverTime].content + Skills.levels.prefs[(int)Skills.Skill.Energy].content);
 		return Mathf.Clamp01(total/14f);
 	}
 
@@ -1990,7 +1990,7 @@ public class Control : MonoBehaviour
 				return 0;
 			}
 			
-			float multWorth = Mathf.Lerp(2800f, 3800f, Mathf.Clamp01(Skills.levels.prefs[2].content / 7f));
+			float multWorth = Mathf.Lerp(2800f, 3800f, Mathf.Clamp01(Skills.levels.prefs[(int)Skills.Skill.SoulValue].content / 7f));
 
 			multWorth += Mathf.Lerp(0f, 530f, GetFeverBonus());
 			
@@ -2473,7 +2473,7 @@ public class Control : MonoBehaviour
 		bool ret = false;
 		for (int i = 0; i < PetStats.ingamePets.Count; i++)
 		{
-			if (PetStats.ingamePets[i] == 22 || PetStats.ingamePets[i] == 23 || PetStats.ingamePets[i] == 24)
+			if (PetStats.ingamePets[i] == (int)PetStats.PetEnum.Pajama || PetStats.ingamePets[i] == (int)PetStats.PetEnum.XmasTree || PetStats.ingamePets[i] == (int)PetStats.PetEnum.Reindeer)
 			{
 				ret = true;
 			}
@@ -2487,7 +2487,7 @@ public class Control : MonoBehaviour
 		bool ret = false;
 		for (int i = 0; i < PetStats.ingamePets.Count; i++)
 		{
-			if (PetStats.ingamePets[i] == 18 || PetStats.ingamePets[i] == 39 || PetStats.ingamePets[i] == 40)
+			if (PetStats.ingamePets[i] == (int)PetStats.PetEnum.Halloween || PetStats.ingamePets[i] == (int)PetStats.PetEnum.Zombie || PetStats.ingamePets[i] == (int)PetStats.PetEnum.Mummy)
 			{
 				ret = true;
 			}

@@ -45,17 +45,17 @@ public class EditorSection : Section
     /// </summary>
     public static bool IsColorNavidad(int _color)
     {
-        bool b = false;
+        bool found = false;
         int[] colorN = Texturizer.IColorsNavidad();
         for (int i = 0; i < colorN.Length; i++)
         {
             // Entry i of the list is taken as a slot on layer i % 3, so entries 0, 1, 2 map to
             // layers 0, 1, 2 and entry 3 wraps back to layer 0; a list value of 5 at i = 1 matches
             // colour 23.
-            b = b || (_color == colorN[i] + 18 * (i % 3));
+            found = found || (_color == colorN[i] + 18 * (i % 3));
         }
 
-        return b;
+        return found;
     }
 
     /// <summary>
@@ -74,10 +74,10 @@ public class EditorSection : Section
         // shown instead.
         if (Achievements.achievements[Achievements.colors[layer * 18 + _color]].GetCompleted() || Texturizer.IColors()[(int)Home.character * 3 + layer] == _color || Stats.allColors || nav)
         {
-            bool b = false;
+            bool forceApply = false;
             // For this character on layer 0, tapping colour 3 when 3 is already set toggles wrath
-            // mode, and any other colour turns it off; b forces a reapply even when the colour is
-            // unchanged, so the toggle shows up.
+            // mode, and any other colour turns it off; forceApply forces a reapply even when the
+            // colour is unchanged, so the toggle shows up.
             if (layer == 0 && Home.character == Home.Character.Wrath)
             {
                 if(_color == 3 && Texturizer.instance.configs.prefs[0].content == 3)
@@ -88,9 +88,9 @@ public class EditorSection : Section
                 {
                     Texturizer.instance.wrathMode = false;
                 }
-                b = true;
+                forceApply = true;
             }
-            if (b||Texturizer.instance.configs.prefs[(int)Home.character * 3 + layer].content != _color)
+            if (forceApply||Texturizer.instance.configs.prefs[(int)Home.character * 3 + layer].content != _color)
             {
                 int prev = Texturizer.instance.configs.prefs[(int)Home.character * 3 + layer].content;
                 bool ch = (prev != _color);

@@ -43,23 +43,23 @@ public class GetPetPopup : Section
 			return;
 		}
 		base.Show();
-		int item = Achievements.petAnnounce[0];
-		PetStats.announcePet = item;
+		int petId = Achievements.petAnnounce[0];
+		PetStats.announcePet = petId;
 		PetStats.announcePetNew = true;
-		this.sharePet = item;
+		this.sharePet = petId;
 		// The pet is dequeued as it is shown, so each queued pet is announced exactly once even if
 		// this popup is reopened.
 		Achievements.petAnnounce.RemoveAt(0);
 		Audio.instance.Play(Audio.Clips.Prize, 1f, 0f);
 		// Winning a pet that is not yet available opens its egg, so the announcement also grants
 		// it.
-		if (!PetStats.PetAvailable(item))
+		if (!PetStats.PetAvailable(petId))
 		{
-			PetStats.OpenEgg(item);
+			PetStats.OpenEgg(petId);
 		}
-		this.lastPet = item;
-		base.transform.Find("description").GetComponent<Text>().text = Localization.GetText(235, false).Replace("{0}", PetStats.GetName(item));
-		base.transform.Find("avatar").GetComponent<Image>().sprite = StoreGeneral.instance.pets[item];
+		this.lastPet = petId;
+		base.transform.Find("description").GetComponent<Text>().text = Localization.GetText(235, false).Replace("{0}", PetStats.GetName(petId));
+		base.transform.Find("avatar").GetComponent<Image>().sprite = StoreGeneral.instance.pets[petId];
 		base.gameObject.SetActive(true);
 	}
 

@@ -19,7 +19,7 @@ public class GlowThorus : MonoBehaviour
     private void Update()
     {
         // The colour is re-synced only while a shield is up.
-        if ((bool)Control.shield || (bool)Control.pshield)
+        if (Control.shield || Control.pshield)
         {
             Color currentColor = Control.instance.currentColor;
             currentColor.a = 1f;
@@ -34,12 +34,12 @@ public class GlowThorus : MonoBehaviour
     {
         GetComponent<LineRenderer>().sortingLayerID = base.transform.parent.GetComponent<Renderer>().sortingLayerID;
         GetComponent<LineRenderer>().sortingOrder = base.transform.parent.GetComponent<Renderer>().sortingOrder - 2;
-        int num = 25;
-        GetComponent<LineRenderer>().SetVertexCount(num);
-        for (int i = 0; i < num; i++)
+        int points = 25;
+        GetComponent<LineRenderer>().SetVertexCount(points);
+        for (int i = 0; i < points; i++)
         {
             // A 25-point half circle of radius 1, bowed downward unless inv is set.
-            GetComponent<LineRenderer>().SetPosition(i, new Vector3(Mathf.Cos((float)Mathf.PI * (float)i / (float)(num - 1)), (float)(inv ? 1 : (-1)) * Mathf.Sin((float)Mathf.PI * (float)i / (float)(num - 1)), 0f));
+            GetComponent<LineRenderer>().SetPosition(i, new Vector3(Mathf.Cos(Mathf.PI * (float)i / (float)(points - 1)), (float)(inv ? 1 : (-1)) * Mathf.Sin(Mathf.PI * (float)i / (float)(points - 1)), 0f));
         }
     }
 }

@@ -12,9 +12,9 @@ public class JackpotEyes : MonoBehaviour
     {
         // Eye spin scales from 10 to 100 degrees per second as force goes from 0 to 1000, and
         // stays at 100 beyond that.
-        float num = Mathf.Lerp(10f, 100f, Mathf.Abs(Jackpot.instance.force / 1000f));
+        float spinSpeed = Mathf.Lerp(10f, 100f, Mathf.Abs(Jackpot.instance.force / 1000f));
         // Eyes on opposite sides of x = 0 spin in opposite directions.
-        base.transform.rotation = Quaternion.Euler(base.transform.rotation.eulerAngles + new Vector3(0f, 0f, Time.deltaTime * num * ((!(base.transform.position.x < 0f)) ? (-1f) : 1f)));
+        base.transform.rotation = Quaternion.Euler(base.transform.rotation.eulerAngles + new Vector3(0f, 0f, Time.deltaTime * spinSpeed * ((!(base.transform.position.x < 0f)) ? (-1f) : 1f)));
         Color tintColor = Color.grey;
         if (!Jackpot.instance.blocked)
         {

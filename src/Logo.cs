@@ -22,7 +22,7 @@ public class Logo : MonoBehaviour
     private void Awake()
     {
         // The intro lasts 1.5 s. This overrides the field's 2 s default.
-        time = 1.5f;
+        time = maxTime;
         origs = new List<Vector3>();
         for (int i = 0; i < base.transform.childCount; i++)
         {
@@ -33,11 +33,11 @@ public class Logo : MonoBehaviour
     private void Refresh()
     {
         // Only the last 0.75 s fades the logo, from alpha 0 at time 0.75 up to 1 at time 0.
-        bool flag = time < 0.75f;
-        float num = (flag ? (time / 0.75f) : (1f - (time - 0.75f) / 0.75f));
-        if (flag)
+        bool fading = time < 0.75f;
+        float remaining = (fading ? (time / 0.75f) : (1f - (time - 0.75f) / 0.75f));
+        if (fading)
         {
-            logo.color = new Color(logo.color.r, logo.color.g, logo.color.b, 1f - num);
+            logo.color = new Color(logo.color.r, logo.color.g, logo.color.b, 1f - remaining);
         }
     }
 
@@ -45,15 +45,15 @@ public class Logo : MonoBehaviour
     {
         if (time > 0f)
         {
-            float num = time;
+            float previousTime = time;
             time -= Time.deltaTime;
             // AnimationEnd fires once, on the frame time crosses zero. The clamp then holds time
             // at 0, so this branch stops running.
-            if (num > 0f && time <= 0f)
+            if (previousTime > 0f && time <= 0f)
             {
                 entry.AnimationEnd();
             }
-            time = Mathf.Clamp(time, 0f, 1.5f);
+            time = Mathf.Clamp(time, 0f, maxTime);
             Refresh();
         }
     }

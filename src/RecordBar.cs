@@ -17,8 +17,8 @@ public class RecordBar : Entity
 	{
 		if (Control.instance.player && base.transform.position.y < Control.instance.player.transform.position.y)
 		{
-			GameObject gameObject = PoolMaster.SpawnReference("Entities", this.destroy.name, new Vector3(0f, base.transform.position.y, 0f), Quaternion.Euler(-90f, 0f, 0f));
-			gameObject.GetComponent<ParticleSystem>().GetComponent<Renderer>().material.SetColor("_TintColor", base.transform.Find("Canvas/bar").GetComponent<Image>().color);
+			GameObject burst = PoolMaster.SpawnReference("Entities", this.destroy.name, new Vector3(0f, base.transform.position.y, 0f), Quaternion.Euler(-90f, 0f, 0f));
+			burst.GetComponent<ParticleSystem>().GetComponent<Renderer>().material.SetColor("_TintColor", base.transform.Find("Canvas/bar").GetComponent<Image>().color);
 			PoolMaster.Despawn(base.gameObject);
 			Audio.instance.Play(Audio.Clips.RecordBar, 1f, 0f);
 		}

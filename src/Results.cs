@@ -343,7 +343,6 @@ public class Results : Section
             {
                 doLevelAnim = false;
                 float delay = 1.45f;
-                int num = 0;
                 if (completedMissions != null && completedMissions.Count > 0)
                 {
                     enterLabelsPost = new List<MissionLabel>();
@@ -356,7 +355,6 @@ public class Results : Section
                         // The delay grows even for null labels, so every entry keeps its slot in
                         // the stagger.
                         delay += 0.25f;
-                        num++;
 
                         enterLabelsPost.Add(missionL);
                     }
@@ -719,13 +717,13 @@ public class Results : Section
         transform.Find("c/c/stats/normal/distance").GetComponent<Text>().text = LevelSystem.instance.metros.ToString("0.0");
         transform.Find("c/c/stats/normal/score").GetComponent<Text>().text = Control.instance.points.ToString();
         transform.Find("c/c/stats/normal/combo").GetComponent<Text>().text = Control.instance.bonusPoints.ToString();
-        transform.Find("c/c/stats/normal/doubler").gameObject.SetActive(PetStats.pet == 9);
+        transform.Find("c/c/stats/normal/doubler").gameObject.SetActive(PetStats.pet == (int)PetStats.PetEnum.Pirate);
         // CHALLENGE //
         transform.Find("c/c/stats/withChallenge/souls").GetComponent<Text>().text = Control.instance.total.ToString();
         transform.Find("c/c/stats/withChallenge/distance").GetComponent<Text>().text = LevelSystem.instance.metros.ToString("0.0");
         transform.Find("c/c/stats/withChallenge/score").GetComponent<Text>().text = Control.instance.points.ToString();
         transform.Find("c/c/stats/withChallenge/combo").GetComponent<Text>().text = Control.instance.bonusPoints.ToString();
-        transform.Find("c/c/stats/withChallenge/doubler").gameObject.SetActive(PetStats.pet == 9);
+        transform.Find("c/c/stats/withChallenge/doubler").gameObject.SetActive(PetStats.pet == (int)PetStats.PetEnum.Pirate);
 
         points = Control.instance.points; 
     }

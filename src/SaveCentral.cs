@@ -410,9 +410,9 @@ public static class SaveCentral {
 	private static void CheckUnlocksMerge(){
 		// Pet 38 is always unlocked after a merge; the store label is refreshed only when its view
 		// is active.
-		if(!PetStats.PetAvailable(38)){
-			PetStats.PurchaseEgg(38);
-			PetStats.announcePet = 38;
+		if(!PetStats.PetAvailable((int)PetStats.PetEnum.Cloud)){
+			PetStats.PurchaseEgg((int)PetStats.PetEnum.Cloud);
+			PetStats.announcePet = (int)PetStats.PetEnum.Cloud;
 			PetStats.announcePetNew = true;
 			if(StoreGeneral.instance.m_meemos != null && StoreGeneral.instance.meemos_C.isActiveAndEnabled){
 				StoreGeneral.instance.meemos_C.UpdateLabel(true);
@@ -420,9 +420,9 @@ public static class SaveCentral {
 		}
 
 		// Pet 31 is granted only when hopSave holds data.
-		if(CloudSave.hopSave!=null && !string.IsNullOrEmpty (CloudSave.hopSave.stringValue) && !PetStats.PetAvailable(31)){
-			PetStats.PurchaseEgg(31);
-			PetStats.announcePet = 31;
+		if(CloudSave.hopSave!=null && !string.IsNullOrEmpty (CloudSave.hopSave.stringValue) && !PetStats.PetAvailable((int)PetStats.PetEnum.Sheep)){
+			PetStats.PurchaseEgg((int)PetStats.PetEnum.Sheep);
+			PetStats.announcePet = (int)PetStats.PetEnum.Sheep;
 			PetStats.announcePetNew = true;
 			if(StoreGeneral.instance.m_meemos != null && StoreGeneral.instance.meemos_C.isActiveAndEnabled){
 				StoreGeneral.instance.meemos_C.UpdateLabel(true);
@@ -436,17 +436,17 @@ public static class SaveCentral {
 	/// and pet 37.
 	/// </summary>
 	private static void CheckAfterFirst(){
-		if(Stats.doneFacebook && GetInt("pet", 35) <= 0){
-			SetInt("pet", 35, 1);
+		if(Stats.doneFacebook && GetInt("pet", (int)PetStats.PetEnum.Facebook) <= 0){
+			SetInt("pet", (int)PetStats.PetEnum.Facebook, 1);
 		}
-		if(Stats.doneTwitter && GetInt("pet", 36) <= 0){
-			SetInt("pet", 36, 1);
+		if(Stats.doneTwitter && GetInt("pet", (int)PetStats.PetEnum.Twitter) <= 0){
+			SetInt("pet", (int)PetStats.PetEnum.Twitter, 1);
 		}
-		if(GetInt("lastlrwd") >= 4 && GetInt("pet", 32) <= 0){
-			SetInt("pet", 32, 1);
+		if(GetInt("lastlrwd") >= 4 && GetInt("pet", (int)PetStats.PetEnum.BlackSheep) <= 0){
+			SetInt("pet", (int)PetStats.PetEnum.BlackSheep, 1);
 		}
-		if(GetInt("lastlrwd") >= 8 && GetInt("pet", 37) <= 0){
-			SetInt("pet", 37, 1);
+		if(GetInt("lastlrwd") >= 8 && GetInt("pet", (int)PetStats.PetEnum.Alpaca) <= 0){
+			SetInt("pet", (int)PetStats.PetEnum.Alpaca, 1);
 		}
 	}
 

@@ -49,7 +49,6 @@ public class Thorus : MonoBehaviour {
 		}
 
 		// Flashing doubles the spin speed.
-		float _calc = speed*Time.deltaTime * (_flash?speedup:1);
 		rot+=speed*Time.deltaTime * (_flash?speedup:1);
 		rot%=360;
 

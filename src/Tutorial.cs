@@ -24,7 +24,7 @@ public class Tutorial : Section {
 		if (running)
 			if (LevelSystem.instance.limbo)
 				Show();
-		((Transform)transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(false);
+		(transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(false);
 	}
 	
 	public override void Show()
@@ -66,7 +66,7 @@ public class Tutorial : Section {
 		if (this.step<4)
 		{
 			text = false;
-			((Transform)transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(false);
+			(transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(false);
 		}
 		
 		// From step 4 on, a tap with no portal present ends the tutorial overlay.
@@ -74,7 +74,7 @@ public class Tutorial : Section {
 			if (!Flow.instance.PortalPresent())
 		{
 			this.doBonus = false;
-			((Transform)transform.Find("mes/4")).gameObject.SetActive(false);
+			(transform.Find("mes/4")).gameObject.SetActive(false);
 			StoreGeneral.instance.tutorial.Hide();
 			Control.instance.ClearTutorial();
 		}
@@ -122,7 +122,7 @@ public class Tutorial : Section {
 		// While a HUD message is timed, the step prompt stays hidden and nothing else updates.
 		if (StoreGeneral.instance.hud.mesTime > 0)
 		{
-			((Transform)transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(false);
+			(transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(false);
 			return;
 		}
 		if (button == null)
@@ -136,7 +136,7 @@ public class Tutorial : Section {
 		{
 			textExtra -= Time.deltaTime;
 			if (textExtra <= 0)
-				((Transform)transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(false);
+				(transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(false);
 		}
 		
 		bool canShow = true;
@@ -157,7 +157,7 @@ public class Tutorial : Section {
 			if (canShow)
 				if (this.step < 5)
 					if (StoreGeneral.inGame)
-						((Transform)transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(true);
+						(transform.Find("mes/"+this.step.ToString())).gameObject.SetActive(true);
 		if (LevelSystem.instance.limbo)
 			return;
 		if (!running)
@@ -190,12 +190,12 @@ public class Tutorial : Section {
 				}
 			}
 			
-			Color c0 = StoreGeneral.instance.fade.GetComponent<Image>().color;
-			c0.a = 1;
-			Color c1 = c0;
-			c1.a = 0;
+			Color opaque = StoreGeneral.instance.fade.GetComponent<Image>().color;
+			opaque.a = 1;
+			Color clear = opaque;
+			clear.a = 0;
 			
-			StoreGeneral.instance.fade.GetComponent<Image>().color = Color.Lerp(c0,c1,p);
+			StoreGeneral.instance.fade.GetComponent<Image>().color = Color.Lerp(opaque,clear,p);
 			
 			if (transitionTime <= 0)
 			{
@@ -464,9 +464,9 @@ public class Tutorial : Section {
 	{
 		Vector3 pos = transform.Find("mes/aUp").transform.position;
 		pos.x = Flow.GetPos(_pos);
-		((Transform)transform.Find("mes/aUp")).transform.position = pos;
-		((Transform)transform.Find("mes/aUp")).gameObject.SetActive(false);
-		((Transform)transform.Find("mes/aUp")).gameObject.SetActive(true);
+		(transform.Find("mes/aUp")).transform.position = pos;
+		(transform.Find("mes/aUp")).gameObject.SetActive(false);
+		(transform.Find("mes/aUp")).gameObject.SetActive(true);
 		
 		
 	}
@@ -491,7 +491,7 @@ public class Tutorial : Section {
 		target = ((_target > Control.instance.currentTarget)?"mes/aRight":"mes/aLeft");
 		
 		
-		((Transform)transform.Find(target)).gameObject.SetActive(false);
-		((Transform)transform.Find(target)).gameObject.SetActive(true);
+		(transform.Find(target)).gameObject.SetActive(false);
+		(transform.Find(target)).gameObject.SetActive(true);
 	}
 }

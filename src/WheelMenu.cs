@@ -70,7 +70,7 @@ public class WheelMenu : Section {
 		
 		for (int i=0 ; i < size ; i++)
 		{
-			((Transform)wheel.wheel.transform.Find("Canvas/price" + (i+1) + "_image")).GetComponent<Image>().sprite = this.icons[i];
+			(wheel.wheel.transform.Find("Canvas/price" + (i+1) + "_image")).GetComponent<Image>().sprite = this.icons[i];
 		}
 		
 		#region probabilitycheck
