@@ -49,7 +49,7 @@ public class Box : Entity
         bool jett = false;
         for (int i = 0; i < PetStats.ingamePets.Count; i++)
         {
-            jett = jett || PetStats.ingamePets[i] == 23;
+            jett = jett || PetStats.ingamePets[i] == (int)PetStats.PetEnum.XmasTree;
         }
         Dictionary<string, float> dictio = new Dictionary<string, float>();
         // Both tables total 1.0; this one raises magnet, wing and thunder to 0.16 and drops

@@ -29,7 +29,7 @@ public class BrickRotate : Entity
         int min = LevelSystem.instance.metros > 10000 ? 4 : 3;
 
         bool centerHole = LevelSystem.instance.metros > 10000 && UnityEngine.Random.value < 0.25f;
-        balls = (int)UnityEngine.Random.Range(min, random + 1);
+        balls = UnityEngine.Random.Range(min, random + 1);
 
         // The hole index marks the gap; the loop below runs balls + 1 slots, so balls counts the
         // visible ones.

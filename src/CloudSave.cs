@@ -89,8 +89,8 @@ public static class CloudSave {
 			AS_Methods.Destroy(caller);
 			LoginAttempted(value);
 		},null));
-		var caller2=AS_CoroutineCaller.Create();
-		caller2.StartCoroutine(DeadTrigger(caller2));
+		var timeoutCaller=AS_CoroutineCaller.Create();
+		timeoutCaller.StartCoroutine(DeadTrigger(timeoutCaller));
 	}
 	static void LoginAttempted(string callbackMessage){
 		if(AS_ErrorHandling.IsAnError(callbackMessage)){

@@ -17,8 +17,8 @@ public class DailyReward : Section
 	/// </summary>
 	public static void Check()
 	{
-		bool flag = DailyRewardStats.Initialize();
-		if (flag)
+		bool rewardPending = DailyRewardStats.Initialize();
+		if (rewardPending)
 		{
 			StoreGeneral.instance.daily_C.Show();
 		}

@@ -12,13 +12,13 @@ public class Feather : Entity
 			return;
 		}
 		Vector3 v = ClosestPoint();
-		bool flag = false;
+		bool touchedByPet = false;
 		for (int i = 0; i < Pet.pets.Count; i++)
 		{
 			// Any single pet overlapping the feather is enough to collect it.
-			flag = (flag || Pet.pets[i].GetRect().Contains(ClosestPoint(Pet.pets[i].transform.position)));
+			touchedByPet = (touchedByPet || Pet.pets[i].GetRect().Contains(ClosestPoint(Pet.pets[i].transform.position)));
 		}
-		if (Control.instance.GetPickRect().Contains(v) || flag)
+		if (Control.instance.GetPickRect().Contains(v) || touchedByPet)
 		{
 			Audio.instance.Play(Audio.Clips.Rune, 1f, base.transform.position.x / Control.limit);
 			Control.instance.PickFeather();

@@ -921,19 +921,19 @@ public class Home : Section
 		int g = Mathf.RoundToInt(color.g * 255f);
 		int b = Mathf.RoundToInt(color.b * 255f);
 		
-		string R = GetHex(Mathf.FloorToInt(r/16));
-		string r2 = GetHex(Mathf.RoundToInt(r%16));
+		string rHigh = GetHex(Mathf.FloorToInt(r/16));
+		string rLow = GetHex(Mathf.RoundToInt(r%16));
 		
-		string G = GetHex(Mathf.FloorToInt(g/16));
-		string g2 = GetHex(Mathf.RoundToInt(g%16));
+		string gHigh = GetHex(Mathf.FloorToInt(g/16));
+		string gLow = GetHex(Mathf.RoundToInt(g%16));
 		
-		string B = GetHex(Mathf.FloorToInt(b/16));
-		string b2 = GetHex(Mathf.RoundToInt(b%16));
+		string bHigh = GetHex(Mathf.FloorToInt(b/16));
+		string bLow = GetHex(Mathf.RoundToInt(b%16));
 		
 		string hex = "" +
-			R + r2 +
-			G + g2 +
-			B + b2;
+			rHigh + rLow +
+			gHigh + gLow +
+			bHigh + bLow;
 		
 		return hex;
 	}

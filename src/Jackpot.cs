@@ -161,21 +161,21 @@ public class Jackpot : MonoBehaviour
             }
         }
         PlaceJaws();
-        Vector3 vector = GetMouse();
-        Vector2 vector2 = new Vector2(vector.x, vector.y);
-        float num = Ang(originalPos, vector2.y);
-        float num2 = Ang(prevPos, vector2.y);
+        Vector3 mouse = GetMouse();
+        Vector2 mouse2D = new Vector2(mouse.x, mouse.y);
+        float dragAngle = Ang(originalPos, mouse2D.y);
+        float frameAngle = Ang(prevPos, mouse2D.y);
         // Maps the frame delta into the -180 to 180 range.
-        if (num2 > 180f)
+        if (frameAngle > 180f)
         {
-            num2 -= 360f;
+            frameAngle -= 360f;
         }
         if (dragging)
         {
-            Stack(num2);
-            prevPos = vector2.y;
+            Stack(frameAngle);
+            prevPos = mouse2D.y;
             // y 90 is kept in every wheel rotation this class sets.
-            wheel.rotation = Quaternion.Lerp(wheel.rotation, Quaternion.Euler(0f, 90f, offset + num), Time.deltaTime * 10f);
+            wheel.rotation = Quaternion.Lerp(wheel.rotation, Quaternion.Euler(0f, 90f, offset + dragAngle), Time.deltaTime * 10f);
         }
         else
         {
@@ -226,7 +226,7 @@ public class Jackpot : MonoBehaviour
             }
             // Fling speed is the angle swept since the window started divided by the elapsed time,
             // scaled by 20.
-            force = Mathf.Abs(num2 - angs1) * ((!(num2 > 0f)) ? (-1f) : 1f) / (Time.realtimeSinceStartup - time1);
+            force = Mathf.Abs(frameAngle - angs1) * ((!(frameAngle > 0f)) ? (-1f) : 1f) / (Time.realtimeSinceStartup - time1);
             force *= 20f;
             // A fling needs more than 500 to count as a spin. Weaker releases only prompt the
             // player to go faster.
@@ -252,43 +252,43 @@ public class Jackpot : MonoBehaviour
 
     private int GetNearestPrice()
     {
-        int num = CalcPrice();
+        int prize = CalcPrice();
         // Moves the choice to the neighbouring prize in the spin direction if the nearest one is
         // already behind.
         if (force > 0f)
         {
-            if ((float)poses[num] - wheel.rotation.eulerAngles.z < 0f)
+            if (poses[prize] - wheel.rotation.eulerAngles.z < 0f)
             {
-                num = (num + 1) % poses.Length;
+                prize = (prize + 1) % poses.Length;
             }
         }
-        else if ((float)poses[num] - wheel.rotation.eulerAngles.z > 0f)
+        else if (poses[prize] - wheel.rotation.eulerAngles.z > 0f)
         {
-            if (num == 0)
+            if (prize == 0)
             {
-                num = poses.Length - 1;
+                prize = poses.Length - 1;
             }
             else
             {
-                num--;
+                prize--;
             }
         }
-        return num;
+        return prize;
     }
 
     private void Sound()
     {
-        float num = wheel.rotation.eulerAngles.z % 360f;
+        float angle = wheel.rotation.eulerAngles.z % 360f;
         // Jumps of 300 degrees or more are taken as a wrap past 0/360 and are not counted as
         // crossings.
-        if (soundCD <= 0f && Mathf.Abs(lastPos - num) < 300f)
+        if (soundCD <= 0f && Mathf.Abs(lastPos - angle) < 300f)
         {
-            float[] array = poses;
-            foreach (float num2 in array)
+            float[] angles = poses;
+            foreach (float prizeAngle in angles)
             {
                 // A tick sounds for each prize angle passed since the last frame, with the clip
                 // length returned as the cooldown.
-                if ((num2 > num && num2 < lastPos) || (num2 < num && num2 > lastPos))
+                if ((prizeAngle > angle && prizeAngle < lastPos) || (prizeAngle < angle && prizeAngle > lastPos))
                 {
                     soundCD = Audio.instance.PlayQuick(Audio.Clips.Jackpot);
                 }
@@ -298,13 +298,11 @@ public class Jackpot : MonoBehaviour
         {
             soundCD -= Time.deltaTime;
         }
-        lastPos = num;
+        lastPos = angle;
     }
 
     private void PlaceJaws()
     {
-        float y3 = 2.03f;
-        float y4 = 0.42f;
         // Jaws close when a target is locked and open otherwise. The sound plays and the animation
         // restarts only on a change of state.
         if (target != -1)
@@ -325,41 +323,41 @@ public class Jackpot : MonoBehaviour
             }
             close = false;
         }
-        Vector3 vector = new Vector3(jawsDown.localPosition.x, close ? (-0.73f) : y4, jawsDown.localPosition.z);
-        Vector3 vector2 = new Vector3(jawsDown.localPosition.x, close ? y4 : (-0.73f), jawsDown.localPosition.z);
-        Vector3 start = new Vector3(jawsUp.localPosition.x, close ? 2.7f : y3, jawsUp.localPosition.z);
-        Vector3 end = new Vector3(jawsUp.localPosition.x, close ? y3 : 2.7f, jawsUp.localPosition.z);
+        Vector3 downStart = new Vector3(jawsDown.localPosition.x, close ? posOpenDown : posClosedDown, jawsDown.localPosition.z);
+        Vector3 downEnd = new Vector3(jawsDown.localPosition.x, close ? posClosedDown : posOpenDown, jawsDown.localPosition.z);
+        Vector3 start = new Vector3(jawsUp.localPosition.x, close ? posOpenUp : posClosedUp, jawsUp.localPosition.z);
+        Vector3 end = new Vector3(jawsUp.localPosition.x, close ? posClosedUp : posOpenUp, jawsUp.localPosition.z);
         anim += Time.deltaTime;
         // The open/close slide takes 1.6 s with smoothstep easing.
-        jawsUp.localPosition = Vector3.Lerp(start, end, Mathf.SmoothStep(0f, 1f, anim / 1.6f));
-        jawsDown.localPosition = Vector3.Lerp(vector, vector2, Mathf.SmoothStep(0f, 1f, anim / 1.6f));
-        int num = 7;
+        jawsUp.localPosition = Vector3.Lerp(start, end, Mathf.SmoothStep(0f, 1f, anim / animMax));
+        jawsDown.localPosition = Vector3.Lerp(downStart, downEnd, Mathf.SmoothStep(0f, 1f, anim / animMax));
+        int count = 7;
         Vector3 to = new Vector3(0f, 0f, wheel.transform.position.z * -1f);
         // The visible arc narrows from 70 to 30 degrees as the jaws close. Parts outside it are
         // hidden.
-        float a = Mathf.Lerp(70f, 30f, Mathf.InverseLerp(2.7f, 2.03f, jawsUp.localPosition.y));
-        for (int i = 0; i < num; i++)
+        float visibleAngle = Mathf.Lerp(70f, 30f, Mathf.InverseLerp(posOpenUp, posClosedUp, jawsUp.localPosition.y));
+        for (int i = 0; i < count; i++)
         {
             // Child names are fixed: price1..7_image, back1..7 and sep0..6.
-            GameObject gameObject = wheel.transform.Find("Canvas/price" + (i + 1) + "_image").gameObject;
-            GameObject gameObject2 = wheel.transform.Find("Canvas/back" + (i + 1)).gameObject;
-            GameObject gameObject3 = wheel.transform.Find("Canvas/sep" + i).gameObject;
-            gameObject.GetComponent<Image>().enabled = Vector3.Angle(gameObject.transform.position - wheel.position, to) < a;
-            gameObject2.GetComponent<Image>().enabled = Vector3.Angle(gameObject2.transform.position - wheel.position, to) < a;
-            gameObject3.GetComponent<Image>().enabled = Vector3.Angle(gameObject3.transform.position - wheel.position, to) < a;
+            GameObject price = wheel.transform.Find("Canvas/price" + (i + 1) + "_image").gameObject;
+            GameObject back = wheel.transform.Find("Canvas/back" + (i + 1)).gameObject;
+            GameObject sep = wheel.transform.Find("Canvas/sep" + i).gameObject;
+            price.GetComponent<Image>().enabled = Vector3.Angle(price.transform.position - wheel.position, to) < visibleAngle;
+            back.GetComponent<Image>().enabled = Vector3.Angle(back.transform.position - wheel.position, to) < visibleAngle;
+            sep.GetComponent<Image>().enabled = Vector3.Angle(sep.transform.position - wheel.position, to) < visibleAngle;
         }
     }
 
     private int CalcPrice(float _offset = 0f)
     {
-        float num = wheel.eulerAngles.z + _offset;
-        num %= 360f;
+        float angle = wheel.eulerAngles.z + _offset;
+        angle %= 360f;
         int result = 0;
         for (int i = 1; i < poses.Length; i++)
         {
             // Nearest by plain angle difference, without wrap. An angle near 359 is not seen as
             // close to 31.
-            if (Mathf.Abs(num - poses[i]) < Mathf.Abs(num - poses[result]))
+            if (Mathf.Abs(angle - poses[i]) < Mathf.Abs(angle - poses[result]))
             {
                 result = i;
             }
@@ -374,21 +372,21 @@ public class Jackpot : MonoBehaviour
         Plane plane = new Plane(Vector3.forward, Vector3.zero);
         float enter = 0f;
         plane.Raycast(ray, out enter);
-        Vector3 vector = ray.GetPoint(enter) - wheel.position;
-        return new Vector2(vector.x, vector.y);
+        Vector3 point = ray.GetPoint(enter) - wheel.position;
+        return new Vector2(point.x, point.y);
     }
 
     private float Ang(float _a, float _b)
     {
         Vector2 a = new Vector2(-1f * wheel.position.z, _a);
         Vector2 b = new Vector2(-1f * wheel.position.z, _b);
-        float num = Vector2.Angle(a, b);
-        Vector3 vector = Vector3.Cross(a, b);
+        float angle = Vector2.Angle(a, b);
+        Vector3 cross = Vector3.Cross(a, b);
         // A positive cross product z is reported as a reflex angle, 360 minus the angle.
-        if (vector.z > 0f)
+        if (cross.z > 0f)
         {
-            num = 360f - num;
+            angle = 360f - angle;
         }
-        return num;
+        return angle;
     }
 }

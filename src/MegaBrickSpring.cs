@@ -29,15 +29,15 @@ public class MegaBrickSpring : Entity
 
 	public override Vector3 MoveUpdate(float _delta, Vector3 _base)
 	{
-		Vector3 _base2 = base.MoveUpdate(_delta, _base);
-		_base2 += Vector3.right * this.m_horizontalSpeed * _delta * (float)((!this.direction) ? -1 : 1) * Control.globalMult;
+		Vector3 pos = base.MoveUpdate(_delta, _base);
+		pos += Vector3.right * this.m_horizontalSpeed * _delta * (float)((!this.direction) ? -1 : 1) * Control.globalMult;
 		// Direction flips once the position reaches a limit; the step that crossed is still
 		// returned, so the brick can sit just past the edge for a frame.
-		if (_base2.x <= Control.limit * -1f || _base2.x >= Control.limit)
+		if (pos.x <= Control.limit * -1f || pos.x >= Control.limit)
 		{
 			this.direction = !this.direction;
 		}
-		return _base2;
+		return pos;
 	}
 
 	public override void Hazarded()

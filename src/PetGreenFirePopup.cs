@@ -11,7 +11,7 @@ public class PetGreenFirePopup : Section {
 	/// through to the pirate check and clears shown. The death flag is always consumed.
 	/// </summary>
 	public static void Check(){
-		if(diedGreenFire && !shown && !PetStats.PetAvailable(8)){
+		if(diedGreenFire && !shown && !PetStats.PetAvailable((int)PetStats.PetEnum.Frog)){
 			StoreGeneral.instance.petGreenFirePopup_C.Show();
 			railed = true;
 			shown = true;
@@ -50,7 +50,7 @@ public class PetGreenFirePopup : Section {
 	
 	public void PetSection(){
 		// Hands pet 8 to the pet screen as the one to announce.
-		PetStats.announcePet = 8;
+		PetStats.announcePet = (int)PetStats.PetEnum.Frog;
 		PetStats.announcePetNew = false;
 		Audio.instance.Play(Audio.Clips.Button);
 		Hide();

@@ -17,13 +17,13 @@ public class PinataIngame : Entity
 		{
 			return;
 		}
-		bool flag = false;
+		bool touchedByPet = false;
 		for (int i = 0; i < Pet.pets.Count; i++)
 		{
-			flag = (flag || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
+			touchedByPet = (touchedByPet || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
 		}
-		Vector3 vector = this.ClosestPoint();
-		if (Control.instance.GetPickRect().Contains(vector) || flag)
+		Vector3 closest = this.ClosestPoint();
+		if (Control.instance.GetPickRect().Contains(closest) || touchedByPet)
 		{
 			Audio.instance.Play(Audio.Clips.Pinata, 1f, base.transform.position.x / Control.limit);
 			MissionManagement.MEvent(Session.Events.PickPinata, 1);
