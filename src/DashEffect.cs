@@ -37,46 +37,46 @@ public class DashEffect : MonoBehaviour
             if (currentStep <= 0f)
             {
                 currentStep = ratio;
-                GameObject gameObject;
+                GameObject copy;
                 // Disabled copies are reused before any new GameObject is created.
                 if (disabledInstances.Count <= 0)
                 {
-                    gameObject = new GameObject();
-                    gameObject.transform.SetParent(base.transform);
-                    gameObject.transform.localScale = Vector3.one;
-                    gameObject.AddComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
+                    copy = new GameObject();
+                    copy.transform.SetParent(base.transform);
+                    copy.transform.localScale = Vector3.one;
+                    copy.AddComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
                 }
                 else
                 {
-                    gameObject = disabledInstances[0];
+                    copy = disabledInstances[0];
                     disabledInstances.RemoveAt(0);
-                    gameObject.SetActive(true);
-                    gameObject.GetComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
+                    copy.SetActive(true);
+                    copy.GetComponent<SpriteRenderer>().sprite = GetComponent<SpriteRenderer>().sprite;
                 }
-                gameObject.transform.position = base.transform.position;
-                gameObject.transform.rotation = base.transform.rotation;
-                gameObject.GetComponent<SpriteRenderer>().color = color;
-                instances.Add(gameObject.GetComponent<SpriteRenderer>());
+                copy.transform.position = base.transform.position;
+                copy.transform.rotation = base.transform.rotation;
+                copy.GetComponent<SpriteRenderer>().color = color;
+                instances.Add(copy.GetComponent<SpriteRenderer>());
             }
         }
-        for (int num = instances.Count - 1; num >= 0; num--)
+        for (int i = instances.Count - 1; i >= 0; i--)
         {
-            SpriteRenderer spriteRenderer = instances[num];
+            SpriteRenderer spriteRenderer = instances[i];
             Color color = spriteRenderer.color;
             // Alpha is handled relative to the tint alpha, so 1 means freshly spawned.
-            float num2 = color.a * (1f / this.color.a);
+            float alpha = color.a * (1f / this.color.a);
             // A copy fades out over about ratio*(copies-1) seconds. With the defaults, 0.03*9 =
             // 0.27 s.
-            num2 -= Time.deltaTime / ratio / (float)(copies - 1);
+            alpha -= Time.deltaTime / ratio / (float)(copies - 1);
             // Fully faded copies go back to the disabled list for reuse.
-            if (num2 <= 0f)
+            if (alpha <= 0f)
             {
                 instances.Remove(spriteRenderer);
                 disabledInstances.Add(spriteRenderer.gameObject);
                 spriteRenderer.gameObject.SetActive(false);
                 continue;
             }
-            color.a = num2 / (1f / this.color.a);
+            color.a = alpha / (1f / this.color.a);
             spriteRenderer.color = color;
             // Faded copies drift along `dir`, which is downward by default.
             spriteRenderer.gameObject.transform.position += dir * Time.deltaTime;
@@ -90,14 +90,14 @@ public class DashEffect : MonoBehaviour
             return;
         }
         // Only active copies are destroyed here; disabled ones stay parented under this object.
-        for (int num = instances.Count - 1; num >= 0; num--)
+        for (int i = instances.Count - 1; i >= 0; i--)
         {
-            if (instances[num] != null)
+            if (instances[i] != null)
             {
-                GameObject gameObject = instances[num].gameObject;
-                Object.Destroy(gameObject);
+                GameObject copy = instances[i].gameObject;
+                Object.Destroy(copy);
             }
-            instances.RemoveAt(num);
+            instances.RemoveAt(i);
         }
     }
 }

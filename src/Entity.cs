@@ -59,10 +59,10 @@ public class Entity : MonoBehaviour
         // instead of adding a duplicate.
         if (entityAct == null)
         {
-            EntityAct entityAct = new EntityAct();
-            entityAct.active = false;
-            entityAct.entity = this;
-            this.entityAct = entityAct;
+            EntityAct act = new EntityAct();
+            act.active = false;
+            act.entity = this;
+            this.entityAct = act;
             activeEntities.Add(this.entityAct);
         }
         entityAct.active = true;
@@ -95,10 +95,10 @@ public class Entity : MonoBehaviour
         if (doCarry)
         {
             doCarry = false;
-            Collider2D[] components = GetComponents<Collider2D>();
-            foreach (Collider2D collider2D in components)
+            Collider2D[] colliders = GetComponents<Collider2D>();
+            foreach (Collider2D col in colliders)
             {
-                collider2D.enabled = true;
+                col.enabled = true;
             }
         }
     }
@@ -113,13 +113,13 @@ public class Entity : MonoBehaviour
         float deltaTime = Time.deltaTime;
         // One shared downward step per frame. For example, speed 5 with both multipliers at 1 and
         // a 0.02 s frame gives 0.1 units down.
-        Vector3 vector = Vector3.up * -1f * Control.speed * deltaTime * Control.speedMult * Control.globalMult;
+        Vector3 baseMove = Vector3.up * -1f * Control.speed * deltaTime * Control.speedMult * Control.globalMult;
         // Indexed loop over the shared list; OnEnable appends new entries to the end of it.
-        for (int num = 0; num < activeEntities.Count; num++)
+        for (int i = 0; i < activeEntities.Count; i++)
         {
-            if (activeEntities[num].active)
+            if (activeEntities[i].active)
             {
-                activeEntities[num].entity.LeUpdate(Time.deltaTime, vector);
+                activeEntities[i].entity.LeUpdate(Time.deltaTime, baseMove);
             }
         }
     }
@@ -160,28 +160,28 @@ public class Entity : MonoBehaviour
         // the target, with colliders off the whole way.
         doCarry = true;
         carryTarget = _position;
-        Collider2D[] components = GetComponents<Collider2D>();
-        foreach (Collider2D collider2D in components)
+        Collider2D[] colliders = GetComponents<Collider2D>();
+        foreach (Collider2D col in colliders)
         {
-            collider2D.enabled = false;
+            col.enabled = false;
         }
         // Lerp by deltaTime*3 covers a fixed fraction of the remaining gap each frame, so it slows
         // as it nears the target.
-        Vector3 vector = Vector3.Lerp(base.transform.position, carryTarget, Time.deltaTime * 3f);
+        Vector3 newPosition = Vector3.Lerp(base.transform.position, carryTarget, Time.deltaTime * 3f);
         if (Vector3.Distance(carryTarget, base.transform.position) < 0.5f)
         {
-            vector.z = 0.02f;
+            newPosition.z = 0.02f;
             doCarry = false;
-            Collider2D[] components2 = GetComponents<Collider2D>();
-            foreach (Collider2D collider2D2 in components2)
+            Collider2D[] arrivedColliders = GetComponents<Collider2D>();
+            foreach (Collider2D col in arrivedColliders)
             {
-                collider2D2.enabled = true;
+                col.enabled = true;
             }
             // Re-runs the spawn setup so the arrival point becomes the new origin and magnetism
             // resets.
             OnEnable();
         }
-        base.transform.position = vector;
+        base.transform.position = newPosition;
     }
 
     public virtual void GameUpdate(float _delta)
@@ -192,18 +192,18 @@ public class Entity : MonoBehaviour
     {
         // Normal pickups are pulled by the magnet or by a dash. Dash-only ones are pulled only
         // while iDash > 0.
-        bool flag = (magnetic && (Control.magnetic || Control.instance.iDash > 0f)) || (dashMagnetic && Control.instance.iDash > 0f);
-        bool flag2 = _newPos.y < 2f;
-        bool flag3 = flag && flag2;
+        bool attracted = (magnetic && (Control.magnetic || Control.instance.iDash > 0f)) || (dashMagnetic && Control.instance.iDash > 0f);
+        bool low = _newPos.y < 2f;
+        bool pull = attracted && low;
         // A dash-only entity loses its latched pull as soon as the dash ends.
         if (dashMagnetic && !magnetic && Control.instance.iDash <= 0f)
         {
             alreadyMagnetized = false;
-            flag3 = false;
+            pull = false;
         }
         // The pull latches. Once it is true it stays true until reset, even if the entity rises
         // back above y = 2.
-        return alreadyMagnetized = alreadyMagnetized || flag3;
+        return alreadyMagnetized = alreadyMagnetized || pull;
     }
 
     public virtual Vector3 MoveUpdate(float _delta, Vector3 _deltaBase)
@@ -212,30 +212,29 @@ public class Entity : MonoBehaviour
         {
             return base.transform.position;
         }
-        float num = _delta;
         Vector3 result = base.transform.position + _deltaBase;
         if (xTargeted)
         {
             float y = Control.instance.player.transform.position.y;
             // Progress from the origin toward the player's height: 0 at spawn and 1 at the
             // player's y. x then moves linearly from original.x to xTarget.
-            float num2 = (original.y - result.y) / Mathf.Abs(original.y - y);
-            float num3 = original.x + num2 * (xTarget - original.x);
-            result.x = num3;
+            float progress = (original.y - result.y) / Mathf.Abs(original.y - y);
+            float newX = original.x + progress * (xTarget - original.x);
+            result.x = newX;
         }
         if (IsMagnetized(result))
         {
-            float num4 = 0.25f + Control.limit;
+            float edge = 0.25f + Control.limit;
             float x = Control.instance.player.transform.position.x;
             // Positions past the limit plus 0.25 are wrapped by twice that width, so a pulled item
             // takes the short way across the screen edge.
-            if (base.transform.position.x > num4)
+            if (base.transform.position.x > edge)
             {
-                base.transform.position -= Vector3.right * num4 * 2f;
+                base.transform.position -= Vector3.right * edge * 2f;
             }
-            if (base.transform.position.x < -1f * num4)
+            if (base.transform.position.x < -1f * edge)
             {
-                base.transform.position += Vector3.right * num4 * 2f;
+                base.transform.position += Vector3.right * edge * 2f;
             }
             result.x = base.transform.position.x + (base.transform.position.x - x) / ((Control.instance.player.transform.position.y - base.transform.position.y) / (Control.speed * Control.speedMult)) * _delta;
             // The fall speed is between 15 and 30 units per second depending on height. It is
@@ -270,13 +269,13 @@ public class Entity : MonoBehaviour
     public virtual Vector3 ClosestPoint(Vector3 _destiny)
     {
         Vector2 size = GetSize();
-        Vector3 vector = base.transform.position;
-        vector = _destiny - base.transform.position;
+        Vector3 offset = base.transform.position;
+        offset = _destiny - base.transform.position;
         // Clamps the offset to the half-size box, giving the point of that box nearest the
         // destination.
-        vector.x = Mathf.Clamp(vector.x, -1f * size.x, size.x);
-        vector.y = Mathf.Clamp(vector.y, -1f * size.y, size.y);
-        return vector += base.transform.position;
+        offset.x = Mathf.Clamp(offset.x, -1f * size.x, size.x);
+        offset.y = Mathf.Clamp(offset.y, -1f * size.y, size.y);
+        return offset += base.transform.position;
     }
 
     public void LateUpdate()

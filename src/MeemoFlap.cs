@@ -251,18 +251,18 @@ public class MeemoFlap : MonoBehaviour
 		if(active) label.text = points.ToString();
 		else
 		{
-			string text2 = string.Empty;
-			string text1 = string.Empty;
+			string scoreText = string.Empty;
+			string titleText = string.Empty;
 
-			if(alive) text1 = "TAP!";
+			if(alive) titleText = "TAP!";
 			else
 			{
-				text1 = newRecord ? "NEW RECORD!" : "GAME OVER";
-				text2 = "SCORE: " + points.ToString() + "\nBEST: " + best.ToString();
+				titleText = newRecord ? "NEW RECORD!" : "GAME OVER";
+				scoreText = "SCORE: " + points.ToString() + "\nBEST: " + best.ToString();
 			}
 
-			gameOver.text = text2;
-			gameOverTitle.text = text1;
+			gameOver.text = scoreText;
+			gameOverTitle.text = titleText;
 		}
 
 		float pLoad = 0f;

@@ -79,19 +79,19 @@ public class PetBubble : Entity
 		{
 			return;
 		}
-		Vector3 b = this.ClosestPoint();
-		bool flag = false;
+		Vector3 closest = this.ClosestPoint();
+		bool petTouching = false;
 		for (int i = 0; i < Pet.pets.Count; i++)
 		{
-			flag = (flag || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
+			petTouching = (petTouching || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
 		}
-		if (Control.instance.GetPickRect().Contains(b) || flag)
+		if (Control.instance.GetPickRect().Contains(closest) || petTouching)
 		{
 			// Set before spawning so GameUpdate does not reroll the pet on the way out.
 			this.picked = true;
 			Audio.instance.Play(Audio.Clips.Prize, 1f, base.transform.position.x / Control.limit);
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.pet, base.transform.position, Quaternion.identity) as GameObject;
-			gameObject.GetComponent<Pet>().prefered = this.currentPet;
+			GameObject newPet = UnityEngine.Object.Instantiate(this.pet, base.transform.position, Quaternion.identity) as GameObject;
+			newPet.GetComponent<Pet>().prefered = this.currentPet;
 			PoolMaster.Spawn("Entities", Control.instance.pick.name, base.transform.position, Quaternion.identity);
 			PoolMaster.Despawn(base.gameObject);
 		}

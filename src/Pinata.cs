@@ -631,7 +631,7 @@ public class Pinata : MonoBehaviour
         else
         {
             // Sort item
-            PinataItem item = _item as PinataItem;
+            PinataItem item = _item;
             if (item.feather)
             {
                 f += item.value;
@@ -673,9 +673,9 @@ public class Pinata : MonoBehaviour
         // Stars per hit are selStars divided by a random float in [maxHits, 2*maxHits), floored.
         // Example: selStars 1000 and maxHits 4 give a divisor between 4 and 8, so 125 to 250
         // stars.
-        int num = Mathf.FloorToInt((selStars / (Random.Range((float)(maxHits), (maxHits) * 2))));
+        int stars = Mathf.FloorToInt((selStars / (Random.Range((float)(maxHits), (maxHits) * 2))));
         int feathers = Random.Range(0f, 1f) < 0.05f ? 1 : 0;
-        GameObject[] gameObjects = ChooseItems(num, feathers);
+        GameObject[] gameObjects = ChooseItems(stars, feathers);
 
         foreach (GameObject item in gameObjects)
         {
@@ -938,8 +938,8 @@ public class Pinata : MonoBehaviour
 
        
 
-        int num = starsLeft;
-        GameObject[] gameObjects = ChooseItems(num, runesLeft);
+        int stars = starsLeft;
+        GameObject[] gameObjects = ChooseItems(stars, runesLeft);
        
         foreach (GameObject item in gameObjects)
         {

@@ -1310,9 +1310,9 @@ public static class Skills
 	public static float GetFeverTime()
 	{
 		
-		// Same 7 as baseFever. Chart values add seconds: level 5 gives 7 + 3 = 10 before the pet
+		// baseFever (7) plus the chart's seconds: level 5 gives 7 + 3 = 10 before the pet
 		// bonus.
-		float result = 7f;
+		float result = baseFever;
 		
 		if(levels.prefs[(int) Skill.FeverTime].content > 0)
 		{

@@ -137,13 +137,13 @@ public class Soul : Entity
 		{
 			return;
 		}
-		Vector3 b = this.ClosestPoint();
-		bool flag = false;
+		Vector3 closest = this.ClosestPoint();
+		bool petTouching = false;
 		for (int i = 0; i < Pet.pets.Count; i++)
 		{
-			flag = (flag || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
+			petTouching = (petTouching || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
 		}
-		if (Control.instance.GetPickRect().Contains(b) || flag)
+		if (Control.instance.GetPickRect().Contains(closest) || petTouching)
 		{
 			this.Pick();
 		}

@@ -185,8 +185,6 @@ public class Thunder : MonoBehaviour {
 			originBolt = _origin.transform.position;
 		}
 		
-		float distance = Vector3.Distance(_target.transform.position, originBolt);
-		
 		Audio.instance.Play(Audio.Clips.Thunder);
 		GameObject go = PoolMaster.SpawnReference("Entities","rayo_pet",_target.transform.position,
 			                       Quaternion.LookRotation(_target.transform.position - originBolt));
@@ -196,7 +194,6 @@ public class Thunder : MonoBehaviour {
 	public void DoSummonWave(Vector3 _origin)
 	{
 		List<GameObject> targets = new List<GameObject>();
-		float radius = 4;
 		Vector3 origin = _origin;
 
 		foreach(Entity.EntityAct ea in Entity.activeEntities)
@@ -218,7 +215,7 @@ public class Thunder : MonoBehaviour {
 		// ((i+1)*2π/8).
 		for (int i=0;i<3;i++)
 		{
-			float angle = (float)(((i+1) * 2 * Mathf.PI) / 8);
+			float angle = (((i+1) * 2 * Mathf.PI) / 8);
 			Vector3 target = new Vector3(Mathf.Cos(angle),
 				                         Mathf.Sin(angle),
 			                             0) * 7;
