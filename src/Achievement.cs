@@ -38,7 +38,7 @@ public class Achievement {
 	public bool GetCompleted() {
 		// Green fire goals count as done once pet 8 is available, whatever the counter says.
 		if (value == MissionManagement.Values.GreenFire || value == MissionManagement.Values.LifetimeGreenfire) {
-			if (PetStats.PetAvailable(8)) {
+			if (PetStats.PetAvailable((int)PetStats.PetEnum.Frog)) {
 				return true;
 			}
 		}
@@ -220,7 +220,6 @@ public class Achievement {
 	public float GetPercent() {
 		// Clamped to 0..1, e.g. 30 of 20 gives 1. A limit of 0 makes the float division infinite
 		// or NaN before clamping.
-		float p = Mathf.Clamp01((float)GetVal() / (float)limit);
-		return p;
+		return Mathf.Clamp01((float)GetVal() / (float)limit);
 	}
 }

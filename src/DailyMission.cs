@@ -178,7 +178,7 @@ public class Session{
 	/// </summary>
 	public int distanceNoShield{
 		get{ 
-			if( PetStats.pet == 15 || PetStats.pet == 20 || PetStats.pet == 29 || PetStats.pet == 19 && PetStats.PetAvailable(20) ||
+			if( PetStats.pet == 15 || PetStats.pet == 20 || PetStats.pet == 29 || PetStats.pet == 19 && PetStats.PetAvailable((int)PetStats.PetEnum.Dsimphony) ||
 				BoostsStats.equip.Contains(BoostsStats.Boost.Shield))
 				return 0;
 			return PetStats.HasCurrentSkill(PetStats.PetSkills.Shield) ? distanceBeforeShield : Mathf.FloorToInt( LevelSystem.instance.metros ); 

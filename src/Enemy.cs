@@ -58,17 +58,17 @@ public class Enemy : Entity
         }
         base.OnEnable();
         this.alreadyMagnetized = false;
-        this.horizontalSpeed = 3f;
+        this.horizontalSpeed = originalSpeed;
         // Pooled objects are reused, so every per-life field is reset here; any new per-life state
         // must be reset here as well.
         this.direction = UnityEngine.Random.Range(0f, 1f) < 0.5f;
         base.transform.localScale = new Vector3((this.direction) ? 1f : -1f, base.transform.localScale.y, base.transform.localScale.z);
         // Spread grows with difficulty and caps at 0.8: difficulty 200 gives 0.4, so speed lands
         // anywhere in 3*(1±0.4), between 1.8 and 4.2.
-        float a = Mathf.Clamp((float)Spowner.difficulty / 500f, 0f, 0.8f);
+        float spread = Mathf.Clamp(Spowner.difficulty / 500f, 0f, 0.8f);
         // The sign is chosen separately, so half of spawns move slower than the base speed and
         // half faster.
-        this.horizontalSpeed *= 1f + UnityEngine.Random.Range(0f, a) * ((UnityEngine.Random.Range(0f, 1f) > 0.5f) ? -1f : 1f);
+        this.horizontalSpeed *= 1f + UnityEngine.Random.Range(0f, spread) * ((UnityEngine.Random.Range(0f, 1f) > 0.5f) ? -1f : 1f);
         // Below 1000 metres, and during the tutorial, enemies hover in place; these checks run
         // after the random speed, so they always win.
         if (LevelSystem.instance.metros < 1000)
@@ -112,10 +112,10 @@ public class Enemy : Entity
         MuerteEnemyFX.instance.Make(base.transform.position);
         if (drop)
         {
-            GameObject gameObject = PoolMaster.SpawnReference("Entities", this.soul.name, base.transform.position, Quaternion.identity);
+            GameObject droppedSoul = PoolMaster.SpawnReference("Entities", this.soul.name, base.transform.position, Quaternion.identity);
             // The dropped soul is collected immediately. Hazard deaths pass drop = false, which
             // gives no soul.
-            gameObject.GetComponent<Soul>().Pick();
+            droppedSoul.GetComponent<Soul>().Pick();
         }
         if (!Control.dead && !Control.instance.levelDash)
         {
@@ -133,20 +133,20 @@ public class Enemy : Entity
 
     public override Vector3 MoveUpdate(float _delta, Vector3 _base)
     {
-        Vector3 vector = base.MoveUpdate(_delta, _base);
-        vector += Vector3.right * this.horizontalSpeed * _delta * ((this.direction) ? 1f : -1f) * Control.globalMult;
+        Vector3 position = base.MoveUpdate(_delta, _base);
+        position += Vector3.right * this.horizontalSpeed * _delta * ((this.direction) ? 1f : -1f) * Control.globalMult;
         // Reversal is tested on the proposed position, but the correction below uses the current
         // transform position.
-        if (Mathf.Abs(vector.x) > 3.1f)
+        if (Mathf.Abs(position.x) > limit)
         {
             this.direction = !this.direction;
             base.transform.localScale = new Vector3((this.direction) ? 1f : -1f, base.transform.localScale.y, base.transform.localScale.z);
-            // Reflects the overshoot back inside the band: if x reaches 3.3 then num is -0.2, and
-            // adding 2*num in the new direction gives about 2.9.
-            float num = 3.1f - Mathf.Abs(base.transform.position.x);
-            vector += Vector3.right * 2f * num * ((this.direction) ? 1f : -1f);
+            // Reflects the overshoot back inside the band: if x reaches 3.3 then overshoot is -0.2, and
+            // adding 2*overshoot in the new direction gives about 2.9.
+            float overshoot = limit - Mathf.Abs(base.transform.position.x);
+            position += Vector3.right * 2f * overshoot * ((this.direction) ? 1f : -1f);
         }
-        return vector;
+        return position;
     }
 
     public override void GameUpdate(float _delta)
@@ -157,28 +157,28 @@ public class Enemy : Entity
             this.Die(true);
         }
         this.animTime += _delta * Control.globalMult;
-        if (this.animTime > 0.5f)
+        if (this.animTime > animTimeMax)
         {
             this.animTime = 0f;
         }
         // Frame index = animTime / 0.125, so 0.0→0, 0.13→1, 0.26→2, 0.38→3; the wrap at 0.5 keeps
         // it in 0..3 and the modulo guards the boundary value.
-        int num = Mathf.FloorToInt(this.animTime * 4f / 0.5f);
-        num %= 4;
+        int frame = Mathf.FloorToInt(this.animTime * 4f / animTimeMax);
+        frame %= 4;
         // Slot 3 reuses frame 1, giving a 0,1,2,1 ping-pong cycle, so frames and hatPositions need
         // at least three entries.
-        if (num == 3)
+        if (frame == 3)
         {
-            num = 1;
+            frame = 1;
         }
-        if (num != this.lastFrame)
+        if (frame != this.lastFrame)
         {
-            this.lastFrame = num;
-            base.GetComponent<SpriteRenderer>().sprite = this.frames[num];
+            this.lastFrame = frame;
+            base.GetComponent<SpriteRenderer>().sprite = this.frames[frame];
         }
         // The hat is repositioned every tick, even when the frame is unchanged, so it tracks the
         // current frame offset.
-        this.hat.transform.localPosition = this.hatPositions[num];
+        this.hat.transform.localPosition = this.hatPositions[frame];
         // Pet rolls are skipped during a level dash, because dash contact already kills the enemy.
         if (!Control.instance.levelDash)
         {
@@ -567,8 +567,8 @@ public class Enemy_Follower : Entity
         MuerteEnemyFX.instance.Make(base.transform.position);
         if (drop)
         {
-            GameObject gameObject = PoolMaster.SpawnReference("Entities", this.soul.name, base.transform.position, Quaternion.identity);
-            gameObject.GetComponent<Soul>().Pick();
+            GameObject droppedSoul = PoolMaster.SpawnReference("Entities", this.soul.name, base.transform.position, Quaternion.identity);
+            droppedSoul.GetComponent<Soul>().Pick();
         }
         if (!Control.dead && !Control.instance.levelDash)
         {
@@ -584,11 +584,11 @@ public class Enemy_Follower : Entity
 
     public override Vector3 MoveUpdate(float _delta, Vector3 _base)
     {
-        Vector3 vector = base.MoveUpdate(_delta, _base);
+        Vector3 position = base.MoveUpdate(_delta, _base);
         // In the tutorial the follower gets only the base motion and does not chase.
         if (Tutorial.running)
         {
-            return vector;
+            return position;
         }
         // Facing is flipped only when it disagrees with the sign of the force; a force of 0 never
         // triggers a flip.
@@ -598,7 +598,7 @@ public class Enemy_Follower : Entity
         }
         // This frame moves with last frame's force; the force update below takes effect on the
         // next frame.
-        Vector3 vector2 = vector + new Vector3(force, 0f, 0f) * _delta;
+        Vector3 newPosition = position + new Vector3(force, 0f, 0f) * _delta;
         // Outside a dead zone of 0.5, the force eases toward a target proportional to the gap: a
         // gap of 2 gives a target of 6 units/s, approached at a rate of 2*delta per frame.
         if (!Control.dead && Mathf.Abs(Control.instance.player.transform.position.x - base.transform.position.x) > this.range)
@@ -611,7 +611,7 @@ public class Enemy_Follower : Entity
             // follower glides to a stop.
             this.force = Mathf.Lerp(this.force, 0f, _delta * 2f);
         }
-        return vector2;
+        return newPosition;
     }
 
     public override void GameUpdate(float _delta)
@@ -621,22 +621,22 @@ public class Enemy_Follower : Entity
             this.Die(true);
         }
         this.animTime += _delta * Control.globalMult;
-        if (this.animTime > 0.5f)
+        if (this.animTime > animTimeMax)
         {
             this.animTime = 0f;
         }
-        int num = Mathf.FloorToInt(this.animTime * 4f / 0.5f);
-        num %= 4;
-        if (num == 3)
+        int frame = Mathf.FloorToInt(this.animTime * 4f / animTimeMax);
+        frame %= 4;
+        if (frame == 3)
         {
-            num = 1;
+            frame = 1;
         }
-        if (num != this.lastFrame)
+        if (frame != this.lastFrame)
         {
-            this.lastFrame = num;
-            base.GetComponent<SpriteRenderer>().sprite = this.frames[num];
+            this.lastFrame = frame;
+            base.GetComponent<SpriteRenderer>().sprite = this.frames[frame];
         }
-        this.hat.transform.localPosition = this.hatPositions[num];
+        this.hat.transform.localPosition = this.hatPositions[frame];
         if (!Control.instance.levelDash)
         {
             if (!transformed)

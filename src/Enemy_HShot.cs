@@ -77,8 +77,8 @@ public class Enemy_HShot : Entity
 		time = ratio * 0.3f;
 		// The rate varies by up to ±50% at difficulty 500 or higher. For example, difficulty 250
 		// gives ±25% around originalRatio.
-		float a = Mathf.Clamp01(Spowner.difficulty / 500f) * 0.5f;
-		ratio *= 1f + Random.Range(0f - a, a);
+		float spread = Mathf.Clamp01(Spowner.difficulty / 500f) * 0.5f;
+		ratio *= 1f + Random.Range(0f - spread, spread);
 		checkedPetSweet = false;
 		checkedPetCookie = false;
 		checkedPetStar = false;
@@ -104,10 +104,10 @@ public class Enemy_HShot : Entity
 		// linked arc.
 		for (int i = 0; i < shots.Count; i++)
 		{
-			GameObject gameObject = shots[i];
-			RayoFX.instance.MakeThunder(gameObject.transform.position, Quaternion.LookRotation(gameObject.transform.position - from), Vector3.Distance(gameObject.transform.position, from) / 4f);
-			from = gameObject.transform.position;
-			gameObject.SendMessage("ThunderStruck", true);
+			GameObject shot = shots[i];
+			RayoFX.instance.MakeThunder(shot.transform.position, Quaternion.LookRotation(shot.transform.position - from), Vector3.Distance(shot.transform.position, from) / 4f);
+			from = shot.transform.position;
+			shot.SendMessage("ThunderStruck", true);
 		}
 		Die();
 	}
@@ -117,8 +117,8 @@ public class Enemy_HShot : Entity
 		MuerteEnemyFX.instance.Make(base.transform.position);
 		if (drop)
 		{
-			GameObject gameObject = PoolMaster.SpawnReference("Entities", soul.name, base.transform.position, Quaternion.identity);
-			gameObject.GetComponent<Soul>().Pick();
+			GameObject droppedSoul = PoolMaster.SpawnReference("Entities", soul.name, base.transform.position, Quaternion.identity);
+			droppedSoul.GetComponent<Soul>().Pick();
 		}
 		if (!Control.dead && !Control.instance.levelDash)
 		{
@@ -139,10 +139,10 @@ public class Enemy_HShot : Entity
 		if (!Control.dead && ((base.transform.position.y < rand && shotnums < maxShot) || (base.transform.position.y < rand + 9f && shotnums == 0)))
 		{
 			shotnums++;
-			GameObject gameObject = PoolMaster.SpawnReference("Entities", ball.name, base.transform.position);
+			GameObject shot = PoolMaster.SpawnReference("Entities", ball.name, base.transform.position);
 			// Each fireball travels opposite to the enemy's direction flag.
-			gameObject.GetComponent<FireBall>().direction = !direction;
-			shots.Add(gameObject);
+			shot.GetComponent<FireBall>().direction = !direction;
+			shots.Add(shot);
 			Audio.instance.Play(Audio.Clips.Fireball, 1f, 0f);
 		}
 		if (Control.instance.levelDash && Vector3.SqrMagnitude(base.transform.position - Control.instance.player.transform.position) < 0.25f)
@@ -150,22 +150,22 @@ public class Enemy_HShot : Entity
 			Die();
 		}
 		animTime += _delta * Control.globalMult;
-		if (animTime > 0.5f)
+		if (animTime > animTimeMax)
 		{
 			animTime = 0f;
 		}
-		int num = Mathf.FloorToInt(animTime * 4f / 0.5f);
-		num %= 4;
-		if (num == 3)
+		int frame = Mathf.FloorToInt(animTime * 4f / animTimeMax);
+		frame %= 4;
+		if (frame == 3)
 		{
-			num = 1;
+			frame = 1;
 		}
-		if (num != lastFrame)
+		if (frame != lastFrame)
 		{
-			lastFrame = num;
-			GetComponent<SpriteRenderer>().sprite = frames[num];
+			lastFrame = frame;
+			GetComponent<SpriteRenderer>().sprite = frames[frame];
 		}
-		hat.transform.localPosition = hatPositions[num];
+		hat.transform.localPosition = hatPositions[frame];
 		// Same fixed order of rolls as the Gargoyle. Whichever succeeds first also converts every
 		// tracked shot the same way.
 		if (!Control.instance.levelDash)
@@ -213,8 +213,8 @@ public class Enemy_HShot : Entity
 				// again.
 				foreach (GameObject shot in shots)
 				{
-					FireBall component = shot.GetComponent<FireBall>();
-					component.Polymorph(string.Empty);
+					FireBall fireBall = shot.GetComponent<FireBall>();
+					fireBall.Polymorph(string.Empty);
 				}
 				return true;
 			}
@@ -244,8 +244,8 @@ public class Enemy_HShot : Entity
 				TurnSweet(string.Empty);
 				foreach (GameObject shot in shots)
 				{
-					FireBall component = shot.GetComponent<FireBall>();
-					component.TurnSweet(string.Empty);
+					FireBall fireBall = shot.GetComponent<FireBall>();
+					fireBall.TurnSweet(string.Empty);
 				}
 				return true;
 			}
@@ -275,8 +275,8 @@ public class Enemy_HShot : Entity
 				TurnHeart(string.Empty);
 				foreach (GameObject shot in shots)
 				{
-					FireBall component = shot.GetComponent<FireBall>();
-					component.TurnHeart(string.Empty);
+					FireBall fireBall = shot.GetComponent<FireBall>();
+					fireBall.TurnHeart(string.Empty);
 				}
 				return true;
 			}
@@ -306,8 +306,8 @@ public class Enemy_HShot : Entity
 				TurnCookie(string.Empty);
 				foreach (GameObject shot in shots)
 				{
-					FireBall component = shot.GetComponent<FireBall>();
-					component.TurnCookie(string.Empty);
+					FireBall fireBall = shot.GetComponent<FireBall>();
+					fireBall.TurnCookie(string.Empty);
 				}
 				return true;
 			}
@@ -338,8 +338,8 @@ public class Enemy_HShot : Entity
 				TurnStar();
 				foreach (GameObject shot in shots)
 				{
-					FireBall component = shot.GetComponent<FireBall>();
-					component.TurnStar();
+					FireBall fireBall = shot.GetComponent<FireBall>();
+					fireBall.TurnStar();
 				}
 				return true;
 			}
@@ -395,8 +395,8 @@ public class Enemy_HShot : Entity
 				TurnHSweet(string.Empty);
 				foreach (GameObject shot in shots)
 				{
-					FireBall component = shot.GetComponent<FireBall>();
-					component.TurnHSweet(string.Empty);
+					FireBall fireBall = shot.GetComponent<FireBall>();
+					fireBall.TurnHSweet(string.Empty);
 				}
 				return true;
 			}

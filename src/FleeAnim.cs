@@ -25,11 +25,11 @@ public class FleeAnim : MonoBehaviour
 		base.transform.GetComponent<Animator>().Play("luci_flee", 0, 0f);
 		// The flee sequence lasts up to 10 s.
 		t = 10f;
-		GameObject gameObject = PoolMaster.SpawnReference("Entities", portal.name, base.transform.Find("portal").transform.position, base.transform.Find("portal").transform.rotation);
-		gameObject.GetComponent<Portal>().cinematic = true;
-		gameObject.transform.parent = base.transform.Find("portal");
-		gameObject.transform.localScale = Vector3.one;
-		portal2 = gameObject;
+		GameObject newPortal = PoolMaster.SpawnReference("Entities", portal.name, base.transform.Find("portal").transform.position, base.transform.Find("portal").transform.rotation);
+		newPortal.GetComponent<Portal>().cinematic = true;
+		newPortal.transform.parent = base.transform.Find("portal");
+		newPortal.transform.localScale = Vector3.one;
+		portal2 = newPortal;
 	}
 
 	public void SpawnPortal()

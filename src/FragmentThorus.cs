@@ -11,12 +11,12 @@ public class FragmentThorus : MonoBehaviour
         angles = new float[fragments.Length];
         // The fragments are spread evenly around the circle. For example, 4 fragments get 0, 90,
         // 180 and 270 degrees.
-        float num = 360f / (float)fragments.Length;
-        float num2 = 0f;
+        float step = 360f / (float)fragments.Length;
+        float angle = 0f;
         for (int i = 0; i < fragments.Length; i++)
         {
-            angles[i] = num2;
-            num2 += num;
+            angles[i] = angle;
+            angle += step;
             fragments[i].GetChild(0).GetComponent<LineRenderer>().sortingLayerID = fragments[i].GetComponent<Renderer>().sortingLayerID;
             // Each glow line draws two sorting orders behind its fragment.
             fragments[i].GetChild(0).GetComponent<LineRenderer>().sortingOrder = fragments[i].GetComponent<Renderer>().sortingOrder - 2;
@@ -51,11 +51,11 @@ public class FragmentThorus : MonoBehaviour
             fragments[i].localRotation = Quaternion.Euler(0f, 0f, angles[i]);
             // Front and back halves of the ring are swapped by sorting order, 9 or 14, depending
             // on which way each fragment faces in z.
-            int num = (((fragments[i].position + fragments[i].up).z >= fragments[i].position.z) ? 9 : 14);
-            if (num != fragments[i].GetComponent<Renderer>().sortingOrder)
+            int order = (((fragments[i].position + fragments[i].up).z >= fragments[i].position.z) ? 9 : 14);
+            if (order != fragments[i].GetComponent<Renderer>().sortingOrder)
             {
-                fragments[i].GetComponent<Renderer>().sortingOrder = num;
-                fragments[i].GetChild(0).GetComponent<LineRenderer>().sortingOrder = num - 2;
+                fragments[i].GetComponent<Renderer>().sortingOrder = order;
+                fragments[i].GetChild(0).GetComponent<LineRenderer>().sortingOrder = order - 2;
             }
         }
     }

@@ -86,13 +86,13 @@ public static class GoogleAnalyticsHelper {
 			requestParams.Add("utmt", "event");
 		}
 		
-		System.Collections.ArrayList a = new System.Collections.ArrayList();
+		System.Collections.ArrayList pairs = new System.Collections.ArrayList();
 		
 		foreach (string k in requestParams.Keys) {
-			a.Add(k + "=" + requestParams[k]);
+			pairs.Add(k + "=" + requestParams[k]);
 		}
 		
-		string ga = "http://www.google-analytics.com/__utm.gif?" + String.Join("&", (string[])a.ToArray(typeof(string)));
+		string ga = "http://www.google-analytics.com/__utm.gif?" + String.Join("&", (string[])pairs.ToArray(typeof(string)));
 
 		// The request is fire-and-forget; the response is never read.
 		WWW www = new WWW(ga);

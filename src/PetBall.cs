@@ -30,7 +30,7 @@ public class PetBall : Entity
 		// Rotation reset before base.OnEnable so a pooled ball does not keep its previous aim.
 		this.container.localRotation = Quaternion.identity;
 		base.OnEnable();
-		this.timeHit = 0.25f;
+		this.timeHit = timeHitMax;
 		Audio.instance.Play(Audio.Clips.Swipe, 1f, base.transform.position.x / Control.limit);
 		this.hitsound = false;
 	}
@@ -61,46 +61,46 @@ public class PetBall : Entity
 		}
 		else
 		{
-			Vector3 vector = this.target.transform.position - base.transform.position;
+			Vector3 toTarget = this.target.transform.position - base.transform.position;
 			// Radians to degrees; the -90 turns the sprite, which points up, toward the target.
-			float num = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
-			this.container.localRotation = Quaternion.Euler(0f, 0f, num - 90f);
+			float angle = Mathf.Atan2(toTarget.y, toTarget.x) * 57.29578f;
+			this.container.localRotation = Quaternion.Euler(0f, 0f, angle - 90f);
 		}
 		if (t >= 1f && this.timeHit <= 0f)
 		{
-			string str = string.Empty;
+			string methodName = string.Empty;
 			switch (this.skill)
 			{
 			case PetStats.PetSkills.TurnStars:
-				str = "TurnStar";
+				methodName = "TurnStar";
 				break;
 			case PetStats.PetSkills.Polymorph:
-				str = "Polymorph";
+				methodName = "Polymorph";
 				break;
 			case PetStats.PetSkills.Sweets:
-				str = "TurnSweet";
+				methodName = "TurnSweet";
 				break;
 			case PetStats.PetSkills.Clouds:
-				str = "TurnCloud";
+				methodName = "TurnCloud";
 				break;
 			case PetStats.PetSkills.TurnHearts:
-				str = "TurnHeart";
+				methodName = "TurnHeart";
 				break;
 			case PetStats.PetSkills.TurnCookies:
-				str = "TurnCookie";
+				methodName = "TurnCookie";
 				break;
 			case PetStats.PetSkills.Hallomorph:
-				str = "TurnHSweet";
+				methodName = "TurnHSweet";
 				break;
 			case PetStats.PetSkills.Dsimphony:
-				str = "PolymorphDsimphony";
+				methodName = "PolymorphDsimphony";
 				break;
 			}
 			// The target may have been despawned during the wait, so the message is only sent to a
 			// live one.
 			if (this.target.isActiveAndEnabled)
 			{
-				this.target.gameObject.SendMessage(str, this.mes);
+				this.target.gameObject.SendMessage(methodName, this.mes);
 			}
 			PoolMaster.Despawn(base.gameObject);
 			Audio.instance.Play(Audio.Clips.EnemyHit, 1f, base.transform.position.x / Control.limit);

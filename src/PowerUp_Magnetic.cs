@@ -17,13 +17,13 @@ public class PowerUp_Magnetic : Entity
 		{
 			return;
 		}
-		Vector3 b = this.ClosestPoint();
-		bool flag = false;
+		Vector3 closest = this.ClosestPoint();
+		bool petTouched = false;
 		for (int i = 0; i < Pet.pets.Count; i++)
 		{
-			flag = (flag || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
+			petTouched = (petTouched || Pet.pets[i].GetRect().Contains(this.ClosestPoint(Pet.pets[i].transform.position)));
 		}
-		if (Control.instance.GetPickRect().Contains(b) || flag)
+		if (Control.instance.GetPickRect().Contains(closest) || petTouched)
 		{
 			// Picks during a boost do not count toward the power-up mission.
 			if (Control.instance.boostDistance <= 0f)

@@ -50,7 +50,7 @@ public class PowerupsSection : Section {
 	public static bool Parpadeo(){
 		int limite = 1 + (BoostsStats.slotExtra.content ? 1 : 0) + (BoostsStats.slotExtra2.content ? 1 : 0);
 		int demano = 0;
-		for(int i = 0;i<5;i++){
+		for(int i = 0;i<BoostsStats.boostsCount;i++){
 			if(BoostsStats.GetUnlocked((BoostsStats.Boost)i)){
 				demano++;
 			}

@@ -646,7 +646,7 @@ public class SocialSins : MonoBehaviour {
 				Stats.GiveFacebook();
 				SaveCentral.SetBool("tryingFB",false);
 				StoreGeneral.instance.shareReward_C.Show(false);
-				PetStats.PurchaseEgg(35);
+				PetStats.PurchaseEgg((int)PetStats.PetEnum.Facebook);
 				if (StoreGeneral.instance.m_meemos != null && StoreGeneral.instance.meemos_C.isActiveAndEnabled){
 						StoreGeneral.instance.meemos_C.UpdateLabel(true);
 				}
@@ -656,7 +656,7 @@ public class SocialSins : MonoBehaviour {
 				Stats.GiveTwitter();
 				SaveCentral.SetBool("tryingTW",false);
 				StoreGeneral.instance.shareReward_C.Show(false);
-				PetStats.PurchaseEgg(36);
+				PetStats.PurchaseEgg((int)PetStats.PetEnum.Twitter);
 				if (StoreGeneral.instance.m_meemos != null && StoreGeneral.instance.meemos_C.isActiveAndEnabled){
 						StoreGeneral.instance.meemos_C.UpdateLabel(true);
 				}

@@ -360,9 +360,6 @@ public partial class Texturizer : MonoBehaviour
     /// </summary>
     Color applyHSBEffect(Color startColor, Color hsbc)
     {
-        var _hue = (360 * hsbc.r);
-        var _saturation = hsbc.g * 2 - 1;
-        var _brightness = hsbc.b * 2;
         var _contrast = hsbc.a * 2;
 
         var color = startColor;
@@ -392,10 +389,10 @@ public partial class Texturizer : MonoBehaviour
     void MakeIt(int _index, int _index2)
     {
         Sprite sprite;
-        Color[] array;
+        Color[] pixels;
         sprite = originals[_index];
-        array = sprite.texture.GetPixels((int)sprite.rect.x, (int)sprite.rect.y, (int)sprite.rect.width, (int)sprite.rect.height);
-        Color[] array2 = new Color[array.Length];
+        pixels = sprite.texture.GetPixels((int)sprite.rect.x, (int)sprite.rect.y, (int)sprite.rect.width, (int)sprite.rect.height);
+        Color[] newPixels = new Color[pixels.Length];
         ColorConfig[] colors = new ColorConfig[3] { GetConfig(_index2, 0), GetConfig(_index2, 1), GetConfig(_index2, 2) };
 
         ColorConfig hackColor = GetHackConfig(_index2);
@@ -419,11 +416,11 @@ public partial class Texturizer : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < pixels.Length; i++)
         {
             Color original_color;
 
-            original_color = array[i];
+            original_color = pixels[i];
             // Near-black is snapped to exact black so it stays black instead of being tinted.
             if (original_color.r < 0.01 && original_color.g < 0.01 && original_color.b < 0.01)
             {
@@ -493,11 +490,11 @@ public partial class Texturizer : MonoBehaviour
                 }
             }
 
-            array2[i] = color;
+            newPixels[i] = color;
         }
 
         Texture2D texture2D = new Texture2D((int)sprite.rect.width, (int)sprite.rect.height, TextureFormat.ARGB32, false);
-        texture2D.SetPixels(array2);
+        texture2D.SetPixels(newPixels);
         texture2D.filterMode = FilterMode.Bilinear;
         texture2D.wrapMode = TextureWrapMode.Clamp;
         texture2D.Apply();
@@ -505,10 +502,10 @@ public partial class Texturizer : MonoBehaviour
         // Source index n is chibi n / 4, frame n % 4 - 1; index 6 gives chibi 1, frame 1, and an
         // index divisible by 4 gives frame -1.
         texture2D = PatchIt(_index / 4, _index % 4 - 1, texture2D);
-        Vector2 pivot = new Vector2(sprite.pivot.x / (float)sprite.rect.width, sprite.pivot.y / (float)sprite.rect.height);
-        Sprite sprite2 = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), pivot, sprite.pixelsPerUnit);
+        Vector2 pivot = new Vector2(sprite.pivot.x / sprite.rect.width, sprite.pivot.y / sprite.rect.height);
+        Sprite newSprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), pivot, sprite.pixelsPerUnit);
 
-        chibis[_index] = sprite2;
+        chibis[_index] = newSprite;
         if (used[_index] != null)
         {
             // Frees the texture from the previous bake; the new one replaces it in used so each
@@ -538,25 +535,25 @@ public partial class Texturizer : MonoBehaviour
                 hasPatch = true;
 
 
-                var array = patch.patch.texture.GetPixels((int)patch.patch.rect.x, (int)patch.patch.rect.y, (int)patch.patch.rect.width, (int)patch.patch.rect.height);
+                var patchPixels = patch.patch.texture.GetPixels((int)patch.patch.rect.x, (int)patch.patch.rect.y, (int)patch.patch.rect.width, (int)patch.patch.rect.height);
 
                 for (int y = 0; y < (int)patch.patch.rect.height; y++)
                 {
                     for (int x = 0; x < (int)patch.patch.rect.width; x++)
                     {
                         var color = _tex.GetPixel(x + patch.xPos, y + patch.yPos);
-                        float a0 = color.a;
+                        float baseAlpha = color.a;
                         color.a = 1;
-                        var patchColor = array[x + y * ((int)patch.patch.rect.width)];
-                        float a1 = patchColor.a;
+                        var patchColor = patchPixels[x + y * ((int)patch.patch.rect.width)];
+                        float patchAlpha = patchColor.a;
                         patchColor.a = 1f;
 
 
                         // The patch covers the base by its own alpha, and the result keeps the
                         // more opaque of the two alphas, so a patch can extend a sprite's outline
                         // but never cut holes in it.
-                        var finalColor = Color.Lerp(color, patchColor, a1);
-                        finalColor.a = Mathf.Max(a0, a1);
+                        var finalColor = Color.Lerp(color, patchColor, patchAlpha);
+                        finalColor.a = Mathf.Max(baseAlpha, patchAlpha);
 
 
                         _tex.SetPixel(x + patch.xPos, y + patch.yPos, finalColor);
@@ -773,14 +770,14 @@ public partial class Texturizer : MonoBehaviour
         };
 
         Sprite _tex = energy_bar;
-        var array = _tex.texture.GetPixels((int)_tex.rect.x, (int)_tex.rect.y, (int)_tex.rect.width, (int)_tex.rect.height);
-        Color[] array2 = new Color[array.Length];
+        var pixels = _tex.texture.GetPixels((int)_tex.rect.x, (int)_tex.rect.y, (int)_tex.rect.width, (int)_tex.rect.height);
+        Color[] newPixels = new Color[pixels.Length];
         var hackColor = schema[_index];
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < pixels.Length; i++)
         {
             Color original_color;
-            original_color = array[i];
+            original_color = pixels[i];
             Color color = original_color;
 
             {
@@ -817,19 +814,19 @@ public partial class Texturizer : MonoBehaviour
                 color.a = original_color.a;
             }
 
-            array2[i] = color;
+            newPixels[i] = color;
         }
 
         Texture2D texture2D = new Texture2D((int)_tex.rect.width, (int)_tex.rect.height, TextureFormat.ARGB32, false);
-        texture2D.SetPixels(array2);
+        texture2D.SetPixels(newPixels);
         texture2D.filterMode = FilterMode.Bilinear;
         texture2D.wrapMode = TextureWrapMode.Clamp;
         texture2D.Apply();
 
-        Vector2 pivot = new Vector2(_tex.pivot.x / (float)_tex.rect.width, _tex.pivot.y / (float)_tex.rect.height);
+        Vector2 pivot = new Vector2(_tex.pivot.x / _tex.rect.width, _tex.pivot.y / _tex.rect.height);
         // Passes the source border so the bar still slices the same way after recolouring.
-        Sprite sprite2 = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), pivot, _tex.pixelsPerUnit, 0, SpriteMeshType.FullRect, _tex.border);
-        bars[_index] = sprite2;
+        Sprite newSprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), pivot, _tex.pixelsPerUnit, 0, SpriteMeshType.FullRect, _tex.border);
+        bars[_index] = newSprite;
     }
 
 
@@ -997,14 +994,14 @@ public partial class Texturizer : MonoBehaviour
         };
 
         Texture2D _tex = thunder;
-        var array = _tex.GetPixels(0, 0, _tex.width, _tex.height);
-        Color[] array2 = new Color[array.Length];
+        var pixels = _tex.GetPixels(0, 0, _tex.width, _tex.height);
+        Color[] newPixels = new Color[pixels.Length];
         var hackColor = schema[_index];
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < pixels.Length; i++)
         {
             Color original_color;
-            original_color = array[i];
+            original_color = pixels[i];
             Color color = original_color;
 
             {
@@ -1039,11 +1036,11 @@ public partial class Texturizer : MonoBehaviour
                 color.a = original_color.a;
             }
 
-            array2[i] = color;
+            newPixels[i] = color;
         }
 
         Texture2D texture2D = new Texture2D(_tex.width, _tex.height, TextureFormat.ARGB32, false);
-        texture2D.SetPixels(array2);
+        texture2D.SetPixels(newPixels);
         texture2D.filterMode = FilterMode.Bilinear;
         texture2D.wrapMode = TextureWrapMode.Clamp;
         texture2D.Apply();
@@ -1070,15 +1067,15 @@ public partial class Texturizer : MonoBehaviour
             return;
 
         Sprite _tex = original_runes[_index];
-        var array = _tex.texture.GetPixels((int)_tex.rect.x, (int)_tex.rect.y, (int)_tex.rect.width, (int)_tex.rect.height);
-        Color[] array2 = new Color[array.Length];
+        var pixels = _tex.texture.GetPixels((int)_tex.rect.x, (int)_tex.rect.y, (int)_tex.rect.width, (int)_tex.rect.height);
+        Color[] newPixels = new Color[pixels.Length];
         var hackColor = GetConfig(_index, 3);
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < pixels.Length; i++)
         {
             Color original_color;
 
-            original_color = array[i];
+            original_color = pixels[i];
 
             Color color = original_color;
 
@@ -1113,18 +1110,18 @@ public partial class Texturizer : MonoBehaviour
 
             }
 
-            array2[i] = color;
+            newPixels[i] = color;
         }
 
         Texture2D texture2D = new Texture2D((int)_tex.rect.width, (int)_tex.rect.height, TextureFormat.ARGB32, false);
-        texture2D.SetPixels(array2);
+        texture2D.SetPixels(newPixels);
         texture2D.filterMode = FilterMode.Bilinear;
         texture2D.wrapMode = TextureWrapMode.Clamp;
         texture2D.Apply();
 
-        Vector2 pivot = new Vector2(_tex.pivot.x / (float)_tex.rect.width, _tex.pivot.y / (float)_tex.rect.height);
-        Sprite sprite2 = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), pivot, _tex.pixelsPerUnit);
-        runes[_index] = sprite2;
+        Vector2 pivot = new Vector2(_tex.pivot.x / _tex.rect.width, _tex.pivot.y / _tex.rect.height);
+        Sprite newSprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), pivot, _tex.pixelsPerUnit);
+        runes[_index] = newSprite;
         if (usedRunes[_index] != null)
         {
             UnityEngine.Object.Destroy(usedRunes[_index]);
@@ -1138,14 +1135,14 @@ public partial class Texturizer : MonoBehaviour
     /// </summary>
     public Sprite DoTexHUE(Sprite _tex, float _HUE)
     {
-        var array = _tex.texture.GetPixels((int)_tex.rect.x, (int)_tex.rect.y, (int)_tex.rect.width, (int)_tex.rect.height);
-        Color[] array2 = new Color[array.Length];
+        var pixels = _tex.texture.GetPixels((int)_tex.rect.x, (int)_tex.rect.y, (int)_tex.rect.width, (int)_tex.rect.height);
+        Color[] newPixels = new Color[pixels.Length];
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < pixels.Length; i++)
         {
             Color original_color;
 
-            original_color = array[i];
+            original_color = pixels[i];
 
             Color color = original_color;
 
@@ -1172,17 +1169,17 @@ public partial class Texturizer : MonoBehaviour
 
             }
 
-            array2[i] = color;
+            newPixels[i] = color;
         }
 
         Texture2D texture2D = new Texture2D((int)_tex.rect.width, (int)_tex.rect.height, TextureFormat.ARGB32, false);
-        texture2D.SetPixels(array2);
+        texture2D.SetPixels(newPixels);
         texture2D.filterMode = FilterMode.Bilinear;
         texture2D.wrapMode = TextureWrapMode.Clamp;
         texture2D.Apply();
 
-        Vector2 pivot = new Vector2(_tex.pivot.x / (float)_tex.rect.width, _tex.pivot.y / (float)_tex.rect.height);
-        Sprite sprite2 = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), pivot, _tex.pixelsPerUnit);
-        return sprite2;
+        Vector2 pivot = new Vector2(_tex.pivot.x / _tex.rect.width, _tex.pivot.y / _tex.rect.height);
+        Sprite newSprite = Sprite.Create(texture2D, new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), pivot, _tex.pixelsPerUnit);
+        return newSprite;
     }
 }

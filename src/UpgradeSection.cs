@@ -42,7 +42,7 @@ public class UpgradeSection : Section
 
 		// Walks the first 12 skill enum values; a skill counts when available, unlocked and
 		// affordable in its own currency.
-		for (int i = 0; i < 12; i++) {
+		for (int i = 0; i < Skills.skillNum; i++) {
 			Skills.VisualInfo info = Skills.GetInfo ((Skills.Skill)i);
 			if (info.available && info.unlocked &&
 			    ((info.feathers && info.cost <= Stats.feathers) ||
