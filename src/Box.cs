@@ -178,9 +178,7 @@ public class Box : Entity
 
     public void Spawn()
     {
-        // This local res copies the field; the spawned reference and the soul check below both use
-        // the content chosen on enable.
-        string res = this.res;
+        // The spawned reference and the soul check below both use the content chosen on enable.
         Debug.Log("Box: " + res);
         GameObject obj = PoolMaster.SpawnReference("Entities", res, transform.position, Quaternion.identity);
         // Only an Entity result is carried in; it is sent to one of three Flow lanes at height
@@ -188,7 +186,7 @@ public class Box : Entity
         if (obj.GetComponent<Entity>() != null)
         {
             float newPos = Flow.GetPos(UnityEngine.Random.Range(0, 3));
-            if (this.res == "demonsoul" || this.res == "goldensoul")
+            if (res == "demonsoul" || res == "goldensoul")
             {
                 // Soul contents always go to the centre lane.
                 newPos = 0f;
