@@ -70,10 +70,10 @@ public class DailyMission {
 
 	/// <summary>
 	/// Clears the stored day, pick and progress so CheckDay sees a new day and draws a fresh goal;
-	/// the m_ prefs must already be loaded by Initialize.
+	/// the m_ prefs of this class must already be loaded by Initialize.
 	/// </summary>
 	public static void Discard(){
-		DailyMissionPopup.m_lastDayShown.SetValue( -1, false );
+		SaveCentral.SetInt("lastDayDailyShown", -1, false);
 		SaveCentral.SetInt("m_daily", 0, false);
 		SaveCentral.SetInt("mLast_daily", 0, false);
 		m_currentDay.SetValue( -1, false );
