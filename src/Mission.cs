@@ -220,6 +220,9 @@ public class Mission{
 		case MissionManagement.Values.MaxedSkills:			// Max out Skills
 			currentValue = Skills.MaxedSkills();
 			break;
+		case MissionManagement.Values.DaysPlayed:			// Player online days
+			currentValue = Achievements.GetValue(MissionManagement.Values.DaysPlayed, MissionManagement.Specific.None);
+			break;
 		case MissionManagement.Values.DailyCompleted:		// Complete N dailyMissions
 			currentValue = MissionManagement.lastDaily ? 1 : 0;
 			break;
@@ -282,6 +285,7 @@ public class Mission{
 			type == MissionManagement.Values.TwitterFacebook ||
 			type == MissionManagement.Values.LifetimeFeathers ||
 			type == MissionManagement.Values.DailyLogin ||
+			type == MissionManagement.Values.DaysPlayed ||
 			type == MissionManagement.Values.UnlockedColors ||
 			type == MissionManagement.Values.PowerupSlots ||
 			type == MissionManagement.Values.Pets || 
